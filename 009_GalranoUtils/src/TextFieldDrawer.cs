@@ -1,0 +1,118 @@
+using System;
+using System.Drawing;
+using System.Drawing.Text;
+using System.Drawing.Drawing2D;
+using Galrano.Interfaces;
+using Galrano.GraphicTools;
+
+namespace Galrano.Utils
+{
+	/// <summary>
+	/// Draws a text field rotated about its source point, with optional highlight and position
+	/// number.
+	/// </summary>
+	public class TextFieldDrawer : ShapeDrawer, IDrawer
+	{
+		private TextField textField;
+		private Brush bgBrush = null;
+        private bool drawPos = false;
+        private Font fontPos = new Font("Arial", 8.0f);
+		private GraphicsContainer container = null;
+
+		public TextFieldDrawer()
+		{
+		}
+
+        public void SetDrawTextPos(bool drawPos)
+        {
+            this.drawPos = drawPos;
+        }
+
+        public bool GetDrawTextPos()
+        {
+            return drawPos;
+        }
+
+        /// <summary>
+        /// Draw the shape
+        /// </summary>
+        public override void Draw(IShape shape, Graphics g, Color color, bool bFill)
+		{
+			textField = (TextField) shape;
+
+            Rectangle sizeRect = shape.GetBoundingRectNotRotated();
+            Rectangle drawRect = drawTools.ConvertToPixelRect(sizeRect);
+
+            // The drawing state is saved in a container so that g.EndContainer below restores the
+            // unrotated state for the next shape.
+            container = RotateShape(g, textField.Angle, DrawingTools.GetSrcPoint(drawRect));
+
+            // The highlight background is drawn on screen only, so printed pages never show it.
+            if (false == drawTools.bPrinting)
+            {
+                if (true == bFill)
+                {
+                    Color backColor = shape.GetBackColor();
+                    // An empty or white back color would be invisible on the page, so
+                    // LightSteelBlue marks the field's area instead.
+                    if (Color.Empty != backColor && Color.White != backColor)
+                    {
+                        bgBrush = new SolidBrush(shape.GetBackColor());
+                    }
+                    else
+                    {
+                        bgBrush = new SolidBrush(Color.LightSteelBlue);
+                    }
+                    g.FillRectangle(bgBrush, drawRect);
+                }
+            }
+
+            Font font = textField.GetFont();
+            // Without a font the method returns before EndContainer, so the rotation stays applied
+            // to g.
+            if (null == font)
+                return;
+
+            StringFormat stringFormat = new StringFormat();
+            // The font manager's alignment values are cast straight to StringAlignment, so they
+            // must use its Near, Center and Far numbering.
+            stringFormat.Alignment = (StringAlignment)textField.FontMgr.FontAlignHor;
+            stringFormat.LineAlignment = (StringAlignment)textField.FontMgr.FontAlignVer;
+
+            // set tabsize
+            float[] tabs = { 50.0F };
+            stringFormat.SetTabStops(0, tabs);
+
+            Brush fontBrush = new SolidBrush(textField.FontMgr.FontColor);
+            g.DrawString(textField.Text, font, fontBrush, drawRect, stringFormat);
+
+            DrawPosition(g, drawRect);
+
+            g.EndContainer(container);
+
+            font.Dispose();
+            fontBrush.Dispose();
+            stringFormat.Dispose();
+        }
+
+        private void DrawPosition(Graphics g, Rectangle drawRect)
+        {
+            // draw position
+            if (true == drawPos)
+            {
+                if (textField.IsReadOnly)
+                {
+                    // Position is zero-based; the label shows it one-based, so position 0 is drawn
+                    // as "1".
+                    int pos = textField.Position + 1;
+                    SizeF strSize = g.MeasureString(Convert.ToString(pos), fontPos);
+                    // The number is right-aligned to the box's top-right corner by subtracting its
+                    // measured width.
+                    g.DrawString(Convert.ToString(pos), fontPos,
+                                 new SolidBrush(Color.Red),
+                                 drawRect.X + drawRect.Width - strSize.Width, drawRect.Top);
+                }
+            }
+        }
+	}
+}
