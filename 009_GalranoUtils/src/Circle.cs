@@ -120,6 +120,16 @@ namespace Galrano.Utils
         /// <summary>
         /// The index, mode and position are written, but line style and width are not.
         /// </summary>
+        /// <summary>
+        /// deserialisation of the values written by GetObjectData
+        /// </summary>
+        public Circle( SerializationInfo info, StreamingContext context ) : base( info, context )
+        {
+            this.radius = info.GetInt32( "radius" );
+            this.srcPoint = (Point)info.GetValue( "srcPoint", typeof(Point) );
+            this.lineColor = (Color)info.GetValue( "lineColor", typeof(Color) );
+        }
+
         public void GetObjectData( SerializationInfo info, StreamingContext context )
         {
             info.AddValue( "index", this.index );

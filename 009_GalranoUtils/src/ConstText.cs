@@ -163,6 +163,18 @@ namespace Galrano.Utils
         /// <summary>
         /// The font manager is stored by reference, so it must itself be serializable.
         /// </summary>
+        /// <summary>
+        /// deserialisation of the values written by GetObjectData
+        /// </summary>
+        public ConstText( SerializationInfo info, StreamingContext context ) : base( info, context )
+        {
+            this.width = info.GetInt32( "width" );
+            this.height = info.GetInt32( "height" );
+            this.srcPoint = (Point)info.GetValue( "srcPoint", typeof(Point) );
+            this.text = info.GetString( "text" );
+            this.fontMgr = (FontManager)info.GetValue( "fontMgr", typeof(FontManager) );
+        }
+
         public void GetObjectData( SerializationInfo info, StreamingContext context )
         {
             info.AddValue( "index", this.index );

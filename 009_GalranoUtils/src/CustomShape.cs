@@ -29,6 +29,32 @@ namespace Galrano.Utils
         private int count;
         #endregion
 
+        #region コンストラクタ
+        /// <summary>
+        /// An empty custom shape on the label; AddShape fills it.
+        /// </summary>
+        public CustomShape( ILabel label )
+        {
+            this.label = label;
+            this.shapes = new ArrayList();
+        }
+
+        /// <summary>
+        /// A copy with copies of the other's parts.
+        /// </summary>
+        public CustomShape( ILabel label, CustomShape customShape ) : this( label )
+        {
+            foreach( IShape shape in customShape.shapes )
+            {
+                this.AddShape( (IShape)shape.Clone() );
+            }
+            this.mode = customShape.mode;
+            this.angle = customShape.angle;
+            this.isReadOnly = customShape.isReadOnly;
+            this.lineColor = customShape.lineColor;
+        }
+        #endregion
+
         #region プロパティ
         public ArrayList Shapes
         {
@@ -43,8 +69,7 @@ namespace Galrano.Utils
 
         public override object Clone()
         {
-            // The constructor taking a CustomShape is not in this file, so what it copies is
-            // decided elsewhere.
+            // The copy gets copies of the parts.
             CustomShape newCustomShape = new CustomShape( this.label, this );
             return newCustomShape;
         }
@@ -166,6 +191,27 @@ namespace Galrano.Utils
 
             return shapesInStack;
         }
+
+        /// <summary>
+
+        /// deserialisation of the values written by GetObjectData
+
+        /// </summary>
+
+        public CustomShape( SerializationInfo info, StreamingContext context ) : base( info, context )
+
+        {
+
+            this.boundRect = (Rectangle)info.GetValue( "boundRect", typeof(Rectangle) );
+
+            this.shapes = (ArrayList)info.GetValue( "shapes", typeof(ArrayList) );
+
+            this.count = info.GetInt32( "count" );
+
+            this.lineColor = (Color)info.GetValue( "lineColor", typeof(Color) );
+
+        }
+
 
         public void GetObjectData( SerializationInfo info, StreamingContext context )
         {

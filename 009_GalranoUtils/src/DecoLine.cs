@@ -129,6 +129,17 @@ namespace Galrano.Utils
         /// <summary>
         /// Line style is not written, so a dashed line loses its dash style when written this way.
         /// </summary>
+        /// <summary>
+        /// deserialisation of the values written by GetObjectData
+        /// </summary>
+        public DecoLine( SerializationInfo info, StreamingContext context ) : base( info, context )
+        {
+            this.length = info.GetInt32( "length" );
+            this.lineWidth = info.GetInt32( "lineWidth" );
+            this.srcPoint = (Point)info.GetValue( "srcPoint", typeof(Point) );
+            this.lineColor = (Color)info.GetValue( "lineColor", typeof(Color) );
+        }
+
         public void GetObjectData( SerializationInfo info, StreamingContext context )
         {
             info.AddValue( "index", this.index );

@@ -138,6 +138,16 @@ namespace Galrano.Utils
         /// <summary>
         /// Unlike the other shapes, the line colour is not written.
         /// </summary>
+        /// <summary>
+        /// deserialisation of the values written by GetObjectData
+        /// </summary>
+        public Formular( SerializationInfo info, StreamingContext context ) : base( info, context )
+        {
+            this.width = info.GetInt32( "width" );
+            this.height = info.GetInt32( "height" );
+            this.srcPoint = (Point)info.GetValue( "srcPoint", typeof(Point) );
+        }
+
         public void GetObjectData( SerializationInfo info, StreamingContext context )
         {
             info.AddValue( "index", this.index );

@@ -30,6 +30,47 @@ namespace Galrano.Utils
         private int count;
         #endregion
 
+        #region コンストラクタ
+        /// <summary>
+        /// An empty group on the label; AddShape fills it.
+        /// </summary>
+        public GroupShape( ILabel label )
+        {
+            this.label = label;
+            this.shapes = new ArrayList();
+        }
+
+        /// <summary>
+        /// A copy with copies of the other's members.
+        /// </summary>
+        public GroupShape( ILabel label, GroupShape groupShape ) : this( label )
+        {
+            foreach( IShape shape in groupShape.shapes )
+            {
+                this.AddShape( (Shape)shape.Clone() );
+            }
+            this.mode = groupShape.mode;
+            this.angle = groupShape.angle;
+            this.isReadOnly = groupShape.isReadOnly;
+            this.lineColor = groupShape.lineColor;
+        }
+
+        /// <summary>
+        /// A read-only group for viewing the given shapes together (a label's visible shapes);
+        /// the shapes stay where they are.
+        /// </summary>
+        public GroupShape( ILabel label, ArrayList shapes ) : this( label )
+        {
+            foreach( IShape shape in shapes )
+            {
+                this.shapes.Add( shape );
+                this.SetBoundingRect( shape );
+            }
+            this.count = this.shapes.Count;
+            this.isReadOnly = true;
+        }
+        #endregion
+
         #region プロパティ
         public int Count
         {
@@ -39,8 +80,7 @@ namespace Galrano.Utils
 
         public object GetCopy()
         {
-            // The constructor taking a group is not in this file, so whether it duplicates the
-            // children is decided there.
+            // The copy constructor duplicates the members.
             GroupShape groupShape = new GroupShape( this.label, this );
             return groupShape;
         }
@@ -175,6 +215,27 @@ namespace Galrano.Utils
         {
             return "GroupShape";
         }
+
+        /// <summary>
+
+        /// deserialisation of the values written by GetObjectData
+
+        /// </summary>
+
+        public GroupShape( SerializationInfo info, StreamingContext context ) : base( info, context )
+
+        {
+
+            this.boundRect = (Rectangle)info.GetValue( "boundRect", typeof(Rectangle) );
+
+            this.shapes = (ArrayList)info.GetValue( "shapes", typeof(ArrayList) );
+
+            this.count = info.GetInt32( "count" );
+
+            this.lineColor = (Color)info.GetValue( "lineColor", typeof(Color) );
+
+        }
+
 
         public void GetObjectData( SerializationInfo info, StreamingContext context )
         {

@@ -19,6 +19,17 @@ namespace Galrano.Utils
         private Rectangle clRect;
 		private bool bLandscape;
 
+		/// <summary>
+		/// A4 portrait (tenths of a millimetre, as MyPageSetup sets it) without margins.
+		/// </summary>
+		public PageFormat()
+		{
+			paperName = "A4";
+			pageWidth = 2100;
+			pageHeight = 2970;
+			pageBorder = new PageBorder(0, 0, 0, 0);
+		}
+
 		public string PaperName
 		{
 			get
@@ -161,6 +172,20 @@ namespace Galrano.Utils
 			info.AddValue("rect", rect);
 			info.AddValue("clRect", clRect);
 			info.AddValue("bLandscape", bLandscape);
+		}
+
+		/// <summary>
+		/// deserialisation
+		/// </summary>
+		public PageFormat(SerializationInfo info, StreamingContext context)
+		{
+			paperName = info.GetString("paperName");
+			pageWidth = info.GetInt32("pageWidth");
+			pageHeight = info.GetInt32("pageHeight");
+			pageBorder = (IPageBorder)info.GetValue("pageBorder", typeof(IPageBorder));
+			rect = (Rectangle)info.GetValue("rect", typeof(Rectangle));
+			clRect = (Rectangle)info.GetValue("clRect", typeof(Rectangle));
+			bLandscape = info.GetBoolean("bLandscape");
 		}
 		#endregion
 	}

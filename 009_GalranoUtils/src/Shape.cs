@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Collections;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters;
 using Galrano.GraphicTools;
 using Galrano.Interfaces;
@@ -141,6 +142,19 @@ namespace Galrano.Utils
 			this.Mode = "+";
 		}
         
+        /// <summary>
+        /// deserialisation of the values that every shape writes in GetObjectData
+        /// </summary>
+        protected Shape( SerializationInfo info, StreamingContext context )
+        {
+            this.index = info.GetInt32( "index" );
+            this.label = (ILabel)info.GetValue( "label", typeof(ILabel) );
+            this.mode = info.GetString( "mode" );
+            this.angle = info.GetSingle( "angle" );
+            this.isReadOnly = info.GetBoolean( "isReadOnly" );
+            this.position = info.GetInt32( "position" );
+        }
+
         // 形の種類を返す
         public virtual string GetShapeType()
         {

@@ -13,7 +13,7 @@ namespace Galrano.Utils
         /// </summary>
         protected const int CATCH_RECT_WIDENING = 8;
         private const int frameSpacing = 8;
-        protected Galrano.GraphicTools.DrawingTools drawTools = null;
+        protected Galrano.GraphicTools.DrawingTools drawTools = Galrano.GraphicTools.DrawingTools.Instance();
 
         protected double penWidthMM = 0;
         private System.Drawing.Rectangle boundRect;

@@ -885,7 +885,7 @@ namespace Galrano.Utils
 			}
 		}
 
-		private Point GetCenterPt(Rectangle rect)
+		internal static Point GetCenterPt(Rectangle rect)
 		{
 			int x = rect.Left + rect.Width / 2;
 			int y = rect.Top + rect.Height / 2;

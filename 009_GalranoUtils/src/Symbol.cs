@@ -188,6 +188,29 @@ namespace Galrano.Utils
             return "Symbol";
         }
 
+        /// <summary>
+
+        /// deserialisation of the values written by GetObjectData
+
+        /// </summary>
+
+        public Symbol( SerializationInfo info, StreamingContext context ) : base( info, context )
+
+        {
+
+            this.isInTextField = info.GetBoolean( "isInTextField" );
+
+            this.width = info.GetInt32( "width" );
+
+            this.height = info.GetInt32( "height" );
+
+            this.img = (Image)info.GetValue( "img", typeof(Image) );
+
+            this.srcPoint = (Point)info.GetValue( "srcPoint", typeof(Point) );
+
+        }
+
+
         public void GetObjectData( SerializationInfo info, StreamingContext context )
         {
             info.AddValue( "index", this.index );

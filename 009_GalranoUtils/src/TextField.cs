@@ -238,6 +238,33 @@ namespace Galrano.Utils
                 Logger.Instance().Log( Logger.Severity.Debug, string.Format( "symbol: {0}, hashCode: {1}", s, s.GetHashCode().ToString() ) ); 
         }
 
+        /// <summary>
+
+        /// deserialisation of the values written by GetObjectData
+
+        /// </summary>
+
+        public TextField( SerializationInfo info, StreamingContext context ) : base( info, context )
+
+        {
+
+            this.isInTextField = info.GetBoolean( "isInTextField" );
+
+            this.width = info.GetInt32( "width" );
+
+            this.height = info.GetInt32( "height" );
+
+            this.srcPoint = (Point)info.GetValue( "srcPoint", typeof(Point) );
+
+            this.text = info.GetString( "text" );
+
+            this.fontMgr = (FontManager)info.GetValue( "fontMgr", typeof(FontManager) );
+
+            this.symbols = (ArrayList)info.GetValue( "symbols", typeof(ArrayList) );
+
+        }
+
+
         public void GetObjectData( SerializationInfo info, StreamingContext context )
         {
             info.AddValue( "index", this.index );
