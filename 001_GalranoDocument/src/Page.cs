@@ -277,10 +277,10 @@ namespace Galrano.Document
 			newPage.doc = doc;
 			ILabel newLabel;
 
-			foreach( ILabel label in labels)
+			foreach( ILabel oldLabel in labels)
 			{
-				newLabel = (ILabel)label.Clone();
-				table.Add( label, newLabel);
+				newLabel = (ILabel)oldLabel.Clone();
+				table.Add( oldLabel, newLabel);
 				newPage.labels.Add( newLabel);
 			}
 

@@ -33,6 +33,34 @@ namespace Galrano.Model
 
 		#endregion
 
+		#region constructors
+
+		public Label(string name, string comment, Color backColor)
+		{
+			this.name = name;
+			this.comment = comment;
+			this.backColor = backColor;
+		}
+
+		/// <summary>
+		/// deserialisation of the values written by GetObjectData
+		/// </summary>
+		public Label(SerializationInfo info, StreamingContext context)
+		{
+			name = info.GetString("name");
+			comment = info.GetString("comment");
+			moSettings = (Hashtable)info.GetValue("moSettings", typeof(Hashtable));
+			shapes = (ArrayList)info.GetValue("shapes", typeof(ArrayList));
+			product = (IProduct)info.GetValue("product", typeof(IProduct));
+			backColor = (Color)info.GetValue("backColor", typeof(Color));
+			offset = (Point)info.GetValue("offset", typeof(Point));
+			width = info.GetInt32("width");
+			height = info.GetInt32("height");
+			position = (Point)info.GetValue("position", typeof(Point));
+		}
+
+		#endregion
+
 		#region properties
 
 		/// read/write reference of the product the label belongs to
