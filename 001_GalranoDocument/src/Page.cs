@@ -336,7 +336,7 @@ namespace Galrano.Document
 			try
 			{
 				// A missing field falls back to a default instead of failing the whole load.
-				this.doc = info.GetValue("doc", typeof(Galrano.Interfaces.IDocument)) as IDocument;
+				this.doc = info.GetValue("doc", typeof(object)) as IDocument;
 			}
 			catch
 			{

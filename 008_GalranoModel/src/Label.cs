@@ -51,7 +51,7 @@ namespace Galrano.Model
 			comment = info.GetString("comment");
 			moSettings = (Hashtable)info.GetValue("moSettings", typeof(Hashtable));
 			shapes = (ArrayList)info.GetValue("shapes", typeof(ArrayList));
-			product = (IProduct)info.GetValue("product", typeof(IProduct));
+			product = (IProduct)info.GetValue("product", typeof(object));
 			backColor = (Color)info.GetValue("backColor", typeof(Color));
 			offset = (Point)info.GetValue("offset", typeof(Point));
 			width = info.GetInt32("width");

@@ -251,7 +251,7 @@ namespace Galrano.Model
 
 			// A missing parent is replaced by a new, empty product line that does not list this
 			// product.
-			try{this.productLine = info.GetValue("productLine", typeof(IProductLine)) as IProductLine;
+			try{this.productLine = info.GetValue("productLine", typeof(object)) as IProductLine;
 			}catch{
 				this.productLine = new ProductLine("", "", null);
 				Logger.Instance().Log(Logger.Severity.WARNING,

@@ -261,7 +261,7 @@ namespace Galrano.Model
 
 			// A missing parent is replaced by a new, empty business unit that does not list this
 			// line.
-			try{this.businessUnit = info.GetValue("businessUnit", typeof(IBusinessUnit)) as IBusinessUnit;
+			try{this.businessUnit = info.GetValue("businessUnit", typeof(object)) as IBusinessUnit;
 			}catch{
 				this.businessUnit = new BusinessUnit("", "", null);
 				Logger.Instance().Log(Logger.Severity.WARNING,

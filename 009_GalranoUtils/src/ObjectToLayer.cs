@@ -78,7 +78,7 @@ namespace Galrano.Utils
 			}
 			try
 			{
-				layer = info.GetValue("layer", typeof(ILayer))as ILayer;
+				layer = info.GetValue("layer", typeof(object))as ILayer;
 			}
 			catch
 			{
