@@ -14,8 +14,6 @@ using Galrano.Document;
 namespace Galrano.UI_Label
 {
 	#region Delegates and Events
-	public delegate void PageSelectionChange(System.Collections.ArrayList pages);
-	
 	public sealed class PageSelectionChangedEvent
 	{
 		private event PageSelectionChange OnPageSelectionChanged;
@@ -51,8 +49,6 @@ namespace Galrano.UI_Label
 		}
 	}
 	
-	public delegate void TabSelectionChange();
-
 	public class TabSelectionChangedEvent
 	{
 		private event TabSelectionChange OnTabSelectionChanged;
@@ -71,8 +67,6 @@ namespace Galrano.UI_Label
 		}
 	}
 
-	public delegate void SelectionChange();
-
 	#endregion Delegates and Events
 
 	public class MouseHandling
@@ -87,7 +81,7 @@ namespace Galrano.UI_Label
 		private System.Collections.ArrayList selectedLabels;
 		private IShape catchedShape;
 		private ILabel catchedLabel;
-		public  MouseMode mode = MouseMode.MM_SELECTOR;
+		public  MouseMode mode = MouseMode.Catch;
 		public  Point basePoint = new Point();
 		public  Point basePointPixel = new Point();
 
@@ -99,12 +93,21 @@ namespace Galrano.UI_Label
 
 		private Workbench workbench;
 		private UIToolBox uiTools;
-		private Point basePt;
 		private IDocument doc;
 		private Graphics g;
 		private ILabel foundLabel;
 		private IShape foundShape;
 		private IShape newShape;
+
+		public MouseHandling()
+		{
+			selectedShapes = new ArrayList();
+			selectedLabels = new ArrayList();
+			drawTools = DrawingTools.Instance();
+			shapeTools = ShapeToolBox.Instance();
+			uiTools = UIToolBox.Instance();
+			modelTools = uiTools.GetModelManager().GetModelTools();
+		}
 
 		#region Setter
 		public void SetWorkbench(Galrano.UI_Utils.Controls.Workbench workbench)
@@ -290,6 +293,22 @@ namespace Galrano.UI_Label
 				}
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// Rubber band from the press point (basePointPixel) to pt, both in workbench pixels; it is
+		/// kept in screen coordinates, as CatchInsideRect reads it.
+		/// </summary>
+		public void RectangleCatch(Point pt)
+		{
+			ControlPaint.DrawReversibleFrame(catchRect, Color.Black, FrameStyle.Dashed);
+			catchRect = drawTools.GetDrawingRect(workbench.PointToScreen(basePointPixel), workbench.PointToScreen(pt));
+			ControlPaint.DrawReversibleFrame(catchRect, Color.Black, FrameStyle.Dashed);
+		}
+
+		public void ClearCatchRect()
+		{
+			catchRect = new Rectangle();
 		}
 
 		public void CatchInsideRect()
@@ -512,12 +531,12 @@ namespace Galrano.UI_Label
 				if(pt.Y < 0)
 					pt.Y = 0;
 
-				int dx = pt.X - basePt.X;
-				int dy = pt.Y - basePt.Y;
+				int dx = pt.X - basePoint.X;
+				int dy = pt.Y - basePoint.Y;
 				
-				// basePt advances even when a move is refused, so a blocked step is not made up
+				// basePoint advances even when a move is refused, so a blocked step is not made up
 				// later.
-				basePt = pt;
+				basePoint = pt;
 
 				MoveSelection(dx, dy, pageSize);
 			}
@@ -711,7 +730,7 @@ namespace Galrano.UI_Label
 		{
 			IShape s;
 			ISizer sizer;
-			// Only a single selected, editable shape can be resized, and basePt moves only when a
+			// Only a single selected, editable shape can be resized, and basePoint moves only when a
 			// sizer did the resize.
 			if(selectedShapes.Count == 1)
 			{
@@ -721,9 +740,9 @@ namespace Galrano.UI_Label
 					sizer = shapeTools.GetSizer(s);
 					if(sizer != null)
 					{
-						sizer.Resize(s, pt, basePt, sizerType);
+						sizer.Resize(s, pt, basePoint, sizerType);
 						workbench.Invalidate();
-						basePt = pt;
+						basePoint = pt;
 					}
 				}
 			}
@@ -732,7 +751,7 @@ namespace Galrano.UI_Label
 
 		public void SaveBasePt(Point pt)
 		{
-			basePt = pt;
+			basePoint = pt;
 		}
 
 		#region Clear selections

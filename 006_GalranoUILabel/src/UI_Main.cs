@@ -2885,6 +2885,42 @@ namespace Galrano.UI_Label
             }
         }
         
+        /// <summary>
+        /// A press starts what OnMouseMove carries on and OnMouseUp ends: panning in hand mode,
+        /// else a resize by the handle under the cursor, a move of what was hit or a rubber band.
+        /// A right press selects what lies under the cursor for the context menu.
+        /// </summary>
+        private void OnMouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+        {
+            Point point = workbench.GetPoint_mm(new Point(e.X, e.Y));
+            mouseHandling.basePointPixel = new Point(e.X, e.Y);
+            mouseHandling.SaveBasePt(point);
+            this.workbench.Focus();
+            if(workbench.BHandMode)
+            {
+                return;
+            }
+            if(e.Button == MouseButtons.Left && null != GetResizableShape(point))
+            {
+                mouseHandling.mode = MouseMode.Resize;
+                return;
+            }
+            if(!mouseHandling.CatchShape(point))
+            {
+                mouseHandling.CatchLabel(point);
+            }
+            bool bHit = mouseHandling.SelectShape();
+            if(!bHit)
+            {
+                mouseHandling.SelectLabel();
+                bHit = null != mouseHandling.GetCatchedLabel();
+            }
+            if(e.Button == MouseButtons.Left)
+            {
+                mouseHandling.mode = bHit ? MouseMode.Move : MouseMode.CatchRect;
+            }
+        }
+
         private void OnMouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {			
 			Point point = workbench.GetPoint_mm(new Point(e.X, e.Y));
@@ -4195,6 +4231,36 @@ namespace Galrano.UI_Label
             }
         }
 
+		/// <summary>
+		/// A label dragged from a catalogue tab or a symbol dragged from the symbol bar is added
+		/// and selected when the drag enters the page; OnDragOver then moves it under the cursor.
+		/// </summary>
+		private void workbench_OnDragEnter(object sender, System.Windows.Forms.DragEventArgs e)
+		{
+			object data = e.Data.GetData(e.Data.GetFormats()[0]);
+			mouseHandling.ClearAll();
+			if(data is ILabel)
+			{
+				ILabel label = AddLabel((ILabel)data, false);
+				if(null == label)
+				{
+					return;
+				}
+				mouseHandling.SelectLabel(label);
+				mouseHandling.SaveBasePt(label.GetBoundingRect().Location);
+			}
+			else if(data is IShape)
+			{
+				AddCustomObject((IShape)data);
+				mouseHandling.SaveBasePt(((IShape)data).GetBoundingRect().Location);
+			}
+			else
+			{
+				return;
+			}
+			e.Effect = DragDropEffects.Copy;
+		}
+
 		private void workbench_OnDragOver(object sender, System.Windows.Forms.DragEventArgs e)
 		{			
 			Point scrollPos = workbench.PointToClient(new Point(e.X, e.Y));
@@ -4212,8 +4278,7 @@ namespace Galrano.UI_Label
 			mouseHandling.mode = MouseMode.Move;
 			EndMoveSelection(point);
 			mouseHandling.mode = MouseMode.Catch;
-			Point clientPoint = new Point(e.X, e.Y);
-			Point theMousePos = workbench.GetPoint_mm(clientPoint);
+			Point theMousePos = workbench.GetPoint_mm(point);
 			mouseHandling.basePoint = theMousePos;
 		}
 

@@ -172,7 +172,7 @@ namespace Galrano.Utils
             this.height = info.GetInt32( "height" );
             this.srcPoint = (Point)info.GetValue( "srcPoint", typeof(Point) );
             this.text = info.GetString( "text" );
-            this.fontMgr = (FontManager)info.GetValue( "fontMgr", typeof(FontManager) );
+            this.fontMgr = (FontManager)info.GetValue( "fontMgr", typeof(object) );
         }
 
         public void GetObjectData( SerializationInfo info, StreamingContext context )

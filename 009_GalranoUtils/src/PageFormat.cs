@@ -182,7 +182,7 @@ namespace Galrano.Utils
 			paperName = info.GetString("paperName");
 			pageWidth = info.GetInt32("pageWidth");
 			pageHeight = info.GetInt32("pageHeight");
-			pageBorder = (IPageBorder)info.GetValue("pageBorder", typeof(IPageBorder));
+			pageBorder = (IPageBorder)info.GetValue("pageBorder", typeof(object));
 			rect = (Rectangle)info.GetValue("rect", typeof(Rectangle));
 			clRect = (Rectangle)info.GetValue("clRect", typeof(Rectangle));
 			bLandscape = info.GetBoolean("bLandscape");

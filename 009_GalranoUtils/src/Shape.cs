@@ -148,7 +148,7 @@ namespace Galrano.Utils
         protected Shape( SerializationInfo info, StreamingContext context )
         {
             this.index = info.GetInt32( "index" );
-            this.label = (ILabel)info.GetValue( "label", typeof(ILabel) );
+            this.label = (ILabel)info.GetValue( "label", typeof(object) );
             this.mode = info.GetString( "mode" );
             this.angle = info.GetSingle( "angle" );
             this.isReadOnly = info.GetBoolean( "isReadOnly" );

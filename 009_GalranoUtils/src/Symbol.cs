@@ -204,7 +204,7 @@ namespace Galrano.Utils
 
             this.height = info.GetInt32( "height" );
 
-            this.img = (Image)info.GetValue( "img", typeof(Image) );
+            this.img = (Image)info.GetValue( "img", typeof(object) );
 
             this.srcPoint = (Point)info.GetValue( "srcPoint", typeof(Point) );
 

@@ -258,7 +258,7 @@ namespace Galrano.Utils
 
             this.text = info.GetString( "text" );
 
-            this.fontMgr = (FontManager)info.GetValue( "fontMgr", typeof(FontManager) );
+            this.fontMgr = (FontManager)info.GetValue( "fontMgr", typeof(object) );
 
             this.symbols = (ArrayList)info.GetValue( "symbols", typeof(ArrayList) );
 

@@ -71,7 +71,7 @@ namespace Galrano.UI_Label.Controls {
 
     private void InitEvents() {
       if (null != this.configuration) {
-        this.configuration.RegisterEventHandler(this.OnLanguageChanged);
+        this.configuration.RegisterEventHandler(new LanguageChange(this.OnLanguageChanged));
       }
     }
 

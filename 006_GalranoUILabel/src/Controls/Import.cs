@@ -128,7 +128,7 @@ namespace Galrano.UI_Label.Controls
 		private void button1_Click(object sender, System.EventArgs e)
 		{
 			string lastDir = Label_Utils.LabelSettings.Instance().LastOpenedDir;
-			Utils.SelectFile s = new Utils.SelectFile(lastDir, false);
+			Galrano.Utils.SelectFile s = new Galrano.Utils.SelectFile(lastDir, false);
 			ArrayList filenames = s.SearchFile(out lastDir, "CSV (Comma Separated Values)|*.csv");
 			
 			// Only a single selected file is taken; no selection or several files leave the path

@@ -22,7 +22,7 @@ namespace Galrano.UI_Label.Controls {
 		protected static ShapePropertiesChangedEvent shapePropertiesChangedEvent = new ShapePropertiesChangedEvent();
 		//-----------------------------------
 		private  ArrayList labels = new ArrayList();
-		private Utils.UnitManager units = Utils.UnitManager.Instance();
+		private Galrano.Utils.UnitManager units = Galrano.Utils.UnitManager.Instance();
 		#endregion
 
 		#region Komponenten

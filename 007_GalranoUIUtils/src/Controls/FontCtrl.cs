@@ -414,6 +414,19 @@ namespace Galrano.UI_Utils.Controls
 			return fontMgr;
 		}
 
+		/// <summary>
+		/// Shows the values of the given manager, which later changes are written to.
+		/// </summary>
+		public void SetFontManager(IFontManager fontMgr)
+		{
+			this.fontMgr = fontMgr;
+			SelectFont(fontMgr.FontName);
+			SetFontSize(fontMgr.FontSize);
+			SetFontStyle(fontMgr.GetFont());
+			SetAlignment(fontMgr);
+			SetTextColor(fontMgr.FontColor);
+		}
+
     #region Events
 
 		private void InitEvents()

@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Galrano.AppManager;
+using Galrano.Document;
+using Galrano.Label_Utils;
+using Galrano.UI_Label;
+using Galrano.Utils;
+using Xunit;
+
+// Windows Forms under Mono must not be used from two threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Galrano.Tests
+{
+	/// <summary>
+	/// Starts the program once, as MainLabel does (AppManagerLabel.Init and Run) and as a new user
+	/// (no settings file), on a thread of its own; tests act on its main window through OnUI. It
+	/// ends through File > Exit, which must leave the settings for the next start.
+	/// </summary>
+	public class ProgramFixture : IDisposable
+	{
+		public static readonly string SettingsFile = Path.Combine(Application.StartupPath, "settings_Label.xml");
+		public UI_Main Main;
+		private readonly Thread thread;
+
+		public ProgramFixture()
+		{
+			File.Delete(SettingsFile);
+			LabelSettings.Instance().Language = null;
+			ManualResetEvent shown = new ManualResetEvent(false);
+			thread = new Thread(() =>
+			{
+				AppManagerLabel app = new AppManagerLabel();
+				app.Init();
+				Main = Get<UI_Main>(app, "ui_Main");
+				Main.Shown += delegate { shown.Set(); };
+				app.Run(new string[0]);
+			});
+			thread.Start();
+			Assert.True(shown.WaitOne(60000), "the main window did not open");
+		}
+
+		public void OnUI(Action action)
+		{
+			Main.Invoke(action);
+		}
+
+		/// <summary>
+		/// Calls a method of the target by name, picked by the types of the arguments.
+		/// </summary>
+		public static object Call(object target, string method, params object[] args)
+		{
+			Type[] types = Array.ConvertAll(args, a => a.GetType());
+			MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, types, null);
+			return m.Invoke(target, args);
+		}
+
+		public static T Get<T>(object target, string field)
+		{
+			return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		public void Dispose()
+		{
+			string language = LabelSettings.Instance().Language;
+			OnUI(() =>
+			{
+				DocumentManager.Instance().GetDocument().IsDirty = false;
+				Main.mi_Exit_Click(null, EventArgs.Empty);
+			});
+			Assert.True(thread.Join(30000), "the program did not end");
+			LabelSettings saved = (LabelSettings)new MyXmlReader(SettingsFile).ReadDataRoot();
+			Assert.Equal(language, saved.Language);
+		}
+	}
+
+	[CollectionDefinition("Program")]
+	public class ProgramCollection : ICollectionFixture<ProgramFixture>
+	{
+	}
+}
