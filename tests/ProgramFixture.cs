@@ -17,18 +17,27 @@ namespace Galrano.Tests
 {
 	/// <summary>
 	/// Starts the program once, as MainLabel does (AppManagerLabel.Init and Run) and as a new user
-	/// (no settings file), on a thread of its own; tests act on its main window through OnUI. It
-	/// ends through File > Exit, which must leave the settings for the next start.
+	/// (no settings file) with one catalogue in Data\, on a thread of its own; tests act on its
+	/// main window through OnUI. It ends through File > Exit, which must leave the settings for
+	/// the next start.
 	/// </summary>
 	public class ProgramFixture : IDisposable
 	{
 		public static readonly string SettingsFile = Path.Combine(Application.StartupPath, "settings_Label.xml");
+		public static readonly string DataDir = Path.Combine(Application.StartupPath, "Data");
+		public static readonly string Catalogue = Path.Combine(DataDir, "start.cfx");
 		public UI_Main Main;
 		private readonly Thread thread;
 
 		public ProgramFixture()
 		{
 			File.Delete(SettingsFile);
+			if (Directory.Exists(DataDir))
+			{
+				Directory.Delete(DataDir, true);
+			}
+			Directory.CreateDirectory(DataDir);
+			TestCatalogue.Write(Catalogue, "Gefahrstoffe", "Hazardous substances", 3);
 			LabelSettings.Instance().Language = null;
 			ManualResetEvent shown = new ManualResetEvent(false);
 			thread = new Thread(() =>

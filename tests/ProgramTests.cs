@@ -53,7 +53,7 @@ namespace Galrano.Tests
 				Assert.Equal("Hilfe", MenuItem(main, "mi_Help").Text);
 				Assert.Equal(28, ProgramFixture.Get<ToolBar>(main, "ignore_mainToolBar").Buttons.Count);
 				Assert.Equal("Symbolbibliothek", ProgramFixture.Get<Label>(main, "l_Library").Text);
-				Assert.Equal(1, DocumentManager.Instance().GetDocument().GetPages().Count);
+				Assert.Single(DocumentManager.Instance().GetDocument().GetPages());
 				Assert.Empty(DocumentManager.Instance().GetDocument().GetLabels());
 
 				SubItem(MenuItem(main, "mi_Language"), "english").PerformClick();

@@ -34,6 +34,8 @@ namespace Galrano.UI_Utils
 			// OwnerDraw makes Windows Forms call OnMeasureItem and OnDrawItem instead of using the
 			// default rendering.
 			this.OwnerDraw = true;
+			// Mono calls OnMeasureItem only for items with a MeasureItem handler.
+			this.MeasureItem += delegate { };
 			if (null != menuItems)
 			{ 
 				// Sub-items are copied recursively through Clone rather than shared, so every item
