@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -17,15 +19,16 @@ namespace Galrano.Tests
 {
 	/// <summary>
 	/// Starts the program once, as MainLabel does (AppManagerLabel.Init and Run) and as a new user
-	/// (no settings file) with one catalogue in Data\, on a thread of its own; tests act on its
-	/// main window through OnUI. It ends through File > Exit, which must leave the settings for
-	/// the next start.
+	/// (no settings file) with one catalogue in Data\ and a symbol for it in Symbols\, on a
+	/// thread of its own; tests act on its main window through OnUI. It ends through File > Exit,
+	/// which must leave the settings for the next start.
 	/// </summary>
 	public class ProgramFixture : IDisposable
 	{
 		public static readonly string SettingsFile = Path.Combine(Application.StartupPath, "settings_Label.xml");
 		public static readonly string DataDir = Path.Combine(Application.StartupPath, "Data");
 		public static readonly string Catalogue = Path.Combine(DataDir, "start.cfx");
+		public static readonly string SymbolDir = Path.Combine(Application.StartupPath, "Symbols");
 		public UI_Main Main;
 		private readonly Thread thread;
 
@@ -38,6 +41,14 @@ namespace Galrano.Tests
 			}
 			Directory.CreateDirectory(DataDir);
 			TestCatalogue.Write(Catalogue, "Gefahrstoffe", "Hazardous substances", 3);
+			if (Directory.Exists(SymbolDir))
+			{
+				Directory.Delete(SymbolDir, true);
+			}
+			string symbols = Directory.CreateDirectory(Path.Combine(SymbolDir, "Gefahrstoffe")).FullName;
+			new Bitmap(40, 20).Save(Path.Combine(symbols, "red.png"), ImageFormat.Png);
+			File.WriteAllText(Path.Combine(symbols, "tooltip.xml"),
+				"<Piktogramm><ToolTip id=\"red.png\"><Text xml:lang=\"deutsch\">Rot</Text><Text xml:lang=\"english\">Red</Text></ToolTip></Piktogramm>");
 			LabelSettings.Instance().Language = null;
 			ManualResetEvent shown = new ManualResetEvent(false);
 			thread = new Thread(() =>

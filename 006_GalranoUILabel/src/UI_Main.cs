@@ -155,8 +155,6 @@ namespace Galrano.UI_Label
             customProperties = new CustomProperties(this);            
             String symbolPath = String.Format("{0}\\{1}", LabelSettings.Instance().AppDataPath, Defines.symbolPath);
             FindAllSymbols(symbolPath);
-            symbolPath = String.Format("{0}\\{1}", LabelSettings.Instance().AppDataPath, Defines.symbolPath);
-            FindAllSymbols(symbolPath);
         }
 
 		protected override void Dispose(bool disposing)
@@ -2919,6 +2917,11 @@ namespace Galrano.UI_Label
             {
                 mouseHandling.mode = bHit ? MouseMode.Move : MouseMode.CatchRect;
             }
+            else if(e.Button == MouseButtons.Right)
+            {
+                // the selection events set the context menu that OnMouseUp shows
+                uiTools.FireEvents();
+            }
         }
 
         private void OnMouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -3131,7 +3134,7 @@ namespace Galrano.UI_Label
         {
             String path = "";
             SymbolInfo si = (SymbolInfo)button.Tag; 
-            int pos = si.Path.LastIndexOf("\\");
+            int pos = si.Path.LastIndexOfAny(new char[] {'\\', '/'});
             if (pos != -1)
             {
                 path = si.Path.Substring(0, pos);

@@ -37,12 +37,12 @@ namespace Galrano.UI_Utils
 		#endregion
 		#region private methods
 		/// <summary>
-		/// Returns the part after the last backslash, for example "a\\b\\c.sym" gives "c.sym". A
-		/// path with no backslash, or with forward slashes only, gives "".
+		/// Returns the part after the last backslash or slash, for example "a\\b\\c.sym" gives
+		/// "c.sym". A path with neither gives "".
 		/// </summary>
 		private string GetName()
 		{
-			int pos = path.LastIndexOf("\\");
+			int pos = path.LastIndexOfAny(new char[] {'\\', '/'});
 			if (-1 != pos)
 				return path.Substring(pos+1);
 			return "";

@@ -151,6 +151,7 @@ namespace Galrano.UI_Utils.Controls
 		public void SetPageFormat(IPageFormat pageFormat)
 		{
 			this.pageFormat = pageFormat;
+			InitPageRectangle();
 			SetScrollMinSize();
 		}
 
