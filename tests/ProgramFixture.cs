@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -9,9 +11,11 @@ using Galrano.Label_Utils;
 using Galrano.UI_Label;
 using Galrano.Utils;
 using Xunit;
+using Xunit.Abstractions;
 
 // Windows Forms under Mono must not be used from two threads at once.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("Galrano.Tests.ProgramLast", "Galrano.Tests")]
 
 namespace Galrano.Tests
 {
@@ -89,5 +93,18 @@ namespace Galrano.Tests
 	[CollectionDefinition("Program")]
 	public class ProgramCollection : ICollectionFixture<ProgramFixture>
 	{
+	}
+
+	/// <summary>
+	/// The running program shares the singletons (settings, tools) with the other tests, which
+	/// expect them as they are before a start; xunit's own order of collections varies from run
+	/// to run.
+	/// </summary>
+	public class ProgramLast : ITestCollectionOrderer
+	{
+		public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+		{
+			return testCollections.OrderBy(c => c.DisplayName == "Program" ? 1 : 0);
+		}
 	}
 }

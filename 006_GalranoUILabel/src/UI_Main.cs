@@ -1992,6 +1992,9 @@ namespace Galrano.UI_Label
             if (myTabCtrl.TabCount > 0)
             {
                 myTabCtrl.SelectedIndex = 0;
+                // Mono's tab control shows no page once the sort above has removed and added
+                // back the selected one, and index 0 may already be selected.
+                myTabCtrl.SelectedTab.Show();
                 myTabCtrl.FireEvent();
                 uiTools.GetModelManager().SetModel((IModel)myTabCtrl.TabPages[0].Tag);
             }
@@ -3551,7 +3554,9 @@ namespace Galrano.UI_Label
                 FileInfo sourceFileInfo = new FileInfo(file);
                 String destPath = String.Format("{0}\\{1}", LabelSettings.Instance().AppDataPath, Defines.dataPath);
                 fileManager.CreateDirectory(destPath);
-                String destFilePath = String.Format("{0}\\{1}", destPath, sourceFileInfo.Name);
+                // The full path takes the form the start-up search gives, so the catalogue keeps
+                // one name in the tabs, the View menu and the settings.
+                String destFilePath = Path.GetFullPath(String.Format("{0}\\{1}", destPath, sourceFileInfo.Name));
                 if (fileManager.CopyFile(file, destFilePath, CheckOverriding(destFilePath)) == true)
                 {
                     fileManager.AddCatalog(destFilePath);

@@ -242,7 +242,9 @@ namespace Galrano.Model
 					string.Format("Product: labels not found, initialising with empty list"));
 			}
 
-			try{this.img = info.GetValue("img", typeof(Image)) as Image;
+			// A picture shared with another object comes back as a back-reference, which Mono's
+			// SoapFormatter records as System.Object.
+			try{this.img = info.GetValue("img", typeof(object)) as Image;
 			}catch{
 				this.img = null;
 				Logger.Instance().Log(Logger.Severity.WARNING,

@@ -57,7 +57,8 @@ namespace Galrano.Utils
 							{
 								string zipEntryPath = compressionMgr.ExtractZipEntry(entry.Name, filename);
 								FileInfo fiEntry = new FileInfo(zipEntryPath);
-								string targetPath = string.Format("{0}\\{1}", appDataPath , fiEntry.Name);
+								// in the form SearchFiles gives, which finds this file at the next start
+								string targetPath = Path.GetFullPath(string.Format("{0}\\{1}", appDataPath , fiEntry.Name));
 								if(true == CopyFile(zipEntryPath, targetPath, true))
 								{
 									// load catalog into memory
