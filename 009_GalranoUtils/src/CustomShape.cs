@@ -193,25 +193,15 @@ namespace Galrano.Utils
         }
 
         /// <summary>
-
         /// deserialisation of the values written by GetObjectData
-
         /// </summary>
-
         public CustomShape( SerializationInfo info, StreamingContext context ) : base( info, context )
-
         {
-
             this.boundRect = (Rectangle)info.GetValue( "boundRect", typeof(Rectangle) );
-
             this.shapes = (ArrayList)info.GetValue( "shapes", typeof(ArrayList) );
-
             this.count = info.GetInt32( "count" );
-
             this.lineColor = (Color)info.GetValue( "lineColor", typeof(Color) );
-
         }
-
 
         public void GetObjectData( SerializationInfo info, StreamingContext context )
         {

@@ -130,25 +130,15 @@ namespace Galrano.Utils
         }
 
         /// <summary>
-
         /// deserialisation of the values written by GetObjectData
-
         /// </summary>
-
         public Rect( SerializationInfo info, StreamingContext context ) : base( info, context )
-
         {
-
             this.width = info.GetInt32( "width" );
-
             this.height = info.GetInt32( "height" );
-
             this.srcPoint = (Point)info.GetValue( "srcPoint", typeof(Point) );
-
             this.lineColor = (Color)info.GetValue( "lineColor", typeof(Color) );
-
         }
-
 
         public void GetObjectData( SerializationInfo info, StreamingContext context )
         {

@@ -189,27 +189,16 @@ namespace Galrano.Utils
         }
 
         /// <summary>
-
         /// deserialisation of the values written by GetObjectData
-
         /// </summary>
-
         public Symbol( SerializationInfo info, StreamingContext context ) : base( info, context )
-
         {
-
             this.isInTextField = info.GetBoolean( "isInTextField" );
-
             this.width = info.GetInt32( "width" );
-
             this.height = info.GetInt32( "height" );
-
             this.img = (Image)info.GetValue( "img", typeof(object) );
-
             this.srcPoint = (Point)info.GetValue( "srcPoint", typeof(Point) );
-
         }
-
 
         public void GetObjectData( SerializationInfo info, StreamingContext context )
         {

@@ -239,31 +239,18 @@ namespace Galrano.Utils
         }
 
         /// <summary>
-
         /// deserialisation of the values written by GetObjectData
-
         /// </summary>
-
         public TextField( SerializationInfo info, StreamingContext context ) : base( info, context )
-
         {
-
             this.isInTextField = info.GetBoolean( "isInTextField" );
-
             this.width = info.GetInt32( "width" );
-
             this.height = info.GetInt32( "height" );
-
             this.srcPoint = (Point)info.GetValue( "srcPoint", typeof(Point) );
-
             this.text = info.GetString( "text" );
-
             this.fontMgr = (FontManager)info.GetValue( "fontMgr", typeof(object) );
-
             this.symbols = (ArrayList)info.GetValue( "symbols", typeof(ArrayList) );
-
         }
-
 
         public void GetObjectData( SerializationInfo info, StreamingContext context )
         {
