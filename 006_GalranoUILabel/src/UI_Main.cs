@@ -2244,7 +2244,7 @@ namespace Galrano.UI_Label
                 }
                 if(e.KeyCode == Keys.N)
                 {                    
-                    CreateNewDocument();
+                    mi_New_Click(sender, e);
                 }
                 if(e.KeyCode == Keys.P)
                 {
@@ -3474,6 +3474,7 @@ namespace Galrano.UI_Label
                         // Loading counts as a change through the event handlers, so the dirty
                         // state is reset afterwards.
                         docManager.SetDirty(false);
+                        SetCaptionModified(false);
 					}
 					else
 					{
@@ -3742,7 +3743,11 @@ namespace Galrano.UI_Label
         public void mi_New_Click(object sender, System.EventArgs e)
         {
             CloseFile();
-            this.CreateNewDocument();
+            // A cancelled question about unsaved changes leaves the document open.
+            if(null == curFileName)
+            {
+                this.CreateNewDocument();
+            }
         }
 
         public void mi_Open_Click(object sender, System.EventArgs e)
@@ -4072,7 +4077,7 @@ namespace Galrano.UI_Label
                 if(page != null)
                 {
                     this.SaveForUndo();
-                    positioner.AutoLayout(page.GetLabels(), page, this.workbench.GetPageFormat().PageBorder);
+                    positioner.AutoLayout(new ArrayList(page.GetLabels()), page, this.workbench.GetPageFormat().PageBorder);
                     uiTools.FireEvents(); 
                 }
             }

@@ -124,9 +124,8 @@ namespace Galrano.UI_Label.Controls
                         page = pageInfo.Substring(0, index);
                     }
                     int pageNo = Convert.ToInt32(page);
-                    // The typed number is passed to GetPage unchanged, while ShowPageInfo shows
-                    // GetCurrentPagePos()+1, so what the user sees is one-based.
-                    doc.SetCurrentPage(doc.GetPage(pageNo));
+                    // The typed number is one-based, as ShowPageInfo shows it.
+                    doc.SetCurrentPage(doc.GetPage(pageNo - 1));
                 }
             }
             catch {}

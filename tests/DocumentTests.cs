@@ -1,0 +1,371 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Galrano.Document;
+using Galrano.Interfaces;
+using Galrano.Label_Utils;
+using Galrano.UI_Label;
+using Galrano.UI_Label.Controls;
+using Galrano.UI_Utils;
+using Galrano.UI_Utils.Controls;
+using Galrano.Utils;
+using Xunit;
+
+namespace Galrano.Tests
+{
+	/// <summary>
+	/// Documents, pages and undo through UI_Main's menu and toolbar handlers.
+	/// </summary>
+	[Collection("Program")]
+	public class DocumentTests
+	{
+		private readonly ProgramFixture program;
+		private UI_Main main;
+		private Workbench workbench;
+		private MouseHandling mouse;
+		private int asked;
+
+		public DocumentTests(ProgramFixture program)
+		{
+			this.program = program;
+			main = program.Main;
+			workbench = ProgramFixture.Get<Workbench>(main, "workbench");
+			mouse = ProgramFixture.Get<MouseHandling>(main, "mouseHandling");
+		}
+
+		private static IDocument Doc
+		{
+			get { return DocumentManager.Instance().GetDocument(); }
+		}
+
+		private ILabel Template
+		{
+			get
+			{
+				IProductLine line = (IProductLine)UIToolBox.Instance().GetModel().GetBusinessUnit().GetProductLines()[0];
+				return (ILabel)((IProduct)line.GetProducts()[0]).GetLabels()[0];
+			}
+		}
+
+		private ArrayList NewDocumentWithLabels(int count)
+		{
+			main.CreateNewDocument();
+			ArrayList labels = new ArrayList();
+			for (int i = 0; i < count; i++)
+			{
+				labels.Add(main.AddLabel(Template, false));
+			}
+			return labels;
+		}
+
+		/// <summary>
+		/// Answers the message box that the next call shows.
+		/// </summary>
+		private void Answer(DialogResult answer)
+		{
+			main.BeginInvoke(new MethodInvoker(() =>
+			{
+				foreach (Form form in new ArrayList(Application.OpenForms))
+				{
+					if (form.Modal)
+					{
+						asked++;
+						form.DialogResult = answer;
+					}
+				}
+			}));
+		}
+
+		/// <summary>
+		/// Once Mono's file dialog is up, types the file into it and accepts it.
+		/// </summary>
+		private void ChooseInFileDialog(string file)
+		{
+			main.BeginInvoke(new MethodInvoker(() =>
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					foreach (Control control in form.Controls)
+					{
+						if (control is ComboBox && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown && form.Visible && form != main)
+						{
+							control.Text = file;
+							((Button)form.AcceptButton).PerformClick();
+							return;
+						}
+					}
+				}
+				ChooseInFileDialog(file);
+			}));
+		}
+
+		private void ToolBar(string button)
+		{
+			ToolBar bar = ProgramFixture.Get<ToolBar>(main, "ignore_mainToolBar");
+			ProgramFixture.Call(main, "mainToolBarClick", bar, new ToolBarButtonClickEventArgs(ProgramFixture.Get<ToolBarButton>(main, button)));
+		}
+
+		private void Key(Keys key)
+		{
+			ProgramFixture.Call(main, "OnKeyDownWorkbench", workbench, new KeyEventArgs(key));
+		}
+
+		private MenuItem Menu(string key)
+		{
+			return ProgramFixture.Get<MainMenuController>(main, "menuCtrl").FindMenuItem(key);
+		}
+
+		private static string Text(IShape field)
+		{
+			return DocumentManager.Instance().GetDocumentAccessor(field).GetText();
+		}
+
+		[Fact]
+		public void NewAsksAboutChangesAndGivesAnEmptyPage()
+		{
+			program.OnUI(() =>
+			{
+				NewDocumentWithLabels(1);
+				Assert.EndsWith("*", main.Text);
+				Answer(DialogResult.Cancel);
+				main.mi_New_Click(null, EventArgs.Empty);
+				Assert.Equal(1, asked);
+				Assert.Single(Doc.GetLabels());
+
+				Answer(DialogResult.No);
+				ToolBar("tt_btNew");
+				Assert.Equal(2, asked);
+				Assert.Equal(1, Doc.GetPageCount());
+				Assert.Empty(Doc.GetLabels());
+				Assert.EndsWith("<<new>>", main.Text);
+			});
+		}
+
+		[Fact]
+		public void SavedDocumentOpensAgainFromMenuRecentFilesAndCommandLine()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "issue7-doc.lfx");
+			File.Delete(file);
+			program.OnUI(() =>
+			{
+				ILabel label = (ILabel)NewDocumentWithLabels(1)[0];
+				IShape field = (IShape)label.GetShapes(false, false)[1];
+				DocumentManager.Instance().GetDocumentAccessor(field).SetText("Hallo");
+				main.OnAddPage(null, EventArgs.Empty);
+				main.AddLabel(Template, false);
+				ChooseInFileDialog(file);
+				main.mi_SaveAs_Click(null, EventArgs.Empty);
+				Assert.True(File.Exists(file));
+				Assert.EndsWith("<<" + file + ">>", main.Text);
+				MenuItem recent = Menu("mi_RecentFiles").MenuItems[0];
+				Assert.Equal(file, recent.Text);
+
+				Action reopened = () =>
+				{
+					Assert.Equal(2, Doc.GetPageCount());
+					Assert.Equal(2, Doc.GetLabels().Count);
+					ILabel first = (ILabel)Doc.GetPage(0).GetLabels()[0];
+					Assert.Equal(label.GetShapes(false, false).Count, first.GetShapes(false, false).Count);
+					Assert.Equal("Hallo", Text((IShape)first.GetShapes(false, false)[1]));
+					Assert.EndsWith("<<" + file + ">>", main.Text);
+				};
+				main.mi_New_Click(null, EventArgs.Empty);
+				main.RecentFile_Click(recent, EventArgs.Empty);
+				reopened();
+				main.mi_New_Click(null, EventArgs.Empty);
+				ChooseInFileDialog(file);
+				main.mi_Open_Click(null, EventArgs.Empty);
+				reopened();
+				main.mi_New_Click(null, EventArgs.Empty);
+				main.SetStartUpFile(file);
+				main.LoadData();
+				main.SetStartUpFile(null);
+				reopened();
+			});
+		}
+
+		[Fact]
+		public void AFileThatIsNoDocumentShowsTheErrorAndIsNotListed()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "issue7-no.lfx");
+			File.WriteAllText(file, "no document");
+			program.OnUI(() =>
+			{
+				NewDocumentWithLabels(1);
+				Doc.IsDirty = false;
+				int recent = LabelSettings.Instance().GetFiles().Count;
+				Answer(DialogResult.OK);
+				Assert.False(main.OpenFile(file));
+				Assert.Equal(1, asked);
+				Assert.DoesNotContain(file, main.Text);
+				Assert.Equal(recent, LabelSettings.Instance().GetFiles().Count);
+				Assert.False(LabelSettings.Instance().GetFiles().Contains(file));
+				main.mi_New_Click(null, EventArgs.Empty);
+			});
+		}
+
+		[Fact]
+		public void CloseHidesThePanelsAndDisablesPrintAndPages()
+		{
+			program.OnUI(() =>
+			{
+				NewDocumentWithLabels(1);
+				Doc.IsDirty = false;
+				main.mi_Close_Click(null, EventArgs.Empty);
+				Assert.Null(Doc);
+				Assert.False(workbench.Visible);
+				Assert.False(ProgramFixture.Get<Panel>(main, "propPanel").Visible);
+				Assert.False(ProgramFixture.Get<PageCtrl>(main, "pageCtrl").Visible);
+				Assert.False(Menu("mi_Print").Enabled);
+				Assert.False(Menu("mi_PrintPreview").Enabled);
+				Assert.False(Menu("mi_AddPage").Enabled);
+				Assert.False(ProgramFixture.Get<ToolBarButton>(main, "tt_btPrint").Enabled);
+
+				main.mi_New_Click(null, EventArgs.Empty);
+				Assert.True(workbench.Visible);
+				Assert.True(Menu("mi_Print").Enabled);
+				Assert.True(Menu("mi_AddPage").Enabled);
+			});
+		}
+
+		[Fact]
+		public void ExitAsksToSaveAChangedDocument()
+		{
+			program.OnUI(() =>
+			{
+				NewDocumentWithLabels(1);
+				Answer(DialogResult.Cancel);
+				main.mi_Exit_Click(null, EventArgs.Empty);
+				Assert.Equal(1, asked);
+				Assert.True(main.Visible);
+				Assert.Single(Doc.GetLabels());
+			});
+		}
+
+		[Fact]
+		public void PagesAreAddedVisitedTypedAndDeleted()
+		{
+			program.OnUI(() =>
+			{
+				main.CreateNewDocument();
+				main.OnAddPage(null, EventArgs.Empty);
+				main.OnAddPage(null, EventArgs.Empty);
+				Assert.Equal(3, Doc.GetPageCount());
+				Assert.Equal(2, Doc.GetCurrentPagePos());
+				main.OnFirstPage(null, EventArgs.Empty);
+				Assert.Equal(0, Doc.GetCurrentPagePos());
+				main.OnNextPage(null, EventArgs.Empty);
+				Assert.Equal(1, Doc.GetCurrentPagePos());
+				main.OnPrevPage(null, EventArgs.Empty);
+				Assert.Equal(0, Doc.GetCurrentPagePos());
+				main.OnLastPage(null, EventArgs.Empty);
+				Assert.Equal(2, Doc.GetCurrentPagePos());
+				Key(Keys.PageUp);
+				Assert.Equal(1, Doc.GetCurrentPagePos());
+				Key(Keys.PageDown);
+				Assert.Equal(2, Doc.GetCurrentPagePos());
+
+				PageCtrl pageCtrl = ProgramFixture.Get<PageCtrl>(main, "pageCtrl");
+				TextBox box = ProgramFixture.Get<TextBox>(pageCtrl, "ignore_tbPages");
+				Assert.StartsWith("3 ", box.Text);
+				foreach (int page in new int[] { 1, 3, 2 })
+				{
+					box.Text = page.ToString();
+					ProgramFixture.Call(pageCtrl, "tbPages_OnKeyDown", box, new KeyEventArgs(Keys.Enter));
+					Assert.Equal(page - 1, Doc.GetCurrentPagePos());
+					Assert.StartsWith(page + " ", box.Text);
+				}
+
+				main.OnDeletePage(null, EventArgs.Empty);
+				Assert.Equal(2, Doc.GetPageCount());
+				Assert.Equal(0, Doc.GetCurrentPagePos());
+			});
+		}
+
+		[Fact]
+		public void UndoAndRedoTakeBackAddingMovingDeletingAndTyping()
+		{
+			program.OnUI(() =>
+			{
+				main.CreateNewDocument();
+				ToolBarButton undoButton = ProgramFixture.Get<ToolBarButton>(main, "tt_btUndo");
+				ToolBarButton redoButton = ProgramFixture.Get<ToolBarButton>(main, "tt_btRedo");
+				Assert.False(undoButton.Enabled);
+				Assert.False(Menu("mi_Undo").Enabled);
+				main.AddLabel(Template, false);
+				Assert.True(undoButton.Enabled);
+				Assert.True(Menu("mi_Undo").Enabled);
+				Assert.False(redoButton.Enabled);
+
+				ToolBar("tt_btUndo");
+				Assert.Empty(Doc.GetLabels());
+				Assert.True(redoButton.Enabled);
+				Assert.True(Menu("mi_Redo").Enabled);
+				main.mi_Redo_Click(null, EventArgs.Empty);
+				ILabel label = (ILabel)Assert.Single(Doc.GetLabels());
+				Assert.False(Menu("mi_Redo").Enabled);
+
+				// moved with an arrow key
+				Point at = label.Position;
+				mouse.SelectLabels(new ArrayList { label });
+				Key(Keys.Right);
+				Assert.Equal(at.X + 10, ((ILabel)Doc.GetLabels()[0]).Position.X);
+				main.OnUndo(null, EventArgs.Empty);
+				label = (ILabel)Doc.GetLabels()[0];
+				Assert.Equal(at, label.Position);
+
+				// deleted
+				mouse.SelectLabels(new ArrayList { label });
+				main.OnDelete(null, EventArgs.Empty);
+				Assert.Empty(Doc.GetLabels());
+				main.mi_Undo_Click(null, EventArgs.Empty);
+				label = (ILabel)Assert.Single(Doc.GetLabels());
+
+				// typed into a text field
+				IShape field = (IShape)label.GetShapes(false, false)[1];
+				string old = Text(field);
+				mouse.SelectShapes(new ArrayList { field });
+				ProgramFixture.Call(main, "ShowProperties");
+				TextProperties props = ProgramFixture.Get<TextProperties>(main, "textProperties");
+				ProgramFixture.Call(props, "rtbText_OnEnter", props.rtbText, EventArgs.Empty);
+				props.rtbText.Text = "neu";
+				Assert.Equal("neu", Text(field));
+				main.mi_Undo_Click(null, EventArgs.Empty);
+				Assert.Equal(old, Text((IShape)((ILabel)Doc.GetLabels()[0]).GetShapes(false, false)[1]));
+			});
+		}
+
+		[Fact]
+		public void AutoLayoutMovesWhatNoLongerFitsToTheNextPageAndDropsEmptyPages()
+		{
+			program.OnUI(() =>
+			{
+				// a full page, turned to landscape
+				main.CreateNewDocument();
+				while (Doc.GetPageCount() == 1)
+				{
+					main.AddLabel(Template, false);
+				}
+				main.OnUndo(null, EventArgs.Empty);
+				IPage page = Doc.GetPage(0);
+				int count = page.GetLabels().Count;
+				page.GetPageFormat().SetLandscape(true);
+				Doc.SetCurrentPage(page);
+				main.OnAutoLayoutPage(null, EventArgs.Empty);
+				Assert.Equal(2, Doc.GetPageCount());
+				Assert.Equal(count, Doc.GetLabels().Count);
+				foreach (ILabel label in page.GetLabels())
+				{
+					Assert.True(label.GetBoundingRect().Bottom <= page.GetPageFormat().PageHeight);
+				}
+
+				main.OnAddPage(null, EventArgs.Empty);
+				ToolBar("tt_btAutoLayoutDoc");
+				Assert.Equal(2, Doc.GetPageCount());
+				Assert.Equal(count, Doc.GetLabels().Count);
+			});
+		}
+	}
+}
