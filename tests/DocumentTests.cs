@@ -26,6 +26,7 @@ namespace Galrano.Tests
 		private Workbench workbench;
 		private MouseHandling mouse;
 		private int asked;
+		private Timer answering;
 
 		public DocumentTests(ProgramFixture program)
 		{
@@ -79,9 +80,10 @@ namespace Galrano.Tests
 		}
 
 		/// <summary>
-		/// Once Mono's file dialog is up, types the file into it and accepts it.
+		/// Once Mono's file dialog is up, types the file into it and accepts it; then gives the
+		/// answer, if any, to the message box that follows.
 		/// </summary>
-		private void ChooseInFileDialog(string file)
+		private void ChooseInFileDialog(string file, DialogResult answer = DialogResult.None)
 		{
 			main.BeginInvoke(new MethodInvoker(() =>
 			{
@@ -93,12 +95,38 @@ namespace Galrano.Tests
 						{
 							control.Text = file;
 							((Button)form.AcceptButton).PerformClick();
+							if (answer != DialogResult.None)
+							{
+								AnswerAfter(form, answer);
+							}
 							return;
 						}
 					}
 				}
-				ChooseInFileDialog(file);
+				ChooseInFileDialog(file, answer);
 			}));
+		}
+
+		/// <summary>
+		/// Answers each message box that comes up after the dialog until the answering timer is
+		/// disposed; a timer looks for them, as the dialog pumps messages while it closes.
+		/// </summary>
+		private void AnswerAfter(Form dialog, DialogResult answer)
+		{
+			answering = new Timer();
+			answering.Interval = 100;
+			answering.Tick += delegate
+			{
+				foreach (Form form in new ArrayList(Application.OpenForms))
+				{
+					if (form.Modal && form != dialog)
+					{
+						asked++;
+						form.DialogResult = answer;
+					}
+				}
+			};
+			answering.Start();
 		}
 
 		private void ToolBar(string button)
@@ -169,6 +197,7 @@ namespace Galrano.Tests
 					ILabel first = (ILabel)Doc.GetPage(0).GetLabels()[0];
 					Assert.Equal(label.GetShapes(false, false).Count, first.GetShapes(false, false).Count);
 					Assert.Equal("Hallo", Text((IShape)first.GetShapes(false, false)[1]));
+					Assert.Equal(((IShape)label.GetShapes(false, false)[2]).GetBoundingRect(), ((IShape)first.GetShapes(false, false)[2]).GetBoundingRect());
 					Assert.EndsWith("<<" + file + ">>", main.Text);
 				};
 				main.mi_New_Click(null, EventArgs.Empty);
@@ -183,6 +212,30 @@ namespace Galrano.Tests
 				main.LoadData();
 				main.SetStartUpFile(null);
 				reopened();
+			});
+		}
+
+		[Fact]
+		public void OpeningAsksOnceAboutChangesAndACancelKeepsTheDocument()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "issue7-asked.lfx");
+			program.OnUI(() =>
+			{
+				main.CreateNewDocument();
+				Assert.True(DocumentManager.Instance().SaveDocument(file));
+				main.AddLabel(Template, false);
+				IDocument changed = Doc;
+				Answer(DialogResult.Cancel);
+				main.OpenFile(file);
+				Assert.Equal(1, asked);
+				Assert.Same(changed, Doc);
+				Assert.Single(Doc.GetLabels());
+
+				ChooseInFileDialog(file, DialogResult.No);
+				main.mi_Open_Click(null, EventArgs.Empty);
+				answering.Dispose();
+				Assert.Equal(2, asked);
+				Assert.Empty(Doc.GetLabels());
 			});
 		}
 

@@ -3431,19 +3431,17 @@ namespace Galrano.UI_Label
 		{
             Logger.Instance().Log(Logger.Severity.Debug, "UI_Main::OpenFile()");
 
-            if(CheckSaveFile())
+			// OpenFile(path) asks about unsaved changes once the file is chosen.
+			SelectFile selectFile = new SelectFile(settings.LastOpenedDir, false);
+			String dir = "";
+			ArrayList files = selectFile.SearchFile(out dir, "Label files|*.lfx");
+			if(files.Count == 1)
 			{
-				SelectFile selectFile = new SelectFile(settings.LastOpenedDir, false);
-				String dir = "";
-				ArrayList files = selectFile.SearchFile(out dir, "Label files|*.lfx");
-				if(files.Count == 1)
+				String path = Convert.ToString(files[0]);
+				LabelSettings.Instance().LastOpenedDir = dir;
+				if("" != path)
 				{
-					String path = Convert.ToString(files[0]);
-					LabelSettings.Instance().LastOpenedDir = dir;
-					if("" != path)
-					{
-						return OpenFile(path);
-					}
+					return OpenFile(path);
 				}
 			}
 			return false;
@@ -3454,12 +3452,13 @@ namespace Galrano.UI_Label
             Logger.Instance().Log(Logger.Severity.Debug, String.Format("UI_Main::Open({0})", file));
 
             this.Cursor = Cursors.WaitCursor;
-			// The undo history and saved layer objects belong to the old document and are cleared
-			// before it is replaced.
-			this.ClearUndo();
 			CloseFile();
-			if(CheckSaveFile())
+			// A cancelled question about unsaved changes leaves the document open.
+			if(null == curFileName)
 			{
+				// The undo history and saved layer objects belong to the old document and are
+				// cleared before it is replaced.
+				this.ClearUndo();
                 try
                 {            
                     if (uiTools.LoadDocument(file))                    
