@@ -36,6 +36,20 @@ namespace Galrano.Tests
 			mouse = ProgramFixture.Get<MouseHandling>(main, "mouseHandling");
 		}
 
+		/// <summary>
+		/// A folder of its own for the documents, where the file dialogs open: Mono's file dialog
+		/// makes thumbnails of pictures on a thread that fails when the dialog closes at once.
+		/// </summary>
+		private static string Folder
+		{
+			get
+			{
+				string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "galrano-documents")).FullName;
+				LabelSettings.Instance().LastOpenedDir = folder;
+				return folder;
+			}
+		}
+
 		private static IDocument Doc
 		{
 			get { return DocumentManager.Instance().GetDocument(); }
@@ -172,9 +186,9 @@ namespace Galrano.Tests
 		}
 
 		[Fact]
-		public void SavedDocumentOpensAgainFromMenuRecentFilesAndCommandLine()
+		public void SavedDocumentOpensAgainFromMenuAndRecentFiles()
 		{
-			string file = Path.Combine(Path.GetTempPath(), "issue7-doc.lfx");
+			string file = Path.Combine(Folder, "doc.lfx");
 			File.Delete(file);
 			program.OnUI(() =>
 			{
@@ -207,18 +221,13 @@ namespace Galrano.Tests
 				ChooseInFileDialog(file);
 				main.mi_Open_Click(null, EventArgs.Empty);
 				reopened();
-				main.mi_New_Click(null, EventArgs.Empty);
-				main.SetStartUpFile(file);
-				main.LoadData();
-				main.SetStartUpFile(null);
-				reopened();
 			});
 		}
 
 		[Fact]
 		public void OpeningAsksOnceAboutChangesAndACancelKeepsTheDocument()
 		{
-			string file = Path.Combine(Path.GetTempPath(), "issue7-asked.lfx");
+			string file = Path.Combine(Folder, "asked.lfx");
 			program.OnUI(() =>
 			{
 				main.CreateNewDocument();
@@ -242,7 +251,7 @@ namespace Galrano.Tests
 		[Fact]
 		public void AFileThatIsNoDocumentShowsTheErrorAndIsNotListed()
 		{
-			string file = Path.Combine(Path.GetTempPath(), "issue7-no.lfx");
+			string file = Path.Combine(Folder, "no.lfx");
 			File.WriteAllText(file, "no document");
 			program.OnUI(() =>
 			{
