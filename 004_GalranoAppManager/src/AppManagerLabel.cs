@@ -456,6 +456,7 @@ namespace Galrano.AppManager
 			if(selection!=curSelection)
 			{
 				ui_Main.SetLabelMenu(cLabelMenu);
+				cmenuCtrl = new ContextMenuController(cLabelMenu);
 				LanguageSwitcher.InitMenuText(cLabelMenu);
 				SetEditMenu(mLabelMenu);
 				curSelection = selection;
@@ -478,8 +479,6 @@ namespace Galrano.AppManager
 				enable = true;
 			}
 			menuCtrl.EnableMenuItem("mi_AppendShapesHor",enable);
-			// cmenuCtrl refers to the controller created last (the page context menu), not
-			// necessarily the label context menu.
 			cmenuCtrl.EnableMenuItem("mi_AppendShapesHor",enable);
 			menuCtrl.EnableMenuItem("mi_AppendShapesVer",enable);
 			cmenuCtrl.EnableMenuItem("mi_AppendShapesVer",enable);
@@ -576,6 +575,7 @@ namespace Galrano.AppManager
 			if(selection!=curSelection)
 			{
 				ui_Main.SetCustomShapeMenu(cShapeMenu);
+				cmenuCtrl = new ContextMenuController(cShapeMenu);
 				LanguageSwitcher.InitMenuText(cShapeMenu);
 				SetEditMenu(mShapeMenu);
 				curSelection = selection;
@@ -697,6 +697,7 @@ namespace Galrano.AppManager
 			if(selection!=curSelection)
 			{
 				ui_Main.SetPageMenu(cPageMenu);
+				cmenuCtrl = new ContextMenuController(cPageMenu);
 				LanguageSwitcher.InitMenuText(cPageMenu);
 				SetEditMenu(mPageMenu);
 				curSelection = selection;

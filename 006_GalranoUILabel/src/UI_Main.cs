@@ -2874,7 +2874,7 @@ namespace Galrano.UI_Label
 
         public void StopEditting()
         {
-            this.workbench.Focus();
+            this.ActiveControl = this.workbench;
         }
 
         private void SelectTextField(IShape textField)

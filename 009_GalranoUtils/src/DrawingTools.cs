@@ -197,11 +197,17 @@ namespace Galrano.GraphicTools
 		}
 
 		/// <summary>
-		/// Saves the state; restore it with g.EndContainer.
+		/// Saves the state; restore it with g.EndContainer. The clip is set again inside the
+		/// container, since Mono's BeginContainer moves it by the current transform.
 		/// </summary>
 		public static GraphicsContainer SaveGraphicsContainer(Graphics g)
 		{
-			return g.BeginContainer();
+			Region clip = g.Clip;
+			GraphicsContainer container = g.BeginContainer();
+			g.ResetClip();
+			g.SetClip(clip, CombineMode.Replace);
+			clip.Dispose();
+			return container;
 		}
 
 		/// <summary>

@@ -396,10 +396,8 @@ namespace Galrano.UI_Utils.Controls
 			float width				= drawTools.GetMillimeterX(this.Width);
 			float height			= drawTools.GetMillimeterY(this.Height);
 			
-			// Width is divided by PageWidth plus the top and bottom borders, and height by
-			// PageHeight plus the left and right borders.
-			float zWidth			= width/(pageFormat.PageWidth + pageFormat.PageBorder.Top + pageFormat.PageBorder.Bottom);
-			float zHeight			= height/(pageFormat.PageHeight + pageFormat.PageBorder.Left + pageFormat.PageBorder.Right);
+			float zWidth			= width/(pageFormat.PageWidth + pageFormat.PageBorder.Left + pageFormat.PageBorder.Right);
+			float zHeight			= height/(pageFormat.PageHeight + pageFormat.PageBorder.Top + pageFormat.PageBorder.Bottom);
 
 			if(zWidth < zHeight)
 			{
