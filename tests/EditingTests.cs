@@ -498,11 +498,14 @@ namespace Galrano.Tests
 				main.mi_ZoomOut_Click(null, EventArgs.Empty);
 				Assert.Equal(75, workbench.GetZoomPercentage());
 
-				box.Text = "150";
+				box.Text = "81";
 				ProgramFixture.Call(main, "cbZoom_KeyDown", box, new KeyEventArgs(Keys.Enter));
-				Assert.Equal(150, workbench.GetZoomPercentage());
+				Assert.Equal(81, workbench.GetZoomPercentage());
+				ProgramFixture.Call(workbench, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 10, 10, 120));
+				Assert.Equal(106, workbench.GetZoomPercentage());
+				Assert.Equal("106%", box.Text);
 				ProgramFixture.Call(workbench, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 10, 10, -120));
-				Assert.Equal(125, workbench.GetZoomPercentage());
+				Assert.Equal(81, workbench.GetZoomPercentage());
 
 				// fit page: the page with its borders fits the view in both directions
 				IPageFormat format = workbench.GetPageFormat();

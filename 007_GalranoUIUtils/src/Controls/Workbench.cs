@@ -314,7 +314,7 @@ namespace Galrano.UI_Utils.Controls
 
 		public int GetZoomPercentage()
 		{
-			return (int)(zoom * 100);
+			return (int)(zoom * 100 + 0.5f);
 		}
 
 		/// <summary>
