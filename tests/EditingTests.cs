@@ -376,9 +376,12 @@ namespace Galrano.Tests
 				ProgramFixture.Get<RadioButton>(font, "ignore_radio_bottom").Checked = true;
 				PickColour(ProgramFixture.Get<ColorDialog>(font, "colorDialog1"), Color.Red);
 				Click(font, "ignore_btColor");
+				// a typed size counts once Enter is pressed
+				sizes.Text = "13";
+				ProgramFixture.Call(font, "OnFontSizeKeyDown", sizes, new KeyEventArgs(Keys.Enter));
 				IFontManager set = Font(field);
 				Assert.Equal(((Font)faces.SelectedItem).Name, set.FontName);
-				Assert.Equal(Convert.ToSingle(sizes.Text), set.FontSize);
+				Assert.Equal(13, set.FontSize);
 				Assert.True(set.FontBold && set.FontItalic && set.FontUnderline);
 				Assert.Equal(StringAlignment.Far, set.FontAlignHor);
 				Assert.Equal(StringAlignment.Far, set.FontAlignVer);

@@ -609,16 +609,14 @@ namespace Galrano.UI_Utils.Controls
 		  fontCategory = FontCategory.Size; OnFontChange();		  
 		}
 
-		/// <summary>
-		/// Enter re-raises FontChange with whatever category was set last, not necessarily Size,
-		/// since fontCategory is left as it was.
-		/// </summary>
 		private void OnFontSizeKeyDown(object sender, KeyEventArgs e)
 		{
 			// Typing a size changes only Text, not SelectedIndex, so Enter is what reports the
 			// typed value.
 			if(e.KeyData == Keys.Enter && cbFontSize.Text != "")
-				OnFontChange();
+			{
+				fontCategory = FontCategory.Size; OnFontChange();
+			}
 		}
 
     #region ColorDialog Event
