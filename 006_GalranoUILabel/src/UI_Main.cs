@@ -97,7 +97,6 @@ namespace Galrano.UI_Label
         private System.Collections.ArrayList copiedLabelShapes = new ArrayList();
         private System.Collections.ArrayList copiedShapes = new ArrayList();
         private IPage savedPage = null;
-        private int curPrintCopy = 1;
         private UnitManager units = UnitManager.Instance();
         private Image img = null;		
         private LabelSettings settings = null;
@@ -2072,24 +2071,17 @@ namespace Galrano.UI_Label
                 DoPaint(e.Graphics);
 
                 // One page is drawn per PrintPage call. More pages follow while NextPrintPage
-                // advances, then while copies remain. After the last page the page shown before
-                // printing is made current again.
+                // advances; the printer makes the copies that PrinterSettings.Copies asks for.
+                // After the last page the page shown before printing is made current again.
                 if (this.NextPrintPage(doc, e.PageSettings.PrinterSettings))
                 {
                     e.HasMorePages = true;
                 }
                 else
                 {
-                    if (this.NextPrintCopy(doc, e.PageSettings.PrinterSettings))
-                    {                       
-                        e.HasMorePages = true;
-                    }
-                    else
-                    {
-                        e.HasMorePages = false;
-                        doc.SetCurrentPage(savedPage);
-                        savedPage = null;
-                    }
+                    e.HasMorePages = false;
+                    doc.SetCurrentPage(savedPage);
+                    savedPage = null;
                 }
                 drawTools.bPrinting = false;
             }
@@ -2129,22 +2121,9 @@ namespace Galrano.UI_Label
                 }
                 else
                 {
-                    doc.SetCurrentPage(printSettings.FromPage);
+                    doc.SetCurrentPage(printSettings.FromPage - 1);
                 }
             }
-        }
-
-        private bool NextPrintCopy(IDocument doc, PrinterSettings printSettings)
-        {
-            // Counts copies one by one. With Copies = 3 this returns true twice and false the
-            // third time, and the counter goes back to 1 so the next job starts fresh.
-            if (printSettings.Copies > curPrintCopy)
-            {
-                curPrintCopy++;
-                return true;
-            }
-            curPrintCopy = 1;
-            return false;
         }
 
         private bool NextPrintPage(IDocument doc, PrinterSettings printSettings)
@@ -2246,9 +2225,9 @@ namespace Galrano.UI_Label
                 {                    
                     CreateNewDocument();
                 }
-                if(e.KeyCode == Keys.P)
+                if(e.KeyCode == Keys.P && docManager.GetDocument() != null)
                 {
-                    OnPrint();
+                    mi_Print_Click(sender, e);
                 }
 			}			
 		}

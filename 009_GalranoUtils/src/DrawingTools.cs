@@ -197,11 +197,17 @@ namespace Galrano.GraphicTools
 		}
 
 		/// <summary>
-		/// Saves the state; restore it with g.EndContainer.
+		/// Saves the state; restore it with g.EndContainer. The container keeps the page unit and
+		/// scale, which Mono's BeginContainer sets back to Display (1/100 inch on a printer).
 		/// </summary>
 		public static GraphicsContainer SaveGraphicsContainer(Graphics g)
 		{
-			return g.BeginContainer();
+			GraphicsUnit unit = g.PageUnit;
+			float scale = g.PageScale;
+			GraphicsContainer container = g.BeginContainer();
+			g.PageUnit = unit;
+			g.PageScale = scale;
+			return container;
 		}
 
 		/// <summary>

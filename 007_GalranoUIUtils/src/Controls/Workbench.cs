@@ -213,6 +213,9 @@ namespace Galrano.UI_Utils.Controls
 		{
 			try
 			{
+				// Mono's print dialog and preview each leave their own controller on the document,
+				// and the one left by the other would take the pages; each starts from the standard one.
+				printDocument.PrintController = new StandardPrintController();
 				printPreviewDialog.Document = printDocument;
 				printPreviewDialog.WindowState = System.Windows.Forms.FormWindowState.Maximized;
 
@@ -233,6 +236,7 @@ namespace Galrano.UI_Utils.Controls
 			Logger.Instance().Log(Logger.Severity.Info, "UI_Main::ShowPrintDialog()");
 			try
 			{
+				printDocument.PrintController = new StandardPrintController();
 				printDialog.PrinterSettings = printDocument.PrinterSettings;
 				if (printDialog.ShowDialog(this) == DialogResult.OK)
 				{

@@ -1,0 +1,235 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Galrano.GraphicTools;
+using Galrano.Interfaces;
+using Galrano.Label_Utils;
+using Galrano.UI_Label;
+using Galrano.UI_Label.Controls;
+using Galrano.UI_Utils.Controls;
+using Galrano.Utils;
+using Xunit;
+
+namespace Galrano.Tests
+{
+	/// <summary>
+	/// Page setup, preview, print and printer adjustment through UI_Main's handlers, on the
+	/// CUPS-PDF printer that .ci/run sets up; printed pages are read back from the PDF it writes.
+	/// </summary>
+	[Collection("Program")]
+	public class PrintTests
+	{
+		private static readonly string PdfDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+		private readonly ProgramFixture program;
+		private UI_Main main;
+		private Workbench workbench;
+
+		public PrintTests(ProgramFixture program)
+		{
+			this.program = program;
+			main = program.Main;
+			workbench = ProgramFixture.Get<Workbench>(main, "workbench");
+		}
+
+		/// <summary>
+		/// A document of three pages whose labels' text fields name their page; the last page is
+		/// empty but for its text. Text positions are switched on.
+		/// </summary>
+		private void NewDocument(params string[] pageTexts)
+		{
+			main.CreateNewDocument();
+			IProductLine line = (IProductLine)UIToolBox.Instance().GetModel().GetBusinessUnit().GetProductLines()[0];
+			ILabel template = (ILabel)((IProduct)line.GetProducts()[0]).GetLabels()[0];
+			for (int i = 0; i < pageTexts.Length; i++)
+			{
+				if (i > 0)
+				{
+					main.OnAddPage(null, EventArgs.Empty);
+				}
+				ILabel label = main.AddLabel(template, false);
+				TextField field = (TextField)label.GetShapes(false, false)[1];
+				field.Text = pageTexts[i];
+				field.IsReadOnly = true;
+			}
+			main.DrawTextPositions(true);
+		}
+
+		/// <summary>
+		/// Once find gives a shown form, acts on it; the action closes it.
+		/// </summary>
+		private void When(Func<Form> find, Action<Form> action)
+		{
+			main.BeginInvoke(new MethodInvoker(() =>
+			{
+				Form form = find();
+				if (form == null || !form.Visible)
+				{
+					Thread.Sleep(10);
+					When(find, action);
+					return;
+				}
+				action(form);
+			}));
+		}
+
+		private void OnDialog<T>(Action<T> action) where T : Form
+		{
+			When(() => Application.OpenForms.OfType<T>().LastOrDefault(), f => action((T)f));
+		}
+
+		/// <summary>
+		/// Answers the next message box.
+		/// </summary>
+		private void Answer(DialogResult answer)
+		{
+			When(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm"), f => f.DialogResult = answer);
+		}
+
+		private static object Field(object target, string name)
+		{
+			return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		/// <summary>
+		/// Fills Mono's print dialog (no range: all pages) and prints.
+		/// </summary>
+		private void InPrintDialog(int from, int to, int copies)
+		{
+			PrintDialog dialog = ProgramFixture.Get<PrintDialog>(workbench, "printDialog");
+			When(() => ((Button)Field(dialog, "accept_button"))?.FindForm(), form =>
+			{
+				if (from > 0)
+				{
+					((RadioButton)Field(dialog, "radio_pages")).Checked = true;
+					((TextBox)Field(dialog, "txtFrom")).Text = from.ToString();
+					((TextBox)Field(dialog, "txtTo")).Text = to.ToString();
+				}
+				((NumericUpDown)Field(dialog, "updown_copies")).Value = copies;
+				((Button)Field(dialog, "accept_button")).PerformClick();
+			});
+		}
+
+		/// <summary>
+		/// The text of each page of the PDF that the printer writes after start.
+		/// </summary>
+		private static string[] PrintedPages(DateTime start)
+		{
+			for (int i = 0; i < 600; i++)
+			{
+				FileInfo pdf = new DirectoryInfo(PdfDir).GetFiles("*.pdf").Where(f => f.LastWriteTimeUtc >= start).FirstOrDefault();
+				if (pdf != null)
+				{
+					string text = Run("pdftotext", "-layout \"" + pdf.FullName + "\" -");
+					if (text != null)
+					{
+						pdf.Delete();
+						return text.Split('\f').Take(text.Split('\f').Length - 1).Select(p => p.Trim()).ToArray();
+					}
+				}
+				Thread.Sleep(100);
+			}
+			throw new TimeoutException("no PDF in " + PdfDir);
+		}
+
+		private static string Run(string tool, string args)
+		{
+			Process p = Process.Start(new ProcessStartInfo(tool, args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+			string output = p.StandardOutput.ReadToEnd();
+			p.WaitForExit();
+			return p.ExitCode == 0 ? output : null;
+		}
+
+		private static DateTime Now()
+		{
+			// file times have whole seconds on some file systems
+			return DateTime.UtcNow.AddSeconds(-1);
+		}
+
+		[Fact]
+		public void PrintSendsAllPagesARangeAndCopiesWithoutTextPositions()
+		{
+			Directory.CreateDirectory(PdfDir);
+			DateTime start = Now();
+			program.OnUI(() =>
+			{
+				NewDocument("EINS", "ZWEI", "DREI");
+				InPrintDialog(0, 0, 1);
+				main.mi_Print_Click(null, EventArgs.Empty);
+			});
+			Assert.Equal(new[] { "EINS", "ZWEI", "DREI" }, PrintedPages(start));
+
+			start = Now();
+			program.OnUI(() =>
+			{
+				InPrintDialog(2, 3, 2);
+				main.mi_Print_Click(null, EventArgs.Empty);
+				Assert.True(ShapeToolBox.Instance().GetDrawTextPos());
+			});
+			Assert.Equal(new[] { "ZWEI", "DREI", "ZWEI", "DREI" }, PrintedPages(start));
+		}
+
+		[Fact]
+		public void PageSetupChangesThePageAndMovesItsContentWithTheMargins()
+		{
+			program.OnUI(() =>
+			{
+				NewDocument("EINS");
+				ILabel label = (ILabel)UIToolBox.Instance().GetDocument().GetLabels()[0];
+				Point at = label.GetBoundingRect().Location;
+				IPageBorder border = workbench.GetPageFormat().PageBorder;
+				Point margins = new Point(border.Left, border.Top);
+				OnDialog<MyPageSetup>(dialog =>
+				{
+					ComboBox sizes = (ComboBox)Field(dialog, "cbPaperSize");
+					sizes.SelectedItem = sizes.Items.Cast<MyPaperSize>().First(p => p.PaperSize.PaperName == "A5");
+					((NumericUpDown)Field(dialog, "tbMarginL")).Value = margins.X / 10 + 20;
+					((NumericUpDown)Field(dialog, "tbMarginT")).Value = margins.Y / 10 + 10;
+					((RadioButton)Field(dialog, "rb_Landscape")).Checked = true;
+					((Button)Field(dialog, "bt_OK")).PerformClick();
+				});
+				main.mi_PageSetup_Click(null, EventArgs.Empty);
+
+				IPageFormat format = UIToolBox.Instance().GetDocument().GetCurrentPage().GetPageFormat();
+				Assert.Same(format, workbench.GetPageFormat());
+				Assert.Equal(new Size(2100, 1480), format.GetPageSize());
+				Assert.True(format.IsLandscape());
+				Assert.Equal(new Point(margins.X + 200, margins.Y + 100), new Point(format.PageBorder.Left, format.PageBorder.Top));
+				Assert.Equal(DrawingTools.Instance().GetPixelX(2100), format.Rect.Width);
+				Assert.Equal(new Point(at.X + 200, at.Y + 100), label.GetBoundingRect().Location);
+			});
+		}
+
+		[Fact]
+		public void PreviewShowsEveryPageWithoutTextPositions()
+		{
+			Bitmap[] pages = null;
+			program.OnUI(() =>
+			{
+				NewDocument("EINS", "ZWEI");
+				OnDialog<PrintPreviewDialog>(dialog =>
+				{
+					PrintPreviewControl control = dialog.PrintPreviewControl;
+					control.InvalidatePreview();
+					control.GetType().GetMethod("GeneratePreview", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, null);
+					pages = ((PreviewPageInfo[])Field(control, "page_infos")).Select(i => new Bitmap(i.Image)).ToArray();
+					dialog.Close();
+				});
+				main.mi_PrintPreview_Click(null, EventArgs.Empty);
+				Assert.True(ShapeToolBox.Instance().GetDrawTextPos());
+			});
+			Assert.Equal(2, pages.Length);
+			foreach (Bitmap page in pages)
+			{
+				Color[] pixels = Enumerable.Range(0, page.Width * page.Height).Select(i => page.GetPixel(i % page.Width, i / page.Width)).ToArray();
+				Assert.Contains(pixels, c => c.R < 100 && c.G < 100 && c.B < 100);
+				Assert.DoesNotContain(pixels, c => c.R > 200 && c.G < 100 && c.B < 100);
+			}
+		}
+	}
+}
