@@ -1,10 +1,12 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using Galrano.GraphicTools;
@@ -23,7 +25,7 @@ namespace Galrano.Tests
 	/// CUPS-PDF printer that .ci/run sets up; printed pages are read back from the PDF it writes.
 	/// </summary>
 	[Collection("Program")]
-	public class PrintTests
+	public class PrintTests : IDisposable
 	{
 		private static readonly string PdfDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
 		private readonly ProgramFixture program;
@@ -38,8 +40,8 @@ namespace Galrano.Tests
 		}
 
 		/// <summary>
-		/// A document of three pages whose labels' text fields name their page; the last page is
-		/// empty but for its text. Text positions are switched on.
+		/// A new document of one page per text, each with a label whose (read-only) text field
+		/// holds the text, and text positions switched on.
 		/// </summary>
 		private void NewDocument(params string[] pageTexts)
 		{
@@ -65,17 +67,17 @@ namespace Galrano.Tests
 		/// </summary>
 		private void When(Func<Form> find, Action<Form> action)
 		{
-			main.BeginInvoke(new MethodInvoker(() =>
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 20 };
+			timer.Tick += delegate
 			{
 				Form form = find();
-				if (form == null || !form.Visible)
+				if (form != null && form.Visible)
 				{
-					Thread.Sleep(10);
-					When(find, action);
-					return;
+					timer.Dispose();
+					action(form);
 				}
-				action(form);
-			}));
+			};
+			timer.Start();
 		}
 
 		private void OnDialog<T>(Action<T> action) where T : Form
@@ -89,6 +91,22 @@ namespace Galrano.Tests
 		private void Answer(DialogResult answer)
 		{
 			When(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm"), f => f.DialogResult = answer);
+		}
+
+		private void ToolBarButton(int index)
+		{
+			ToolBar bar = ProgramFixture.Get<ToolBar>(main, "ignore_mainToolBar");
+			ProgramFixture.Call(main, "mainToolBarClick", bar, new ToolBarButtonClickEventArgs(bar.Buttons[index]));
+		}
+
+		/// <summary>
+		/// Holds the control key (VK_CONTROL) down as far as Mono's keyboard state, which
+		/// Control.ModifierKeys reads, goes.
+		/// </summary>
+		private static void CtrlKey(bool down)
+		{
+			object keyboard = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+			((byte[])Field(keyboard, "key_state_table"))[0x11] = (byte)(down ? 0x80 : 0);
 		}
 
 		private static object Field(object target, string name)
@@ -120,21 +138,48 @@ namespace Galrano.Tests
 		/// </summary>
 		private static string[] PrintedPages(DateTime start)
 		{
+			string[] pages = PrintedText(start, "-layout").Split('\f');
+			return pages.Take(pages.Length - 1).Select(p => p.Trim()).ToArray();
+		}
+
+		private static string PrintedText(DateTime start, string options)
+		{
 			for (int i = 0; i < 600; i++)
 			{
 				FileInfo pdf = new DirectoryInfo(PdfDir).GetFiles("*.pdf").Where(f => f.LastWriteTimeUtc >= start).FirstOrDefault();
 				if (pdf != null)
 				{
-					string text = Run("pdftotext", "-layout \"" + pdf.FullName + "\" -");
+					string text = Run("pdftotext", options + " \"" + pdf.FullName + "\" -");
 					if (text != null)
 					{
 						pdf.Delete();
-						return text.Split('\f').Take(text.Split('\f').Length - 1).Select(p => p.Trim()).ToArray();
+						return text;
 					}
 				}
 				Thread.Sleep(100);
 			}
 			throw new TimeoutException("no PDF in " + PdfDir);
+		}
+
+		/// <summary>
+		/// Where the word stands in the PDF the printer writes after start, in points from the top
+		/// left corner.
+		/// </summary>
+		private static PointF PrintedAt(DateTime start, string word)
+		{
+			string html = PrintedText(start, "-bbox");
+			Match m = Regex.Match(html, "xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\"[^>]*>" + word + "<");
+			Assert.True(m.Success, html);
+			return new PointF(float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture));
+		}
+
+		private void Print()
+		{
+			program.OnUI(() =>
+			{
+				InPrintDialog(0, 0, 1);
+				main.mi_Print_Click(null, EventArgs.Empty);
+			});
 		}
 
 		private static string Run(string tool, string args)
@@ -160,7 +205,9 @@ namespace Galrano.Tests
 			{
 				NewDocument("EINS", "ZWEI", "DREI");
 				InPrintDialog(0, 0, 1);
-				main.mi_Print_Click(null, EventArgs.Empty);
+				CtrlKey(true);
+				ProgramFixture.Call(main, "OnKeyDownMain", main, new KeyEventArgs(Keys.Control | Keys.P));
+				CtrlKey(false);
 			});
 			Assert.Equal(new[] { "EINS", "ZWEI", "DREI" }, PrintedPages(start));
 
@@ -168,7 +215,7 @@ namespace Galrano.Tests
 			program.OnUI(() =>
 			{
 				InPrintDialog(2, 3, 2);
-				main.mi_Print_Click(null, EventArgs.Empty);
+				ToolBarButton(5);
 				Assert.True(ShapeToolBox.Instance().GetDrawTextPos());
 			});
 			Assert.Equal(new[] { "ZWEI", "DREI", "ZWEI", "DREI" }, PrintedPages(start));
@@ -220,7 +267,7 @@ namespace Galrano.Tests
 					pages = ((PreviewPageInfo[])Field(control, "page_infos")).Select(i => new Bitmap(i.Image)).ToArray();
 					dialog.Close();
 				});
-				main.mi_PrintPreview_Click(null, EventArgs.Empty);
+				ToolBarButton(4);
 				Assert.True(ShapeToolBox.Instance().GetDrawTextPos());
 			});
 			Assert.Equal(2, pages.Length);
@@ -230,6 +277,73 @@ namespace Galrano.Tests
 				Assert.Contains(pixels, c => c.R < 100 && c.G < 100 && c.B < 100);
 				Assert.DoesNotContain(pixels, c => c.R > 200 && c.G < 100 && c.B < 100);
 			}
+		}
+
+		[Fact]
+		public void PrinterAdjustmentIsResetAppliedAndShiftsEveryPrint()
+		{
+			Directory.CreateDirectory(PdfDir);
+			string[] shown = null;
+			program.OnUI(() =>
+			{
+				OnDialog<PrinterAdjustmentDlg>(dialog =>
+				{
+					((Button)Field(dialog, "bt_Reset")).PerformClick();
+					shown = new[] { ((TextBox)Field(dialog, "ignore_tb_Hor")).Text, ((TextBox)Field(dialog, "ignore_tb_Ver")).Text };
+					dialog.Close();
+				});
+				main.mi_PrinterAdjustment_Click(null, EventArgs.Empty);
+				NewDocument("EINS");
+			});
+			PrinterDivergence div = LabelSettings.Instance().PrinterDiv;
+			Assert.Equal(new[] { "0", "0" }, shown);
+			Assert.Equal(new[] { 0f, 0f }, new[] { div.DivLeft, div.DivTop });
+			DateTime start = Now();
+			Print();
+			PointF plain = PrintedAt(start, "EINS");
+
+			start = Now();
+			program.OnUI(() =>
+			{
+				OnDialog<PrinterAdjustmentDlg>(dialog =>
+				{
+					((NumericUpDown)Field(dialog, "ignore_tbUnitLeft")).Value = 1.5m;
+					((NumericUpDown)Field(dialog, "ignore_tbUnitTop")).Value = -2m;
+					Answer(DialogResult.No);
+					((Button)Field(dialog, "bt_Apply")).PerformClick();
+					shown = new[] { ((TextBox)Field(dialog, "ignore_tb_Hor")).Text, ((TextBox)Field(dialog, "ignore_tb_Ver")).Text };
+					Answer(DialogResult.OK);
+					InPrintDialog(0, 0, 1);
+					((Button)Field(dialog, "bt_PrintAdjustPage")).PerformClick();
+					dialog.Close();
+				});
+				main.mi_PrinterAdjustment_Click(null, EventArgs.Empty);
+			});
+			Assert.Equal(new[] { "1.5", "-2" }, shown);
+			Assert.Equal(new[] { 15f, -20f }, new[] { div.DivLeft, div.DivTop });
+			string[] adjustment = PrintedPages(start);
+			Assert.Single(adjustment);
+			Assert.Contains("Druckerjustierung", adjustment[0]);
+			Assert.Contains("Messen Sie den Abstand", adjustment[0]);
+
+			start = Now();
+			Print();
+			PointF shifted = PrintedAt(start, "EINS");
+			// 1.5 mm to the right and 2 mm down, in points
+			Assert.Equal(4.25, shifted.X - plain.X, 0);
+			Assert.Equal(5.67, shifted.Y - plain.Y, 0);
+		}
+
+		/// <summary>
+		/// The program's other tests expect an empty document without text positions.
+		/// </summary>
+		public void Dispose()
+		{
+			program.OnUI(() =>
+			{
+				main.DrawTextPositions(false);
+				main.CreateNewDocument();
+			});
 		}
 	}
 }
