@@ -229,6 +229,8 @@ namespace Galrano.Tests
 				NewDocument("EINS");
 				ILabel label = (ILabel)UIToolBox.Instance().GetDocument().GetLabels()[0];
 				Point at = label.GetBoundingRect().Location;
+				IShape name = (IShape)UIToolBox.Instance().GetDocument().GetCurrentPage().GetShapes()[0];
+				Point nameAt = name.GetBoundingRect().Location;
 				IPageBorder border = workbench.GetPageFormat().PageBorder;
 				Point margins = new Point(border.Left, border.Top);
 				OnDialog<MyPageSetup>(dialog =>
@@ -249,6 +251,7 @@ namespace Galrano.Tests
 				Assert.Equal(new Point(margins.X + 200, margins.Y + 100), new Point(format.PageBorder.Left, format.PageBorder.Top));
 				Assert.Equal(DrawingTools.Instance().GetPixelX(2100), format.Rect.Width);
 				Assert.Equal(new Point(at.X + 200, at.Y + 100), label.GetBoundingRect().Location);
+				Assert.Equal(new Point(nameAt.X + 200, nameAt.Y + 100), name.GetBoundingRect().Location);
 			});
 		}
 

@@ -4678,7 +4678,8 @@ namespace Galrano.UI_Label
                 foreach(IShape shape in doc.GetShapes())
                 {
                     mover = shapeTools.GetMover(shape);
-                    if(mover != null)
+                    // A label's product name is a page shape too; MoveLabels has moved it already.
+                    if(mover != null && shape.GetLabel() == null)
                     {
                         mover.Move(shape, dx, dy);
                     }
