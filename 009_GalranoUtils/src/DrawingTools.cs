@@ -197,13 +197,18 @@ namespace Galrano.GraphicTools
 		}
 
 		/// <summary>
-		/// Saves the state; restore it with g.EndContainer. The clip is set again inside the
-		/// container, since Mono's BeginContainer moves it by the current transform.
+		/// Saves the state; restore it with g.EndContainer. The container keeps the page unit and
+		/// scale, which Mono's BeginContainer sets back to Display (1/100 inch on a printer), and
+		/// the clip is set again inside it, since Mono's BeginContainer moves it by the transform.
 		/// </summary>
 		public static GraphicsContainer SaveGraphicsContainer(Graphics g)
 		{
+			GraphicsUnit unit = g.PageUnit;
+			float scale = g.PageScale;
 			Region clip = g.Clip;
 			GraphicsContainer container = g.BeginContainer();
+			g.PageUnit = unit;
+			g.PageScale = scale;
 			g.ResetClip();
 			g.SetClip(clip, CombineMode.Replace);
 			clip.Dispose();
