@@ -121,17 +121,7 @@ namespace Galrano.Tests
 		/// </summary>
 		private void Answer(DialogResult answer)
 		{
-			program.Main.BeginInvoke(new MethodInvoker(() =>
-			{
-				foreach (Form form in new ArrayList(Application.OpenForms))
-				{
-					if (form.Modal)
-					{
-						asked++;
-						form.DialogResult = answer;
-					}
-				}
-			}));
+			program.Answer(answer, () => asked++);
 		}
 
 		private static LabelSettings SavedSettings()

@@ -55,42 +55,12 @@ namespace Galrano.Tests
 			get { return DocumentManager.Instance().GetDocument(); }
 		}
 
-		private ILabel Template
-		{
-			get
-			{
-				IProductLine line = (IProductLine)UIToolBox.Instance().GetModel().GetBusinessUnit().GetProductLines()[0];
-				return (ILabel)((IProduct)line.GetProducts()[0]).GetLabels()[0];
-			}
-		}
-
-		private ArrayList NewDocumentWithLabels(int count)
-		{
-			main.CreateNewDocument();
-			ArrayList labels = new ArrayList();
-			for (int i = 0; i < count; i++)
-			{
-				labels.Add(main.AddLabel(Template, false));
-			}
-			return labels;
-		}
-
 		/// <summary>
 		/// Answers the message box that the next call shows.
 		/// </summary>
 		private void Answer(DialogResult answer)
 		{
-			main.BeginInvoke(new MethodInvoker(() =>
-			{
-				foreach (Form form in new ArrayList(Application.OpenForms))
-				{
-					if (form.Modal)
-					{
-						asked++;
-						form.DialogResult = answer;
-					}
-				}
-			}));
+			program.Answer(answer, () => asked++);
 		}
 
 		/// <summary>
@@ -143,12 +113,6 @@ namespace Galrano.Tests
 			answering.Start();
 		}
 
-		private void ToolBar(string button)
-		{
-			ToolBar bar = ProgramFixture.Get<ToolBar>(main, "ignore_mainToolBar");
-			ProgramFixture.Call(main, "mainToolBarClick", bar, new ToolBarButtonClickEventArgs(ProgramFixture.Get<ToolBarButton>(main, button)));
-		}
-
 		private void Key(Keys key)
 		{
 			ProgramFixture.Call(main, "OnKeyDownWorkbench", workbench, new KeyEventArgs(key));
@@ -169,7 +133,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				NewDocumentWithLabels(1);
+				program.NewDocumentWithLabels(1);
 				Assert.EndsWith("*", main.Text);
 				Answer(DialogResult.Cancel);
 				main.mi_New_Click(null, EventArgs.Empty);
@@ -177,7 +141,7 @@ namespace Galrano.Tests
 				Assert.Single(Doc.GetLabels());
 
 				Answer(DialogResult.No);
-				ToolBar("tt_btNew");
+				program.ToolBar("tt_btNew");
 				Assert.Equal(2, asked);
 				Assert.Equal(1, Doc.GetPageCount());
 				Assert.Empty(Doc.GetLabels());
@@ -192,11 +156,11 @@ namespace Galrano.Tests
 			File.Delete(file);
 			program.OnUI(() =>
 			{
-				ILabel label = (ILabel)NewDocumentWithLabels(1)[0];
+				ILabel label = (ILabel)program.NewDocumentWithLabels(1)[0];
 				IShape field = (IShape)label.GetShapes(false, false)[1];
 				DocumentManager.Instance().GetDocumentAccessor(field).SetText("Hallo");
 				main.OnAddPage(null, EventArgs.Empty);
-				main.AddLabel(Template, false);
+				main.AddLabel(ProgramFixture.Template(), false);
 				ChooseInFileDialog(file);
 				main.mi_SaveAs_Click(null, EventArgs.Empty);
 				Assert.True(File.Exists(file));
@@ -232,7 +196,7 @@ namespace Galrano.Tests
 			{
 				main.CreateNewDocument();
 				Assert.True(DocumentManager.Instance().SaveDocument(file));
-				main.AddLabel(Template, false);
+				main.AddLabel(ProgramFixture.Template(), false);
 				IDocument changed = Doc;
 				Answer(DialogResult.Cancel);
 				main.OpenFile(file);
@@ -255,7 +219,7 @@ namespace Galrano.Tests
 			File.WriteAllText(file, "no document");
 			program.OnUI(() =>
 			{
-				NewDocumentWithLabels(1);
+				program.NewDocumentWithLabels(1);
 				Doc.IsDirty = false;
 				int recent = LabelSettings.Instance().GetFiles().Count;
 				Answer(DialogResult.OK);
@@ -273,7 +237,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				NewDocumentWithLabels(1);
+				program.NewDocumentWithLabels(1);
 				Doc.IsDirty = false;
 				main.mi_Close_Click(null, EventArgs.Empty);
 				Assert.Null(Doc);
@@ -297,7 +261,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				NewDocumentWithLabels(1);
+				program.NewDocumentWithLabels(1);
 				Answer(DialogResult.Cancel);
 				main.mi_Exit_Click(null, EventArgs.Empty);
 				Assert.Equal(1, asked);
@@ -356,12 +320,12 @@ namespace Galrano.Tests
 				ToolBarButton redoButton = ProgramFixture.Get<ToolBarButton>(main, "tt_btRedo");
 				Assert.False(undoButton.Enabled);
 				Assert.False(Menu("mi_Undo").Enabled);
-				main.AddLabel(Template, false);
+				main.AddLabel(ProgramFixture.Template(), false);
 				Assert.True(undoButton.Enabled);
 				Assert.True(Menu("mi_Undo").Enabled);
 				Assert.False(redoButton.Enabled);
 
-				ToolBar("tt_btUndo");
+				program.ToolBar("tt_btUndo");
 				Assert.Empty(Doc.GetLabels());
 				Assert.True(redoButton.Enabled);
 				Assert.True(Menu("mi_Redo").Enabled);
@@ -408,7 +372,7 @@ namespace Galrano.Tests
 				main.CreateNewDocument();
 				while (Doc.GetPageCount() == 1)
 				{
-					main.AddLabel(Template, false);
+					main.AddLabel(ProgramFixture.Template(), false);
 				}
 				main.OnUndo(null, EventArgs.Empty);
 				IPage page = Doc.GetPage(0);
@@ -424,7 +388,7 @@ namespace Galrano.Tests
 				}
 
 				main.OnAddPage(null, EventArgs.Empty);
-				ToolBar("tt_btAutoLayoutDoc");
+				program.ToolBar("tt_btAutoLayoutDoc");
 				Assert.Equal(2, Doc.GetPageCount());
 				Assert.Equal(count, Doc.GetLabels().Count);
 			});

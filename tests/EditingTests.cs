@@ -39,19 +39,6 @@ namespace Galrano.Tests
 			get { return UIToolBox.Instance().GetDocument(); }
 		}
 
-		private ArrayList NewDocumentWithLabels(int count)
-		{
-			main.CreateNewDocument();
-			IProductLine line = (IProductLine)UIToolBox.Instance().GetModel().GetBusinessUnit().GetProductLines()[0];
-			ILabel template = (ILabel)((IProduct)line.GetProducts()[0]).GetLabels()[0];
-			ArrayList labels = new ArrayList();
-			for (int i = 0; i < count; i++)
-			{
-				labels.Add(main.AddLabel(template, false));
-			}
-			return labels;
-		}
-
 		/// <summary>
 		/// Selects as a click does and lets the program answer the selection.
 		/// </summary>
@@ -113,12 +100,6 @@ namespace Galrano.Tests
 		{
 			ProgramFixture.Call(main, "OnKeyDownWorkbench", workbench, new KeyEventArgs(key));
 			ProgramFixture.Call(main, "OnKeyUpWorkbench", workbench, new KeyEventArgs(key));
-		}
-
-		private void Toolbar(string button)
-		{
-			ToolBar bar = ProgramFixture.Get<ToolBar>(main, "ignore_mainToolBar");
-			ProgramFixture.Call(main, "mainToolBarClick", bar, new ToolBarButtonClickEventArgs(ProgramFixture.Get<ToolBarButton>(main, button)));
 		}
 
 		private static void Click(Control panel, string button)
@@ -188,7 +169,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				ILabel label = (ILabel)NewDocumentWithLabels(1)[0];
+				ILabel label = (ILabel)program.NewDocumentWithLabels(1)[0];
 				Select(label);
 				Item(main.Menu, "mi_Copy").PerformClick();
 				Item(main.Menu, "mi_Paste").PerformClick();
@@ -201,7 +182,7 @@ namespace Galrano.Tests
 				Assert.Equal(new object[] { label }, Doc.GetLabels().ToArray());
 
 				// a free text field through the context menu and the Delete key
-				Toolbar("tt_btInsertText");
+				program.ToolBar("tt_btInsertText");
 				IShape field = (IShape)mouse.GetSelectedShapes()[0];
 				int shapes = Doc.GetCurrentPage().GetShapes().Count;
 				Item(ContextMenu("customShapeMenu"), "mi_Copy").PerformClick();
@@ -221,7 +202,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				ArrayList labels = NewDocumentWithLabels(2);
+				ArrayList labels = program.NewDocumentWithLabels(2);
 				IShape source = Field((ILabel)labels[0]);
 				IShape target = Field((ILabel)labels[1]);
 				Select(source);
@@ -248,7 +229,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				ArrayList labels = NewDocumentWithLabels(2);
+				ArrayList labels = program.NewDocumentWithLabels(2);
 				ILabel first = (ILabel)labels[0];
 				ILabel second = (ILabel)labels[1];
 				Select(first);
@@ -263,7 +244,7 @@ namespace Galrano.Tests
 				Item(main.Menu, "mi_AppendShapesVer").PerformClick();
 				Assert.Equal(first.GetBoundingRect().Left, second.GetBoundingRect().Left);
 				Assert.Equal(first.GetBoundingRect().Bottom, second.GetBoundingRect().Top);
-				Toolbar("tt_btAppendHor");
+				program.ToolBar("tt_btAppendHor");
 				Assert.Equal(first.GetBoundingRect().Right, second.GetBoundingRect().Left);
 				Assert.Equal(first.GetBoundingRect().Top, second.GetBoundingRect().Top);
 			});
@@ -274,7 +255,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				IShape field = Field((ILabel)NewDocumentWithLabels(1)[0]);
+				IShape field = Field((ILabel)program.NewDocumentWithLabels(1)[0]);
 				Rectangle box = field.GetBoundingRect();
 				IShape symbol = ShapeToolBox.Instance().CreateSymbol(Path.Combine(ProgramFixture.SymbolDir, "Gefahrstoffe", "red.png"), new Point(-1, -1));
 				Drop(symbol, new Point(box.X + 100, box.Y + 5));
@@ -283,16 +264,16 @@ namespace Galrano.Tests
 				Assert.True(Item(main.Menu, "mi_AlignL").Enabled);
 				Assert.True(ProgramFixture.Get<ToolBarButton>(main, "tt_btAlignLeft").Enabled);
 
-				Toolbar("tt_btAlignRight");
+				program.ToolBar("tt_btAlignRight");
 				Assert.Equal(box.Right, symbol.GetBoundingRect().Right);
 				Item(main.Menu, "mi_AlignB").PerformClick();
 				Assert.Equal(box.Bottom, symbol.GetBoundingRect().Bottom);
 				Item(ContextMenu("customShapeMenu"), "mi_AlignL").PerformClick();
 				Assert.Equal(box.Left, symbol.GetBoundingRect().Left);
-				Toolbar("tt_btAlignTop");
+				program.ToolBar("tt_btAlignTop");
 				Assert.Equal(box.Top, symbol.GetBoundingRect().Top);
-				Toolbar("tt_btAlignCenter");
-				Toolbar("tt_btAlignMiddle");
+				program.ToolBar("tt_btAlignCenter");
+				program.ToolBar("tt_btAlignMiddle");
 				Rectangle r = symbol.GetBoundingRect();
 				Assert.InRange(r.X + r.Width / 2 - (box.X + box.Width / 2), -1, 1);
 				Assert.InRange(r.Y + r.Height / 2 - (box.Y + box.Height / 2), -1, 1);
@@ -307,7 +288,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				ArrayList labels = NewDocumentWithLabels(3);
+				ArrayList labels = program.NewDocumentWithLabels(3);
 				IShape first = Field((ILabel)labels[0]);
 				IShape second = Field((ILabel)labels[1]);
 				// the third label below the first
@@ -359,7 +340,7 @@ namespace Galrano.Tests
 			program.OnUI(() =>
 			{
 				main.CreateNewDocument();
-				Toolbar("tt_btInsertText");
+				program.ToolBar("tt_btInsertText");
 				IShape field = (IShape)mouse.GetSelectedShapes()[0];
 				UIToolBox.Instance().FireEvents();
 				FontCtrl font = ProgramFixture.Get<FontCtrl>(main, "fontCtrl");
@@ -396,7 +377,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				ILabel label = (ILabel)NewDocumentWithLabels(1)[0];
+				ILabel label = (ILabel)program.NewDocumentWithLabels(1)[0];
 				IShape text = ShapeToolBox.Instance().CreateConstText(label, 200, 50, new Point(20, 30), "Gift");
 				ILayerManager layers = Doc.GetLayerManager();
 				layers.AddObject(layers.GetLayerFromId("layer_3"), text);
@@ -421,7 +402,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				ILabel label = (ILabel)NewDocumentWithLabels(1)[0];
+				ILabel label = (ILabel)program.NewDocumentWithLabels(1)[0];
 				IShape edge = (IShape)label.GetShapes(false, false)[0];
 				Select(label);
 				CuttingEdgeProperties panel = ProgramFixture.Get<CuttingEdgeProperties>(main, "cuttingEdgeProperties");
@@ -443,7 +424,7 @@ namespace Galrano.Tests
 			program.OnUI(() =>
 			{
 				main.CreateNewDocument();
-				Toolbar("tt_btInsertText");
+				program.ToolBar("tt_btInsertText");
 				IShape field = (IShape)mouse.GetSelectedShapes()[0];
 				UIToolBox.Instance().FireEvents();
 				CustomProperties panel = ProgramFixture.Get<CustomProperties>(main, "customProperties");
@@ -463,7 +444,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				ILabel label = (ILabel)NewDocumentWithLabels(1)[0];
+				ILabel label = (ILabel)program.NewDocumentWithLabels(1)[0];
 				IShape field = Field(label);
 				ILayer layer = Doc.GetLayerManager().GetLayer(field);
 				LayerPropertiesCtrl layers = ProgramFixture.Get<LayerPropertiesCtrl>(main, "layerPropertiesCtrl");
@@ -494,7 +475,7 @@ namespace Galrano.Tests
 				main.CreateNewDocument();
 				ComboBox box = ProgramFixture.Get<ComboBox>(main, "cbZoom");
 				workbench.SetZoomPercentage(100);
-				Toolbar("tt_btZoomIn");
+				program.ToolBar("tt_btZoomIn");
 				Assert.Equal(125, workbench.GetZoomPercentage());
 				Assert.Equal("125%", box.Text);
 				main.mi_ZoomOut_Click(null, EventArgs.Empty);

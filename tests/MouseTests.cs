@@ -60,28 +60,12 @@ namespace Galrano.Tests
 			return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
 		}
 
-		/// <summary>
-		/// A new document with labels of the catalogue's first product, inserted as Insert does.
-		/// </summary>
-		private ArrayList NewDocumentWithLabels(int count)
-		{
-			main.CreateNewDocument();
-			IProductLine line = (IProductLine)UIToolBox.Instance().GetModel().GetBusinessUnit().GetProductLines()[0];
-			ILabel template = (ILabel)((IProduct)line.GetProducts()[0]).GetLabels()[0];
-			ArrayList labels = new ArrayList();
-			for (int i = 0; i < count; i++)
-			{
-				labels.Add(main.AddLabel(template, false));
-			}
-			return labels;
-		}
-
 		[Fact]
 		public void HoverCatchesAndAClickSelectsAShapeOrItsLabel()
 		{
 			program.OnUI(() =>
 			{
-				ILabel label = (ILabel)NewDocumentWithLabels(1)[0];
+				ILabel label = (ILabel)program.NewDocumentWithLabels(1)[0];
 				IShape field = (IShape)label.GetShapes(false, false)[1];
 				Point onField = Px(Center(field.GetBoundingRect()));
 				Mouse("OnMouseMove", MouseButtons.None, onField);
@@ -109,7 +93,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				ArrayList labels = NewDocumentWithLabels(2);
+				ArrayList labels = program.NewDocumentWithLabels(2);
 				Rectangle second = ((ILabel)labels[1]).GetBoundingRect();
 				Drag(Px(new Point(second.Right + 50, second.Bottom + 50)), Px(new Point(-20, -20)));
 				Assert.Equal(labels.ToArray(), mouse.GetSelectedLabels().ToArray());
@@ -125,7 +109,7 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				ILabel label = (ILabel)NewDocumentWithLabels(1)[0];
+				ILabel label = (ILabel)program.NewDocumentWithLabels(1)[0];
 				Rectangle edge = ((IShape)label.GetShapes(false, false)[0]).GetBoundingRect();
 				Point position = label.Position;
 				Point from = Px(new Point(edge.X + 100, edge.Bottom + 25));
@@ -188,8 +172,7 @@ namespace Galrano.Tests
 			program.OnUI(() =>
 			{
 				main.CreateNewDocument();
-				IProductLine line = (IProductLine)UIToolBox.Instance().GetModel().GetBusinessUnit().GetProductLines()[0];
-				ILabel template = (ILabel)((IProduct)line.GetProducts()[1]).GetLabels()[0];
+				ILabel template = ProgramFixture.Template(1);
 				ILabel label = (ILabel)Drop(template, new Point(300, 400));
 				Point dropped = workbench.GetPoint_mm(Px(new Point(300, 400)));
 				Assert.Equal(dropped, label.GetBoundingRect().Location);

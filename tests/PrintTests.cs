@@ -46,8 +46,7 @@ namespace Galrano.Tests
 		private void NewDocument(params string[] pageTexts)
 		{
 			main.CreateNewDocument();
-			IProductLine line = (IProductLine)UIToolBox.Instance().GetModel().GetBusinessUnit().GetProductLines()[0];
-			ILabel template = (ILabel)((IProduct)line.GetProducts()[0]).GetLabels()[0];
+			ILabel template = ProgramFixture.Template();
 			for (int i = 0; i < pageTexts.Length; i++)
 			{
 				if (i > 0)

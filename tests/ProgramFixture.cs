@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -9,6 +10,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Galrano.AppManager;
 using Galrano.Document;
+using Galrano.Interfaces;
 using Galrano.Label_Utils;
 using Galrano.UI_Label;
 using Galrano.Utils;
@@ -70,6 +72,56 @@ namespace Galrano.Tests
 		public void OnUI(Action action)
 		{
 			Main.Invoke(action);
+		}
+
+		/// <summary>
+		/// The first label of a product of the catalogue's first product line.
+		/// </summary>
+		public static ILabel Template(int product = 0)
+		{
+			IProductLine line = (IProductLine)UIToolBox.Instance().GetModel().GetBusinessUnit().GetProductLines()[0];
+			return (ILabel)((IProduct)line.GetProducts()[product]).GetLabels()[0];
+		}
+
+		/// <summary>
+		/// A new document with labels of the catalogue's first product, inserted as Insert does.
+		/// </summary>
+		public ArrayList NewDocumentWithLabels(int count)
+		{
+			Main.CreateNewDocument();
+			ArrayList labels = new ArrayList();
+			for (int i = 0; i < count; i++)
+			{
+				labels.Add(Main.AddLabel(Template(), false));
+			}
+			return labels;
+		}
+
+		/// <summary>
+		/// Answers the message box that the next call shows; counted is told of each answer.
+		/// </summary>
+		public void Answer(DialogResult answer, Action counted)
+		{
+			Main.BeginInvoke(new MethodInvoker(() =>
+			{
+				foreach (Form form in new ArrayList(Application.OpenForms))
+				{
+					if (form.Modal)
+					{
+						counted();
+						form.DialogResult = answer;
+					}
+				}
+			}));
+		}
+
+		/// <summary>
+		/// Clicks a button of the main toolbar, named by its field.
+		/// </summary>
+		public void ToolBar(string button)
+		{
+			ToolBar bar = Get<ToolBar>(Main, "ignore_mainToolBar");
+			Call(Main, "mainToolBarClick", bar, new ToolBarButtonClickEventArgs(Get<ToolBarButton>(Main, button)));
 		}
 
 		/// <summary>
