@@ -216,6 +216,7 @@ namespace Galrano.Tests
 				Select(target);
 				main.OnPaste(null, EventArgs.Empty);
 				Assert.Equal("Aceton", Text(target));
+				Assert.Equal("Aceton", ProgramFixture.Get<TextProperties>(main, "textProperties").rtbText.Text);
 				Assert.True(Font(target).FontBold);
 				Assert.Single(target.GetSymbols());
 				IShape copied = (IShape)target.GetSymbols()[0];
@@ -436,6 +437,30 @@ namespace Galrano.Tests
 				ProgramFixture.Get<TextBox>(panel, "tbY").Text = units.GetUnitValueY(300).ToString();
 				Click(panel, "bt_Apply");
 				Assert.Equal(new Rectangle(200, 300, 500, 120), field.GetBoundingRect());
+			});
+		}
+
+		[Fact]
+		public void EnterGoesToTheApplyButtonOfTheCustomPanelOnlyFromItsBoxes()
+		{
+			program.OnUI(() =>
+			{
+				// beside a label, so the cutting edge panel is shown too
+				program.NewDocumentWithLabels(1);
+				program.ToolBar("tt_btInsertText");
+				UIToolBox.Instance().FireEvents();
+				CustomProperties panel = ProgramFixture.Get<CustomProperties>(main, "customProperties");
+				TextBox width = ProgramFixture.Get<TextBox>(panel, "tbWidth");
+				ProgramFixture.Get<TextProperties>(main, "textProperties").rtbText.Focus();
+				width.Focus();
+				ProgramFixture.Get<CuttingEdgeProperties>(main, "cuttingEdgeProperties").Refresh();
+				Assert.Same(ProgramFixture.Get<Button>(panel, "bt_Apply"), main.AcceptButton);
+				ProgramFixture.Get<TextBox>(ProgramFixture.Get<PageCtrl>(main, "pageCtrl"), "ignore_tbPages").Focus();
+				Assert.Null(main.AcceptButton);
+				width.Focus();
+				ProgramFixture.Get<ComboBox>(ProgramFixture.Get<FontCtrl>(main, "fontCtrl"), "cbFontSize").Focus();
+				Assert.Null(main.AcceptButton);
+				workbench.Focus();
 			});
 		}
 

@@ -1,11 +1,14 @@
+using System;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Galrano.GraphicTools;
 using Galrano.Interfaces;
 using Galrano.UI_Label;
+using Galrano.UI_Label.Controls;
 using Galrano.UI_Utils.Controls;
 using Galrano.Utils;
 using Xunit;
@@ -149,6 +152,40 @@ namespace Galrano.Tests
 				// the top handle moves the top edge only
 				Assert.Equal(handle == 1, after.Top != before.Top);
 				Assert.Equal(before.Bottom, after.Bottom);
+			});
+		}
+
+		[Fact]
+		public void TheCustomPanelFollowsADropAResizeTheKeysAndAutoSize()
+		{
+			program.OnUI(() =>
+			{
+				IShape field = (IShape)((ILabel)program.NewDocumentWithLabels(1)[0]).GetShapes(false, false)[1];
+				IShape symbol = ShapeToolBox.Instance().CreateSymbol(Path.Combine(ProgramFixture.SymbolDir, "Gefahrstoffe", "red.png"), new Point(-1, -1));
+				CustomProperties panel = ProgramFixture.Get<CustomProperties>(main, "customProperties");
+				Control.ControlCollection shown = ProgramFixture.Get<Panel>(main, "propPanelTop").Controls;
+				Drop(symbol, new Point(field.GetBoundingRect().X + 100, field.GetBoundingRect().Y + 5));
+				// in the field it is no longer selected
+				Assert.DoesNotContain(panel, shown.Cast<Control>());
+				mouse.SelectShape(symbol);
+				UIToolBox.Instance().FireEvents();
+				Action showsSymbol = () =>
+				{
+					string[] boxes = { "tbWidth", "tbHeight", "tbX", "tbY" };
+					string[] texts = boxes.Select(b => ProgramFixture.Get<TextBox>(panel, b).Text).ToArray();
+					panel.SetProperties(symbol);
+					Assert.Equal(boxes.Select(b => ProgramFixture.Get<TextBox>(panel, b).Text), texts);
+				};
+				Rectangle area = symbol.GetBoundingRect();
+				area.Inflate(DrawingTools.Instance().FrameSize, DrawingTools.Instance().FrameSize);
+				Point grip = Px(Center(ShapeToolBox.GetResizerHandles(symbol, area, 18)[4]));
+				Drag(grip, new Point(grip.X + 20, grip.Y));
+				showsSymbol();
+				ProgramFixture.Call(main, "OnKeyDownWorkbench", workbench, new KeyEventArgs(Keys.Down));
+				showsSymbol();
+				main.mi_AutoSizeCustomShape_Click(null, System.EventArgs.Empty);
+				showsSymbol();
+				Assert.Contains(panel, shown.Cast<Control>());
 			});
 		}
 

@@ -225,9 +225,13 @@ namespace Galrano.Tests
 		{
 			program.OnUI(() =>
 			{
-				NewDocument("EINS");
+				// page 1 of two shown: the labels of page 2 stay
+				NewDocument("EINS", "ZWEI");
+				UIToolBox.Instance().GetDocument().FirstPage();
 				ILabel label = (ILabel)UIToolBox.Instance().GetDocument().GetLabels()[0];
 				Point at = label.GetBoundingRect().Location;
+				ILabel other = (ILabel)UIToolBox.Instance().GetDocument().GetLabels()[1];
+				Point otherAt = other.GetBoundingRect().Location;
 				IShape name = (IShape)UIToolBox.Instance().GetDocument().GetCurrentPage().GetShapes()[0];
 				Point nameAt = name.GetBoundingRect().Location;
 				IPageBorder border = workbench.GetPageFormat().PageBorder;
@@ -251,6 +255,7 @@ namespace Galrano.Tests
 				Assert.Equal(DrawingTools.Instance().GetPixelX(2100), format.Rect.Width);
 				Assert.Equal(new Point(at.X + 200, at.Y + 100), label.GetBoundingRect().Location);
 				Assert.Equal(new Point(nameAt.X + 200, nameAt.Y + 100), name.GetBoundingRect().Location);
+				Assert.Equal(otherAt, other.GetBoundingRect().Location);
 			});
 		}
 

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Galrano.Document;
 using Galrano.Label_Utils;
+using Galrano.UI_Label.Controls;
 using Galrano.UI_Utils;
 using Galrano.UI_Utils.Controls;
 using Xunit;
@@ -55,12 +56,19 @@ namespace Galrano.Tests
 				Assert.Equal("Symbolbibliothek", ProgramFixture.Get<Label>(main, "l_Library").Text);
 				Assert.Single(DocumentManager.Instance().GetDocument().GetPages());
 				Assert.Empty(DocumentManager.Instance().GetDocument().GetLabels());
+				// a saved document, changed since
+				string file = ShapeFileTests.TempFile("switch.lfx");
+				Assert.True(DocumentManager.Instance().SaveDocument(file));
+				program.Main.OpenFile(file);
+				program.Main.AddLabel(ProgramFixture.Template(), false);
 
 				SubItem(MenuItem(main, "mi_Language"), "english").PerformClick();
 				Assert.Equal("english", LabelSettings.Instance().Language);
 				Assert.Equal("File", MenuItem(main, "mi_File").Text);
 				Assert.Equal("Help", MenuItem(main, "mi_Help").Text);
 				Assert.Equal("Symbol library", ProgramFixture.Get<Label>(main, "l_Library").Text);
+				Assert.EndsWith("<<" + file + ">>*", main.Text);
+				Assert.Equal("1 of 1", ProgramFixture.Get<TextBox>(ProgramFixture.Get<PageCtrl>(main, "pageCtrl"), "ignore_tbPages").Text);
 			});
 		}
 

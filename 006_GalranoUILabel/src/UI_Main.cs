@@ -1111,7 +1111,9 @@ namespace Galrano.UI_Label
             InitZoom();
             fontCtrl.InitToolTipText();
             this.cbZoom.Text = Convert.ToString(this.workbench.GetZoomPercentage())+"%";
-            SetCaption("");
+            SetCaption(curFileName);
+            SetCaptionModified(null != docManager.GetDocument() && docManager.GetDocument().IsDirty);
+            ShowPageInfo();
             
             LoadSymbols();
             UpdateViewMenu();
@@ -1560,6 +1562,7 @@ namespace Galrano.UI_Label
                             int dy = shape.SrcPoint.Y - copiedField.SrcPoint.Y;
                             shapeTools.GetMover(newSymbol).Move(newSymbol, dx, dy);
                         }
+                        ShowProperties();
                         return true;
                     }  
                 }                	
@@ -2340,6 +2343,7 @@ namespace Galrano.UI_Label
                 dx *= distance;
                 dy *= distance;
                 mouseHandling.MoveSelection(dx, dy, workbench.GetPageFormat().GetPageSize());
+                this.ShowCustomProperties();
                 this.workbench.Invalidate();                
             }
             if(ModifierKeys == Keys.Control && e.KeyCode != Keys.ControlKey)
@@ -2956,6 +2960,7 @@ namespace Galrano.UI_Label
                     bSaveForUndo = true;
                 }
                 mouseHandling.ResizeSelection(point, sizer);
+                this.ShowCustomProperties();
             }			
         }
 
@@ -3819,8 +3824,8 @@ namespace Galrano.UI_Label
                     {
                         actPage.SetPageFormat(workbench.GetPageFormat());                        
                         positioner.SetPageSize(oldformat.GetPageSize());
-                        // After the page setup, all content is moved by how much the left and top
-                        // borders changed, so it keeps the same distance from the borders.
+                        // After the page setup, the content of this page is moved by how much its
+                        // left and top borders changed, so it keeps the same distance from them.
                         dx = actPage.GetPageFormat().PageBorder.Left - oldLeft; 
                         dy = actPage.GetPageFormat().PageBorder.Top - oldTop;                        
                         this.MoveLabels(dx, dy);
@@ -3930,6 +3935,7 @@ namespace Galrano.UI_Label
                     positioner.AutoSizeShapeInLabel(customShape, targetShape);
                 }
             }
+            this.ShowCustomProperties();
             this.workbench.Invalidate();
 		}
 
@@ -4268,6 +4274,7 @@ namespace Galrano.UI_Label
 			// Catch afterwards.
 			mouseHandling.mode = MouseMode.Move;
 			EndMoveSelection(point);
+			this.ShowCustomProperties();
 			mouseHandling.mode = MouseMode.Catch;
 			Point theMousePos = workbench.GetPoint_mm(point);
 			mouseHandling.basePoint = theMousePos;
@@ -4642,7 +4649,7 @@ namespace Galrano.UI_Label
             if(doc != null)
             {
                 Rectangle dim;
-                foreach (ILabel label in doc.GetLabels())
+                foreach (ILabel label in doc.GetCurrentPage().GetLabels())
                 {
                     dim = label.GetBoundingRect();
                     // Each axis is moved separately, and only while the label stays inside the
@@ -4679,7 +4686,7 @@ namespace Galrano.UI_Label
             IDocument doc = docManager.GetDocument();
             if(doc != null)
             {
-                foreach(IShape shape in doc.GetShapes())
+                foreach(IShape shape in doc.GetCurrentPage().GetShapes())
                 {
                     mover = shapeTools.GetMover(shape);
                     // A label's product name is a page shape too; MoveLabels has moved it already.

@@ -319,15 +319,15 @@ namespace Galrano.UI_Label.Controls
 				this.Update();
 			}
 		}
-		protected override void OnPaint(PaintEventArgs e)
+		protected override void OnEnter(EventArgs e)
 		{
-			// Set on each paint because the parent form may not exist yet when the panel is built;
-			// this way Enter on the form applies the values.
+			// Set whenever the focus comes into the panel, so Enter in its boxes applies the
+			// values; boxes with an Enter of their own clear it when they get the focus.
 			if (this.ParentForm != null)
 			{
 				this.ParentForm.AcceptButton = this.bt_Apply;
 			}
-			base.OnPaint (e);
+			base.OnEnter (e);
 		}
 		private void bt_Apply_Click(object sender, System.EventArgs e)
 		{

@@ -159,14 +159,14 @@ namespace Galrano.UI_Label.Controls
 		/// <summary>
 		/// Make this UI_Label Form render responsive to ENTER key
 		/// </summary>
-		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e) 
+		protected override void OnEnter(System.EventArgs e) 
 		{
-			// Makes Enter trigger the apply button. It is set while painting because ParentForm
-			// can still be null in the constructor and during Load.
+			// Makes Enter trigger the apply button while the focus is in this panel, as the
+			// Custom panel does.
 			if ( ParentForm!= null )
 				this.ParentForm.AcceptButton = bt_Apply;
 
-			base.OnPaint(e);
+			base.OnEnter(e);
 		}
 
 		/// <summary>

@@ -44,6 +44,7 @@ namespace Galrano.UI_Label.Controls
             this.ignore_tbPages.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             this.ignore_tbPages.WordWrap = false;
             this.ignore_tbPages.KeyDown += new System.Windows.Forms.KeyEventHandler(this.tbPages_OnKeyDown);
+            this.ignore_tbPages.Enter += new System.EventHandler(this.tbPages_OnEnter);
             // 
             // ignore_toolBar1
             // 

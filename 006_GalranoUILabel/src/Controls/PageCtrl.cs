@@ -139,6 +139,11 @@ namespace Galrano.UI_Label.Controls
             }
         }
 
+        private void tbPages_OnEnter(object sender, System.EventArgs e)
+        {
+            this.ParentForm.AcceptButton = null;
+        }
+
         public void FirstPage()
         {
             if(doc != null)

@@ -448,6 +448,7 @@ namespace Galrano.UI_Utils.Controls
 
 			cbFonts.DrawItem += new DrawItemEventHandler(this.cbFonts_OnDrawItem);
 			cbFontSize.KeyDown += new KeyEventHandler(OnFontSizeKeyDown);
+			cbFontSize.Enter += new EventHandler(OnFontSizeEnter);
 			cbFontSize.SelectedIndexChanged += new EventHandler(OnFontSizeChanged);
 			cbFonts.SelectedIndexChanged += new EventHandler(OnFontChanged);
 		}
@@ -617,6 +618,11 @@ namespace Galrano.UI_Utils.Controls
 			{
 				fontCategory = FontCategory.Size; OnFontChange();
 			}
+		}
+
+		private void OnFontSizeEnter(object sender, System.EventArgs e)
+		{
+			this.ParentForm.AcceptButton = null;
 		}
 
     #region ColorDialog Event
