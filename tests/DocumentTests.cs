@@ -248,11 +248,31 @@ namespace Galrano.Tests
 				Assert.False(Menu("mi_PrintPreview").Enabled);
 				Assert.False(Menu("mi_AddPage").Enabled);
 				Assert.False(ProgramFixture.Get<ToolBarButton>(main, "tt_btPrint").Enabled);
+				Assert.False(Menu("mi_Save").Enabled);
+				Assert.False(Menu("mi_SaveAs").Enabled);
+				Assert.False(ProgramFixture.Get<ToolBarButton>(main, "tt_btSave").Enabled);
 
 				main.mi_New_Click(null, EventArgs.Empty);
 				Assert.True(workbench.Visible);
 				Assert.True(Menu("mi_Print").Enabled);
 				Assert.True(Menu("mi_AddPage").Enabled);
+				Assert.True(Menu("mi_Save").Enabled);
+			});
+		}
+
+		[Fact]
+		public void ACancelledSaveAsKeepsTheChangedDocument()
+		{
+			program.OnUI(() =>
+			{
+				program.NewDocumentWithLabels(1);
+				LabelSettings.Instance().LastOpenedDir = Folder;
+				// Yes to saving the changes, then Cancel in the Save As dialog
+				program.Answer(DialogResult.Yes, () => AnswerAfter(main, DialogResult.Cancel));
+				main.mi_New_Click(null, EventArgs.Empty);
+				answering.Dispose();
+				Assert.Single(Doc.GetLabels());
+				Assert.True(Doc.IsDirty);
 			});
 		}
 
@@ -360,6 +380,57 @@ namespace Galrano.Tests
 				Assert.Equal("neu", Text(field));
 				main.mi_Undo_Click(null, EventArgs.Empty);
 				Assert.Equal(old, Text((IShape)((ILabel)Doc.GetLabels()[0]).GetShapes(false, false)[1]));
+			});
+		}
+
+		[Fact]
+		public void ANewChangeAfterAnUndoLeavesNothingToRedo()
+		{
+			program.OnUI(() =>
+			{
+				program.NewDocumentWithLabels(2);
+				main.OnUndo(null, EventArgs.Empty);
+				mouse.SelectLabels(Doc.GetLabels());
+				UIToolBox.Instance().FireEvents();
+				// moved with an arrow key: no selection or page change follows the change
+				Key(Keys.Right);
+				Assert.False(ProgramFixture.Get<ToolBarButton>(main, "tt_btRedo").Enabled);
+			});
+		}
+
+		[Fact]
+		public void TheEditMenuOffersNoUndoOrRedoForANewDocument()
+		{
+			program.OnUI(() =>
+			{
+				main.CreateNewDocument();
+				main.mi_Close_Click(null, EventArgs.Empty);
+				// with no document a language switch leaves the Edit menu to be filled as at the start
+				CatalogueTabsTests.SetLanguage(main, "english");
+				CatalogueTabsTests.SetLanguage(main, "deutsch");
+				main.mi_New_Click(null, EventArgs.Empty);
+				Assert.False(Menu("mi_Undo").Enabled);
+				Assert.False(Menu("mi_Redo").Enabled);
+			});
+		}
+
+		[Fact]
+		public void AfterAnUndoALabelOverflowingToTheNextPageGoesBelowItsFullRow()
+		{
+			program.OnUI(() =>
+			{
+				// until a label starts a second row on page 2, which the undo takes back
+				main.CreateNewDocument();
+				ILabel label;
+				do
+				{
+					label = main.AddLabel(ProgramFixture.Template(), false);
+				}
+				while (Doc.GetPageCount() == 1 || label.Position.Y == ((ILabel)Doc.GetPage(1).GetLabels()[0]).Position.Y);
+				main.OnUndo(null, EventArgs.Empty);
+				main.OnFirstPage(null, EventArgs.Empty);
+				label = main.AddLabel(ProgramFixture.Template(), false);
+				Assert.NotEqual(((ILabel)Doc.GetPage(1).GetLabels()[0]).Position, label.Position);
 			});
 		}
 

@@ -198,6 +198,20 @@ namespace Galrano.Tests
 		}
 
 		[Fact]
+		public void AProductNameDeletedAlongWithAnotherLabelLeavesThePage()
+		{
+			program.OnUI(() =>
+			{
+				ArrayList labels = program.NewDocumentWithLabels(2);
+				IShape name = (IShape)((ILabel)labels[1]).GetShapes(false, false)[2];
+				mouse.SelectLabel((ILabel)labels[0]);
+				mouse.SelectShape(name);
+				Key(Keys.Delete);
+				Assert.DoesNotContain(name, Doc.GetCurrentPage().GetShapes().ToArray());
+			});
+		}
+
+		[Fact]
 		public void PastingIntoATextFieldCopiesItsTextFontAndSymbols()
 		{
 			program.OnUI(() =>

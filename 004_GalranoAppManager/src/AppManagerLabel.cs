@@ -285,6 +285,7 @@ namespace Galrano.AppManager
 		{
 			LoadPageMenu();
 			EnablePageMenuItems(pages);
+			EnableUndoRedoMenuItems();
 		}
 
 		private void OnUndoTableChanged()
@@ -771,6 +772,8 @@ namespace Galrano.AppManager
 
 		private void EnableDocumentMenuItems(bool enable)
 		{
+			menuCtrl.EnableMenuItem("mi_Save",enable);
+			menuCtrl.EnableMenuItem("mi_SaveAs",enable);
 			menuCtrl.EnableMenuItem("mi_PageSetup",enable);
 			cmenuCtrl.EnableMenuItem("mi_PageSetup",enable);
 			menuCtrl.EnableMenuItem("mi_PrintPreview",enable);

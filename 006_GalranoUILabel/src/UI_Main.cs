@@ -2661,6 +2661,7 @@ namespace Galrano.UI_Label
 				else if(label != null && !shape.IsReadOnly)
 				{
 					label.RemoveShape(shape);
+					doc.GetCurrentPage().RemoveShape(shape);
 				}
 				else if(!shape.IsReadOnly)
 				{
@@ -3374,10 +3375,12 @@ namespace Galrano.UI_Label
                 uiTextRes.GetValue("s_TitleLabel"), 
                 YesNoCan, MessageBoxIcon.Question);
             // Yes saves, and SaveAs runs if the document has no name. Cancel returns false so the
-            // caller stops. No discards the changes.
+            // caller stops, and so does a save that left the document dirty (SaveAs cancelled or
+            // failed). No discards the changes.
             if(DialogResult.Yes == answer)
             {
                 this.Save();				
+                return !docManager.GetDocument().IsDirty;
             }
             else if(DialogResult.Cancel == answer)
             {
@@ -4194,6 +4197,7 @@ namespace Galrano.UI_Label
 
         public void EnableDocumentButtons(bool enable)
         {
+            this.tt_btSave.Enabled = enable;
             this.tt_btPrintPrev.Enabled = enable;
             this.tt_btPrint.Enabled = enable;
             this.tt_btInsertText.Enabled = enable;

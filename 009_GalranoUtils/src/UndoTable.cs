@@ -41,10 +41,10 @@ namespace Galrano.Utils
 		/// <param name="element"></param>
 		public void Save(IUndoElement element)
 		{
-			// store to undo table
-			SaveTo(undoTable, element);
 			// clear redo table
 			redoTable.RemoveAllElements();
+			// store to undo table
+			SaveTo(undoTable, element);
 		}
 
 		private void SaveTo(RingBuffer buffer, IUndoElement element)
