@@ -100,7 +100,7 @@ namespace Galrano.Document
 						}
 						else
 						{
-							targetPage.LineMgr.InitLines(targetPage.GetLabels(), pageBorder, this.spacing);
+							this.InitLines(doc, pageBorder);
 							resultPage = this.AppendLabel(label, targetPage.GetLastLabel(), targetPage, pageBorder, bAutoLayout);
 						}
 						return resultPage;
