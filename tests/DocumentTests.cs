@@ -251,6 +251,13 @@ namespace Galrano.Tests
 				Assert.False(Menu("mi_Save").Enabled);
 				Assert.False(Menu("mi_SaveAs").Enabled);
 				Assert.False(ProgramFixture.Get<ToolBarButton>(main, "tt_btSave").Enabled);
+				// Ctrl+S does nothing, as the greyed Save does
+				AnswerAfter(main, DialogResult.Cancel);
+				PrintTests.CtrlKey(true);
+				ProgramFixture.Call(main, "OnKeyDownMain", main, new KeyEventArgs(Keys.Control | Keys.S));
+				PrintTests.CtrlKey(false);
+				answering.Dispose();
+				Assert.Equal(0, asked);
 
 				main.mi_New_Click(null, EventArgs.Empty);
 				Assert.True(workbench.Visible);
@@ -399,7 +406,7 @@ namespace Galrano.Tests
 		}
 
 		[Fact]
-		public void TheEditMenuOffersNoUndoOrRedoForANewDocument()
+		public void TheEditMenuAndTheKeysOfferNoUndoOrRedoForANewDocument()
 		{
 			program.OnUI(() =>
 			{
@@ -411,6 +418,12 @@ namespace Galrano.Tests
 				main.mi_New_Click(null, EventArgs.Empty);
 				Assert.False(Menu("mi_Undo").Enabled);
 				Assert.False(Menu("mi_Redo").Enabled);
+				// Ctrl+Z and Ctrl+Y do nothing, as the greyed entries do
+				PrintTests.CtrlKey(true);
+				Key(Keys.Control | Keys.Z);
+				Key(Keys.Control | Keys.Y);
+				PrintTests.CtrlKey(false);
+				Assert.False(Doc.IsDirty);
 			});
 		}
 

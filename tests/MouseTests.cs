@@ -164,9 +164,14 @@ namespace Galrano.Tests
 				IShape symbol = ShapeToolBox.Instance().CreateSymbol(Path.Combine(ProgramFixture.SymbolDir, "Gefahrstoffe", "red.png"), new Point(-1, -1));
 				CustomProperties panel = ProgramFixture.Get<CustomProperties>(main, "customProperties");
 				Control.ControlCollection shown = ProgramFixture.Get<Panel>(main, "propPanelTop").Controls;
+				TextProperties text = ProgramFixture.Get<TextProperties>(main, "textProperties");
+				mouse.SelectShape(field);
+				ProgramFixture.Call(main, "ShowProperties");
+				Assert.Contains(text, shown.Cast<Control>());
 				Drop(symbol, new Point(field.GetBoundingRect().X + 100, field.GetBoundingRect().Y + 5));
-				// in the field it is no longer selected
+				// in the field it is no longer selected, and the panels of the field go too
 				Assert.DoesNotContain(panel, shown.Cast<Control>());
+				Assert.DoesNotContain(text, shown.Cast<Control>());
 				mouse.SelectShape(symbol);
 				UIToolBox.Instance().FireEvents();
 				Action showsSymbol = () =>

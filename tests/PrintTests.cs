@@ -102,7 +102,7 @@ namespace Galrano.Tests
 		/// Holds the control key (VK_CONTROL) down as far as Mono's keyboard state, which
 		/// Control.ModifierKeys reads, goes.
 		/// </summary>
-		private static void CtrlKey(bool down)
+		internal static void CtrlKey(bool down)
 		{
 			object keyboard = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 			((byte[])Field(keyboard, "key_state_table"))[0x11] = (byte)(down ? 0x80 : 0);
@@ -256,6 +256,8 @@ namespace Galrano.Tests
 				Assert.Equal(new Point(at.X + 200, at.Y + 100), label.GetBoundingRect().Location);
 				Assert.Equal(new Point(nameAt.X + 200, nameAt.Y + 100), name.GetBoundingRect().Location);
 				Assert.Equal(otherAt, other.GetBoundingRect().Location);
+				IPageBorder second = UIToolBox.Instance().GetDocument().GetPage(1).GetPageFormat().PageBorder;
+				Assert.Equal(margins, new Point(second.Left, second.Top));
 			});
 		}
 

@@ -2216,7 +2216,7 @@ namespace Galrano.UI_Label
 		{			
 			if(ModifierKeys == Keys.Control && e.KeyCode != Keys.ControlKey)
 			{					
-				if(e.KeyCode == Keys.S)
+				if(e.KeyCode == Keys.S && docManager.GetDocument() != null)
                 {                    
 					Save();
                 }
@@ -3297,7 +3297,7 @@ namespace Galrano.UI_Label
 			try
 			{
 				IDocument doc = this.docManager.GetDocument();
-                if(null != doc)
+                if(null != doc && undoTable.GetUndoCount() > 0)
 			    {
                     int pagePos = 0;
                     if(doc.GetCurrentPage() != null)
@@ -3332,7 +3332,7 @@ namespace Galrano.UI_Label
 			try
 			{
 				IDocument doc = this.docManager.GetDocument();
-                if(null != doc)
+                if(null != doc && undoTable.GetRedoCount() > 0)
 			    {
                     int pagePos = 0;
                     if(doc.GetCurrentPage() != null)
@@ -4278,7 +4278,7 @@ namespace Galrano.UI_Label
 			// Catch afterwards.
 			mouseHandling.mode = MouseMode.Move;
 			EndMoveSelection(point);
-			this.ShowCustomProperties();
+			this.ShowProperties();
 			mouseHandling.mode = MouseMode.Catch;
 			Point theMousePos = workbench.GetPoint_mm(point);
 			mouseHandling.basePoint = theMousePos;

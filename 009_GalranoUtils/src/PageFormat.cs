@@ -155,7 +155,7 @@ namespace Galrano.Utils
             clone.ClRect = ClRect;
             clone.PageHeight = PageHeight;
             clone.PageWidth = PageWidth;
-            clone.PageBorder = this.PageBorder;
+            clone.PageBorder = new PageBorder(PageBorder.Left, PageBorder.Right, PageBorder.Top, PageBorder.Bottom);
             clone.PaperName = PaperName;
             clone.SetLandscape(IsLandscape());
 			return clone;
