@@ -199,7 +199,7 @@ namespace Galrano.Tests
 				main.AddLabel(ProgramFixture.Template(), false);
 				IDocument changed = Doc;
 				Answer(DialogResult.Cancel);
-				main.OpenFile(file);
+				Assert.False(main.OpenFile(file));
 				Assert.Equal(1, asked);
 				Assert.Same(changed, Doc);
 				Assert.Single(Doc.GetLabels());

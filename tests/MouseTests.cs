@@ -126,6 +126,19 @@ namespace Galrano.Tests
 				ProgramFixture.Call(main, "OnKeyDownWorkbench", workbench, new KeyEventArgs(Keys.Right));
 				ProgramFixture.Call(main, "OnKeyDownWorkbench", workbench, new KeyEventArgs(Keys.Down));
 				Assert.Equal(new Point(position.X + 10, position.Y + 10), label.Position);
+
+				// two read-only shapes of the unselected label move it once
+				mouse.ClearAll();
+				foreach (IShape shape in label.GetShapes(false, false))
+				{
+					shape.IsReadOnly = true;
+					mouse.SelectShape(shape);
+				}
+				position = label.Position;
+				from = Px(Center(((IShape)label.GetShapes(false, false)[1]).GetBoundingRect()));
+				to = new Point(from.X + 40, from.Y + 30);
+				Drag(from, to);
+				Assert.Equal(position + (Size)workbench.GetPoint_mm(to) - (Size)workbench.GetPoint_mm(from), label.Position);
 			});
 		}
 

@@ -570,15 +570,17 @@ namespace Galrano.UI_Label
 				}
 				if(selectedShapes.Count > 0)
 				{
+					ArrayList movedLabels = new ArrayList();
 					foreach(IShape s in selectedShapes)
 					{
 						// A read-only label shape moves its whole label, unless that label is
-						// selected and was already moved above.
+						// selected or was already moved for another of its shapes.
 						if(s.IsReadOnly && IsShapeInLabels(s, page.GetLabels()))// is label-shape
 						{
-							if(!selectedLabels.Contains( s.GetLabel() ))
+							if(!selectedLabels.Contains( s.GetLabel() ) && !movedLabels.Contains( s.GetLabel() ))
 							{
 								s.GetLabel().Move(dx, dy, pageSize);
+								movedLabels.Add(s.GetLabel());
 							}
 						}
 						else

@@ -3480,6 +3480,11 @@ namespace Galrano.UI_Label
                     return false;
                 }
 			}            
+			else
+			{
+				this.Cursor = Cursors.Arrow;
+				return false;
+			}
             InitPageCtrl();
             InitLayerManager(); 
             layerPropertiesCtrl.EnableLayers();
