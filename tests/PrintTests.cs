@@ -234,6 +234,11 @@ namespace Galrano.Tests
 				Point otherAt = other.GetBoundingRect().Location;
 				IShape name = (IShape)UIToolBox.Instance().GetDocument().GetCurrentPage().GetShapes()[0];
 				Point nameAt = name.GetBoundingRect().Location;
+				// a label at the right edge keeps its place across
+				ILabel right = main.AddLabel(ProgramFixture.Template(), false);
+				right.Move(2000 - right.GetBoundingRect().Right, 0, Size.Empty);
+				IShape rightEdge = (IShape)right.GetShapes(false, false)[0];
+				Point rightAt = right.GetBoundingRect().Location, rightEdgeAt = rightEdge.GetBoundingRect().Location;
 				IPageBorder border = workbench.GetPageFormat().PageBorder;
 				Point margins = new Point(border.Left, border.Top);
 				OnDialog<MyPageSetup>(dialog =>
@@ -256,6 +261,8 @@ namespace Galrano.Tests
 				Assert.Equal(new Point(at.X + 200, at.Y + 100), label.GetBoundingRect().Location);
 				Assert.Equal(new Point(nameAt.X + 200, nameAt.Y + 100), name.GetBoundingRect().Location);
 				Assert.Equal(otherAt, other.GetBoundingRect().Location);
+				Assert.Equal(new Point(rightAt.X, rightAt.Y + 100), right.GetBoundingRect().Location);
+				Assert.Equal(new Point(rightEdgeAt.X, rightEdgeAt.Y + 100), rightEdge.GetBoundingRect().Location);
 				IPageBorder second = UIToolBox.Instance().GetDocument().GetPage(1).GetPageFormat().PageBorder;
 				Assert.Equal(margins, new Point(second.Left, second.Top));
 			});

@@ -4662,16 +4662,17 @@ namespace Galrano.UI_Label
                 {
                     dim = label.GetBoundingRect();
                     // Each axis is moved separately, and only while the label stays inside the
-                    // page; Position is updated even when the shapes did not move.
-                    if(dim.Width + dx < this.workbench.GetPageFormat().PageWidth && dim.X + dx > 0)
+                    // page; Position follows the shapes.
+                    if(dim.Right + dx < this.workbench.GetPageFormat().PageWidth && dim.X + dx > 0)
                     {
                         this.MoveLabelShapes(label, dx, 0);                        
+                        label.Position = new Point(label.Position.X + dx, label.Position.Y);
                     }
-                    if(dim.Height + dy < this.workbench.GetPageFormat().PageHeight && dim.Y + dy > 0)
+                    if(dim.Bottom + dy < this.workbench.GetPageFormat().PageHeight && dim.Y + dy > 0)
                     {
                         this.MoveLabelShapes(label, 0, dy);                        
+                        label.Position = new Point(label.Position.X, label.Position.Y + dy);
                     }
-                    label.Position = new Point(label.Position.X + dx, label.Position.Y + dy);
                 }                
             }
         }
