@@ -137,6 +137,7 @@ namespace Galrano.UI_Label
 			workbench.PrepareGraphics(g);
 			foundLabel = doc.FindLabel(pt);
 			SetCatchedLabel(foundLabel, g);
+			g.Dispose();
 
 			if(catchedLabel == null)
 				return false;
@@ -199,6 +200,7 @@ namespace Galrano.UI_Label
 			}
 
 			SetCatchedShape(foundShape, g);
+			g.Dispose();
 
 			if(catchedShape != null)
 				return true;
@@ -391,6 +393,7 @@ namespace Galrano.UI_Label
 					if(Control.ModifierKeys == Keys.Shift)
 					{
 						selectedShapes.Remove(catchedShape);
+						onSelectionChanged();
 					}
 					return true;
 				}
@@ -446,6 +449,7 @@ namespace Galrano.UI_Label
 				{
 					selectedLabels.Remove(catchedLabel);
 					ClearSelectedLabelShapes(catchedLabel);
+					onSelectionChanged();
 				}
 				return; // cancel
 			}

@@ -1859,7 +1859,7 @@ namespace Galrano.UI_Label
             {
                 page = (MyTabPage)tabPageCtrl.FindTabPage(catalogFile); 
                 model = uiTools.GetFileManager().GetModel(catalogFile);
-                title = model.GetAppTextRessources().GetValue(model.GetBusinessUnit().Name);
+                title = model != null ? model.GetAppTextRessources().GetValue(model.GetBusinessUnit().Name) : null;
                 // A catalogue gets a new tab only if it has no tab yet and is not hidden. A tab
                 // whose model has changed is rebuilt, and an unchanged one is only renamed.
                 if (page == null && !hiddenFiles.Contains(catalogFile) && model != null)
@@ -1924,6 +1924,10 @@ namespace Galrano.UI_Label
             foreach (String catalogFile in files)
             {
                 IModel model = uiTools.GetFileManager().GetModel(catalogFile);
+                if(model == null)
+                {
+                    continue;
+                }
                 String title = model.GetAppTextRessources().GetValue(model.GetBusinessUnit().Name);
                 CustomMenuItem menuItem = menuCtrl.FindMenuItem(catalogFile);
                 if(menuItem != null)
@@ -4526,6 +4530,7 @@ namespace Galrano.UI_Label
                 fontMgr.SetFont(sizedFont);
                 fontSize2 = g.MeasureString(text, sizedFont);
             }
+            g.Dispose();
             docAccessor.SetFontManager(fontMgr);
         }
 

@@ -138,6 +138,7 @@ namespace Galrano.UI_Label.Controls {
 
     private void cb_ProdLines_SelectedIndexChanged(object sender, EventArgs e) {
       this.lvProducts.Items.Clear();
+      this.prodImages.Images.Clear();
       // SelectedIndexChanged fires only when the index changes, and LoadProductLines sets it to 0
       // only when there is at least one line, so SelectedItem is a PLtoObj here.
       IProductLine productLine = ((PLtoObj)cb_ProdLines.SelectedItem).Tag;
@@ -155,8 +156,8 @@ namespace Galrano.UI_Label.Controls {
       if (null != product) {
         ListViewItem newItem = null;
         if (null != product.Img) {
-          // Images are appended and never removed, so every reload of a product line adds to
-          // prodImages; the new item uses the last index, Count - 1.
+          // The images of a product line are appended to prodImages, emptied at each reload; the
+          // new item uses the last index, Count - 1.
           this.prodImages.Images.Add(product.Img);
           newItem = new ListViewItem(model.GetAppTextRessources().GetValue(product.Name), this.prodImages.Images.Count - 1);
         } else {

@@ -122,6 +122,7 @@ namespace Galrano.UI_Label.Controls {
 				{
 					components.Dispose();
 				}
+				toolTip.Dispose();
 			}
 			base.Dispose( disposing );
 		}

@@ -105,18 +105,20 @@ namespace Galrano.UI_Label.Controls {
 						// The frame colour is the bottom-right pixel of the business-unit image,
 						// which must be a Bitmap.
 						Color penColor = ((Bitmap)img).GetPixel(img.Width-1, img.Height-1);
+						Pen pen = new Pen(penColor);
 
 						if (i!=0) {
                             r.Width-=1;
-							grfx.DrawRectangle(new Pen(penColor), r);
+							grfx.DrawRectangle(pen, r);
 						}
 						else {
 							// The first tab is shifted 2 pixels right and narrowed by 3; later
 							// tabs only lose 1 pixel of width so adjacent frames do not overlap.
 							r.X+=2;
 							r.Width-=3;
-							grfx.DrawRectangle(new Pen(penColor), r);
+							grfx.DrawRectangle(pen, r);
 						}
+						pen.Dispose();
 					}
 
 					// Text zentriert ausgeben

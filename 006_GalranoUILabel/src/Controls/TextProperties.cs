@@ -156,12 +156,12 @@ namespace Galrano.UI_Label.Controls
 		/// <param name="shapes">Shapes or labels to be modified</param>
 		public void SetShapes(System.Collections.ArrayList shapes)
 		{
-			if(shapes != null)
+			if(shapes != null && shapes.Count > 0)
 			{
 				this.shapes.Clear();
 				this.shapes.AddRange(shapes);
 				// Only the first shape's text is shown, and Apply later writes the box text to all
-				// of them. A null list keeps the previous selection.
+				// of them. A null or empty list keeps the previous selection.
 				ShowTextProperties((IShape)shapes[0]);
 			}
 		}
@@ -388,9 +388,9 @@ namespace Galrano.UI_Label.Controls
 		private void rtbText_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
 			// Setting Handled in KeyDown does not stop the KeyPress that follows, so a typed tab
-			// character is dropped here. Tab only moves between fields, and tabs enter the text
-			// through Ctrl+T.
-			if(e.KeyChar == '\t' && ModifierKeys != Keys.ControlKey)
+			// character is dropped here unless Ctrl is held. Tab only moves between fields, and
+			// tabs enter the text through Ctrl+T.
+			if(e.KeyChar == '\t' && ModifierKeys != Keys.Control)
 			{ 
 				e.Handled = true;
 			}
