@@ -137,6 +137,7 @@ namespace Galrano.UI_Label
 			workbench.PrepareGraphics(g);
 			foundLabel = doc.FindLabel(pt);
 			SetCatchedLabel(foundLabel, g);
+			g.Dispose();
 
 			if(catchedLabel == null)
 				return false;
@@ -199,6 +200,7 @@ namespace Galrano.UI_Label
 			}
 
 			SetCatchedShape(foundShape, g);
+			g.Dispose();
 
 			if(catchedShape != null)
 				return true;
@@ -391,6 +393,7 @@ namespace Galrano.UI_Label
 					if(Control.ModifierKeys == Keys.Shift)
 					{
 						selectedShapes.Remove(catchedShape);
+						onSelectionChanged();
 					}
 					return true;
 				}
@@ -446,6 +449,7 @@ namespace Galrano.UI_Label
 				{
 					selectedLabels.Remove(catchedLabel);
 					ClearSelectedLabelShapes(catchedLabel);
+					onSelectionChanged();
 				}
 				return; // cancel
 			}
@@ -570,15 +574,17 @@ namespace Galrano.UI_Label
 				}
 				if(selectedShapes.Count > 0)
 				{
+					ArrayList movedLabels = new ArrayList();
 					foreach(IShape s in selectedShapes)
 					{
 						// A read-only label shape moves its whole label, unless that label is
-						// selected and was already moved above.
+						// selected or was already moved for another of its shapes.
 						if(s.IsReadOnly && IsShapeInLabels(s, page.GetLabels()))// is label-shape
 						{
-							if(!selectedLabels.Contains( s.GetLabel() ))
+							if(!selectedLabels.Contains( s.GetLabel() ) && !movedLabels.Contains( s.GetLabel() ))
 							{
 								s.GetLabel().Move(dx, dy, pageSize);
+								movedLabels.Add(s.GetLabel());
 							}
 						}
 						else

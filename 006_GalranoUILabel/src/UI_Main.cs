@@ -1859,7 +1859,7 @@ namespace Galrano.UI_Label
             {
                 page = (MyTabPage)tabPageCtrl.FindTabPage(catalogFile); 
                 model = uiTools.GetFileManager().GetModel(catalogFile);
-                title = model.GetAppTextRessources().GetValue(model.GetBusinessUnit().Name);
+                title = model != null ? model.GetAppTextRessources().GetValue(model.GetBusinessUnit().Name) : null;
                 // A catalogue gets a new tab only if it has no tab yet and is not hidden. A tab
                 // whose model has changed is rebuilt, and an unchanged one is only renamed.
                 if (page == null && !hiddenFiles.Contains(catalogFile) && model != null)
@@ -1924,6 +1924,10 @@ namespace Galrano.UI_Label
             foreach (String catalogFile in files)
             {
                 IModel model = uiTools.GetFileManager().GetModel(catalogFile);
+                if(model == null)
+                {
+                    continue;
+                }
                 String title = model.GetAppTextRessources().GetValue(model.GetBusinessUnit().Name);
                 CustomMenuItem menuItem = menuCtrl.FindMenuItem(catalogFile);
                 if(menuItem != null)
@@ -3480,6 +3484,11 @@ namespace Galrano.UI_Label
                     return false;
                 }
 			}            
+			else
+			{
+				this.Cursor = Cursors.Arrow;
+				return false;
+			}
             InitPageCtrl();
             InitLayerManager(); 
             layerPropertiesCtrl.EnableLayers();
@@ -4521,6 +4530,7 @@ namespace Galrano.UI_Label
                 fontMgr.SetFont(sizedFont);
                 fontSize2 = g.MeasureString(text, sizedFont);
             }
+            g.Dispose();
             docAccessor.SetFontManager(fontMgr);
         }
 
@@ -4657,16 +4667,17 @@ namespace Galrano.UI_Label
                 {
                     dim = label.GetBoundingRect();
                     // Each axis is moved separately, and only while the label stays inside the
-                    // page; Position is updated even when the shapes did not move.
-                    if(dim.Width + dx < this.workbench.GetPageFormat().PageWidth && dim.X + dx > 0)
+                    // page; Position follows the shapes.
+                    if(dim.Right + dx < this.workbench.GetPageFormat().PageWidth && dim.X + dx > 0)
                     {
                         this.MoveLabelShapes(label, dx, 0);                        
+                        label.Position = new Point(label.Position.X + dx, label.Position.Y);
                     }
-                    if(dim.Height + dy < this.workbench.GetPageFormat().PageHeight && dim.Y + dy > 0)
+                    if(dim.Bottom + dy < this.workbench.GetPageFormat().PageHeight && dim.Y + dy > 0)
                     {
                         this.MoveLabelShapes(label, 0, dy);                        
+                        label.Position = new Point(label.Position.X, label.Position.Y + dy);
                     }
-                    label.Position = new Point(label.Position.X + dx, label.Position.Y + dy);
                 }                
             }
         }
