@@ -17,9 +17,9 @@ namespace Galrano.Tests
 		[InlineData("one\r\ntwo\r\n", new string[] { "one", "two" })]
 		[InlineData("one\r\n\r\n\r\ntwo", new string[] { "one", "two" })]
 		[InlineData("one;two;three\r", new string[] { "one\ntwo\nthree" })]
-		[InlineData("one\ntwo\n", new string[] { "onetwo" })]
+		[InlineData("one\ntwo\n", new string[] { "one", "two" })]
 		[InlineData("", new string[0])]
-		public void ARecordIsALineUpToACarriageReturnAndItsValuesBecomeLinesOfTheField(string text, string[] records)
+		public void ARecordIsALineAndItsValuesBecomeLinesOfTheField(string text, string[] records)
 		{
 			// the list separator of the regional settings separates the values
 			string separator = CultureInfo.CurrentCulture.TextInfo.ListSeparator;

@@ -63,9 +63,9 @@ namespace Galrano.Label_Utils
 		private ArrayList SeperateValues(string text)
 		{
 			ArrayList entries = new ArrayList();
-			// Splits on carriage returns only, so files with bare "\n" line breaks come through as
-			// one record and are emptied of breaks below.
-			string [] lines = text.Split("\r".ToCharArray());
+			// Splits on carriage returns and line feeds, so "\r\n", bare "\r" and bare "\n" each end a
+			// line; the empty piece between "\r" and "\n" is dropped below.
+			string [] lines = text.Split("\r\n".ToCharArray());
 
 			foreach(string oneRecord in lines)
 			{

@@ -280,9 +280,9 @@ namespace Galrano.Label_Utils
 		/// </summary>
 		public void AddLastOpenedFile(string file)
 		{
-			// Trims the oldest entry at the end before inserting, keeping at most maxFiles. When
-			// the file is already listed, this can drop one more than needed, leaving nine.
-			if(maxFiles == lastOpenedFiles.Count)
+			// Trims the oldest entry at the end before inserting a file not yet listed, keeping at
+			// most maxFiles.
+			if(maxFiles == lastOpenedFiles.Count && !lastOpenedFiles.Contains(file))
 			{
 				lastOpenedFiles.RemoveAt(maxFiles-1);
 				onSettingsChanged.FireEvent();
