@@ -423,7 +423,16 @@ namespace Galrano.Tests
 				CuttingEdgeProperties panel = ProgramFixture.Get<CuttingEdgeProperties>(main, "cuttingEdgeProperties");
 				Assert.Contains(panel, ProgramFixture.Get<Panel>(main, "propPanelTop").Controls.Cast<Control>());
 				ProgramFixture.Get<ComboBox>(panel, "ignore_cb_LineWidth").SelectedIndex = 2;
-				ProgramFixture.Get<ComboBox>(panel, "ignore_cb_LineStyle").SelectedIndex = 1;
+				ComboBox style = ProgramFixture.Get<ComboBox>(panel, "ignore_cb_LineStyle");
+				style.SelectedIndex = 1;
+				// the open list draws the chosen item selected and focused: on the selection colour
+				using (Bitmap item = new Bitmap(40, 20))
+				using (Graphics g = Graphics.FromImage(item))
+				{
+					ProgramFixture.Call(style, "OnDrawItem", new DrawItemEventArgs(g, style.Font, new Rectangle(0, 0, 40, 20), 1,
+						DrawItemState.Selected | DrawItemState.Focus));
+					Assert.Equal(Color.LightSteelBlue.ToArgb(), item.GetPixel(1, 1).ToArgb());
+				}
 				PickColour(ProgramFixture.Get<ColorDialog>(panel, "colorDialog1"), Color.Green);
 				Click(panel, "ignore_btColor");
 				Assert.Equal(10, edge.LineWidth);
@@ -503,6 +512,19 @@ namespace Galrano.Tests
 				Assert.False(mouse.CatchShape(new Point(field.GetBoundingRect().X + 5, field.GetBoundingRect().Y + 5)) && mouse.GetCatchedShape() == field);
 				box.Checked = true;
 				Assert.True(layer.IsActive);
+			});
+		}
+
+		[Fact]
+		public void APictureTooHighForItsBoxButAsWideIsFittedToItsHeight()
+		{
+			program.OnUI(() =>
+			{
+				RatioPictureBox box = new RatioPictureBox();
+				box.Size = new Size(200, 100);
+				box.Image = new Bitmap(200, 300);
+				Assert.Equal(new Size(67, 100), box.pictureBox.Size);
+				box.Dispose();
 			});
 		}
 

@@ -21,6 +21,8 @@ namespace Galrano.UI_Utils
 		{
 			if( disposing && (components != null) ) 
 				components.Dispose();			
+			if( disposing && (boldFont != null) ) 
+				boldFont.Dispose();
 			
 			base.Dispose( disposing );
 		}
@@ -234,8 +236,9 @@ namespace Galrano.UI_Utils
 		{ 
 			if (null != this.layerManager)
 			{ 
-				// The panel is cleared first so that GetNextCheckBoxLocation counts from zero and
-				// the new boxes stack from the top.
+				// The old boxes are disposed and the panel is cleared first so that
+				// GetNextCheckBoxLocation counts from zero and the new boxes stack from the top.
+				foreach (Control cb in new ArrayList(this.checkBoxPanel.Controls)) { cb.Dispose(); }
 				this.checkBoxPanel.Controls.Clear();
     		
 				//Add Checkboxes for the Layers, but don't need a checkbox

@@ -19,8 +19,9 @@ namespace Galrano.UI_Utils
 			Rectangle box = e.Bounds;
 			Graphics gr = e.Graphics;
 
-			gr.FillRectangle(
-				new SolidBrush( UI_Defines.BackColor ),box); 
+			Brush brush = new SolidBrush( UI_Defines.BackColor );
+			gr.FillRectangle(brush,box); 
+			brush.Dispose();
 
 			// Text starts at the panel's top-left corner and is not clipped to the panel bounds.
 			gr.DrawString(e.Panel.Text, 

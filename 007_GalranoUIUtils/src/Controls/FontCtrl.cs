@@ -65,6 +65,7 @@ namespace Galrano.UI_Utils.Controls
                 {
                     components.Dispose();
                 }
+                toolTip.Dispose();
             }
             base.Dispose( disposing );
         }
@@ -577,10 +578,12 @@ namespace Galrano.UI_Utils.Controls
       }
       Font f = (Font) this.cbFonts.Items[e.Index];
       // Each entry is drawn in its own font, so the list previews the faces.
+      Brush brush = new SolidBrush(e.ForeColor);
       e.Graphics.DrawString(f.Name, 
 							f, 
-							new SolidBrush(e.ForeColor), 
+							brush, 
 							e.Bounds);
+      brush.Dispose();
 	}
     #endregion
 

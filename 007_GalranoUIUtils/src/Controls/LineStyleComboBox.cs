@@ -29,11 +29,11 @@ namespace Galrano.UI_Utils.Controls
 			if (-1 == e.Index)
 				return;
 			
-			// Comparing State for exact equality means a combined state such as Selected with
-			// Focus fills neither brush, leaving the background from earlier drawing.
-			if (DrawItemState.Selected == e.State)
+			// Any state with the Selected flag, such as Selected with Focus, gets the selection
+			// background; every other state the default one.
+			if (DrawItemState.Selected == (e.State & DrawItemState.Selected))
 				e.Graphics.FillRectangle(selBrush,e.Bounds);
-			else if (DrawItemState.None == e.State)
+			else
 				e.Graphics.FillRectangle(defBrush,e.Bounds);
 			
 
@@ -50,6 +50,7 @@ namespace Galrano.UI_Utils.Controls
 			// 20 pixel high item at Y 40 is drawn at y 50.
 			int y = e.Bounds.Y+e.Bounds.Height/2;
 			e.Graphics.DrawLine(pen,0,y,e.Bounds.Width,y);				
+			pen.Dispose();
 			base.OnDrawItem(e);
 			
 		}

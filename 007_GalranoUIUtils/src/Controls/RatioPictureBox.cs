@@ -64,12 +64,12 @@ namespace Galrano.UI_Utils.Controls
 				pictureBox.Width  = pictureBox.Image.Width;
 				pictureBox.Height = pictureBox.Image.Height;
 			}
-			else if (Width > pictureBox.Image.Width && Height < pictureBox.Image.Height)
+			else if (Width >= pictureBox.Image.Width && Height < pictureBox.Image.Height)
 			{
 				pictureBox.Height = Height;
 				pictureBox.Width = (int)((Height * imageRatio) + 0.5);
 			}
-			else if (Width < pictureBox.Image.Width && Height > pictureBox.Image.Height)
+			else if (Width < pictureBox.Image.Width && Height >= pictureBox.Image.Height)
 			{
 				pictureBox.Width = Width;
 				pictureBox.Height = (int)((Width / imageRatio) + 0.5);

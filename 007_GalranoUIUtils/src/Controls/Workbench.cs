@@ -62,6 +62,14 @@ namespace Galrano.UI_Utils.Controls
 			{
 				if(components != null)
 					components.Dispose();
+				scaleBrush.Dispose();
+				textBkgBrush.Dispose();
+				outerScaleBrush.Dispose();
+				bgBrush.Dispose();
+				printDocument.Dispose();
+				printPreviewDialog.Dispose();
+				printDialog.Dispose();
+				pageSetupDialog.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -587,7 +595,7 @@ namespace Galrano.UI_Utils.Controls
 			//vScale
 			g.FillRectangle(this.outerScaleBrush, 3, scaleSize, 14, this.ClientRectangle.Height);
 			
-			int h		= drawTools.GetPixelX((int)(pageFormat.PageHeight*zoom + 0.5f));	
+			int h		= drawTools.GetPixelY((int)(pageFormat.PageHeight*zoom + 0.5f));	
 			g.FillRectangle(this.textBkgBrush, 3, drawingOffset.Y, 14, h);
 		}
 
