@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Globalization;
 using System.IO;
@@ -61,6 +62,33 @@ namespace Galrano.Tests
 			finally
 			{
 				File.Delete(unpacked);
+			}
+		}
+
+		[Fact]
+		public void AZippedCatalogueIsUnpackedInTheTempFolderWhateverFoldersItsNameHolds()
+		{
+			string temp = Directory.CreateDirectory(ShapeFileTests.TempFile("unpacked")).FullName;
+			string zip = ShapeFileTests.TempFile("up.zip");
+			File.Delete(ShapeFileTests.TempFile("up.cfx"));
+			TestCatalogue.Write(Path.Combine(temp, "source.cfx"), "Oben", "Up", 1);
+			using (ZipOutputStream stream = new ZipOutputStream(File.Create(zip)))
+			{
+				stream.PutNextEntry(new ZipEntry("../up.cfx"));
+				byte[] bytes = File.ReadAllBytes(Path.Combine(temp, "source.cfx"));
+				stream.Write(bytes, 0, bytes.Length);
+			}
+			string before = Environment.GetEnvironmentVariable("Temp");
+			Environment.SetEnvironmentVariable("Temp", temp);
+			try
+			{
+				Assert.NotNull(new FileManager().LoadFile(zip));
+				Assert.True(File.Exists(Path.Combine(temp, "up.cfx")));
+				Assert.False(File.Exists(ShapeFileTests.TempFile("up.cfx")));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("Temp", before);
 			}
 		}
 	}

@@ -164,6 +164,7 @@ namespace Galrano.Tests
 				ChooseInFileDialog(file);
 				main.mi_SaveAs_Click(null, EventArgs.Empty);
 				Assert.True(File.Exists(file));
+				Assert.Equal(Path.GetDirectoryName(file), LabelSettings.Instance().LastOpenedDir);
 				Assert.EndsWith("<<" + file + ">>", main.Text);
 				MenuItem recent = Menu("mi_RecentFiles").MenuItems[0];
 				Assert.Equal(file, recent.Text);

@@ -77,5 +77,28 @@ namespace Galrano.Tests
 				System.Array.ConvertAll(handles, hr => hr.IsEmpty));
 			Assert.Equal(SizerType.None, shapeTools.GetSizerType(new Point(0, 0), new CustomShape(null)));
 		}
+
+		[Fact]
+		public void ATurnedTextFieldWithoutAFontLeavesTheGraphicsUnturned()
+		{
+			TextField field = (TextField)ShapeToolBox.Instance().CreateTextField(null, 400, 80, new Point(100, 100));
+			field.Angle = 90;
+			field.FontMgr.FontSize = 0;
+			Assert.Null(field.GetFont());
+			using (Bitmap bitmap = new Bitmap(100, 100))
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				new TextFieldDrawer().Draw(field, g, Color.Black, true);
+				Assert.True(g.Transform.IsIdentity);
+			}
+		}
+
+		[Fact]
+		public void AClonedTextFieldHasAFontOfItsOwn()
+		{
+			TextField field = (TextField)ShapeToolBox.Instance().CreateTextField(null, 400, 80, new Point(100, 100));
+			((TextField)field.Clone()).FontMgr.FontBold = true;
+			Assert.False(field.FontMgr.FontBold);
+		}
 	}
 }

@@ -227,6 +227,8 @@ namespace Galrano.Tests
 				ToolBar bar = ProgramFixture.Get<ToolBar>(main, "ignore_tbSymbols");
 				Assert.Equal("Rot", bar.Buttons[0].ToolTipText);
 				IShape symbol = ShapeToolBox.Instance().CreateSymbol(((Galrano.UI_Utils.SymbolInfo)bar.Buttons[0].Tag).Path, new Point(-1, -1));
+				// the picture's 40 x 20 pixels at 96 dpi
+				Assert.Equal(new Size(106, 53), symbol.GetBoundingRect().Size);
 				Assert.Same(symbol, Drop(symbol, new Point(600, 700)));
 				Assert.Equal(workbench.GetPoint_mm(Px(new Point(600, 700))), symbol.GetBoundingRect().Location);
 				Assert.Contains(symbol, UIToolBox.Instance().GetDocument().GetCurrentPage().GetShapes().ToArray());

@@ -75,6 +75,10 @@ namespace Galrano.Tests
 			Assert.Equal(new Size(2970, 2100), format.GetPageSize());
 			Assert.True(format.IsLandscape());
 			Assert.Equal(50, format.PageBorder.Left);
+
+			// a file of a type that the program does not write is not read
+			Assert.True(new FileManager().SaveFile(file, new System.Uri("http://example.org/")));
+			Assert.Null(new FileManager().LoadFile(file));
 		}
 	}
 }

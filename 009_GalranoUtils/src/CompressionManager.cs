@@ -68,8 +68,8 @@ namespace Galrano.Utils
 					// extract cfx file
 					if(file == theEntry.Name)
 					{
-						//target path
-						filename = string.Format("{0}\\{1}", Environment.GetEnvironmentVariable("Temp"), file);
+						//target path, in the temp folder whatever folders the entry's name holds
+						filename = string.Format("{0}\\{1}", Environment.GetEnvironmentVariable("Temp"), Path.GetFileName(file.Replace('\\', '/')));
 
 						// unzip
 						int size = 2048;

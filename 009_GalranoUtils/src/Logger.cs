@@ -85,7 +85,8 @@ namespace Galrano.Utils
 				}
 				catch(Exception e)
 				{
-					Logger.Instance().Log(Logger.Severity.Error, "Logger::CheckOrCreatePath(): Cannot create directory '" + path + "' (" + Convert.ToString(e.Message) + ")");
+					// this logger, still under construction, has no file to write to yet
+					Log(Logger.Severity.Error, "Logger::CheckOrCreatePath(): Cannot create directory '" + path + "' (" + Convert.ToString(e.Message) + ")");
 					return false;
 				}
 			}

@@ -47,7 +47,8 @@ namespace Galrano.Utils
 			FileInfo fi = new FileInfo(file);
 			
 			
-			if(true == fi.Exists)
+			// a new file's folder counts too
+			if(true == fi.Directory.Exists)
 			{
 				lastOpenedDir = fi.DirectoryName;
 			}

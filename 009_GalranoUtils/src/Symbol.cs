@@ -86,11 +86,12 @@ namespace Galrano.Utils
                 // gives 26.67 + 0.5, stored as 27.
                 this.height = (int)( this.width / whRatio + 0.5 );
             }
-
-            // These assignments run last, so every Symbol made from an image ends up 50x50
-            // whatever its pixels are.
-            this.width = 50;
-            this.height = 50;
+            else
+            {
+                // Without an image the symbol is 50x50.
+                this.width = 50;
+                this.height = 50;
+            }
         }
              
 		/// <summary>

@@ -126,9 +126,10 @@ namespace Galrano.Utils
         // ------------------------------------------------------------
         public override object Clone()
         {
-            // The shallow copy would share the symbol list, so a new list is built and each symbol
-            // is cloned into it.
+            // The shallow copy would share the font manager and the symbol list, so the copy gets
+            // its own font manager and a new list, into which each symbol is cloned.
             TextField newTextField = (TextField)this.MemberwiseClone();
+            newTextField.fontMgr = (FontManager)this.fontMgr.GetCopy();
             newTextField.symbols = new ArrayList();
 
             // Every symbol must implement ICloneable or the cast throws.

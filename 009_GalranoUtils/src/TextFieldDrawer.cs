@@ -68,10 +68,12 @@ namespace Galrano.Utils
             }
 
             Font font = textField.GetFont();
-            // Without a font the method returns before EndContainer, so the rotation stays applied
-            // to g.
+            // Without a font nothing is written, and the container ends, so the rotation is undone.
             if (null == font)
+            {
+                g.EndContainer(container);
                 return;
+            }
 
             StringFormat stringFormat = new StringFormat();
             // The font manager's alignment values are cast straight to StringAlignment, so they

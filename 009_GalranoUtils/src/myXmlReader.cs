@@ -3,6 +3,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Windows.Forms;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Soap;
 
 namespace Galrano.Utils
@@ -29,6 +30,8 @@ namespace Galrano.Utils
 		{
 			// read formatter
 			SoapFormatter sf = new SoapFormatter(); 
+			// only the types that the program's files hold
+			sf.Binder = new DataTypeBinder();
 
 			// check if file exists
 			if(false == File.Exists(fileName)) return null;
@@ -118,6 +121,25 @@ namespace Galrano.Utils
 			}
 
 			return retVal;
+		}
+
+		/// <summary>
+		/// Refuses every type of a file that is not of the program's assemblies, System.Drawing or
+		/// the collections and version that they hold, so that a file cannot have other types built
+		/// while it is read.
+		/// </summary>
+		private class DataTypeBinder : SerializationBinder
+		{
+			private static readonly string[] coreTypes = { "System.Collections.ArrayList", "System.Collections.Hashtable",
+				"System.Collections.SortedList", "System.Collections.Comparer", "System.Globalization.CompareInfo", "System.Version" };
+
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				string name = new System.Reflection.AssemblyName(assemblyName).Name;
+				if(name.StartsWith("Galrano.") || "System.Drawing" == name
+					|| ("mscorlib" == name && 0 <= Array.IndexOf(coreTypes, typeName.Split('+')[0]))) return null;
+				throw new SerializationException(String.Format("type \"{0}\" of \"{1}\" is not read", typeName, assemblyName));
+			}
 		}
 	}
 }
