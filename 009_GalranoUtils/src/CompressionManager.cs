@@ -37,8 +37,9 @@ namespace Galrano.Utils
 					}
 				}
 			}
-			catch
+			catch(Exception e)
 			{
+				Logger.Instance().Log(Logger.Severity.Error, string.Format("CompressionManager::GetIncludedCfxFiles(): Cannot read \"{0}\": \"{1}\"!", file, e.Message));
 			}
 			finally
 			{

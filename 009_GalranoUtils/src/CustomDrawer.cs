@@ -55,6 +55,7 @@ namespace Galrano.Utils
 				// Shifts drawing so the bounding rectangle's corner lands on the bitmap origin.
 				SetTransformOffset(graImg, boundRect);			
 				CreateImage(shape, graImg, true);
+				graImg.Dispose();
 
 				imgMgr.SaveImage(shape, img);
 			}
@@ -130,6 +131,7 @@ namespace Galrano.Utils
 					pathMask = shapeTools.GetGraphicsPath(shape2);
 					pathMask.Transform(drawTools.GetTransformMatrix(shape2));
 					fillRegion.Union(pathMask);
+					pathMask.Dispose();
 				}
 
 				foreach(IShape shape2 in excludeList)
@@ -138,9 +140,13 @@ namespace Galrano.Utils
 					pathMask.Transform(drawTools.GetTransformMatrix(shape2));
 					// Each "-" child is cut out of the clip so the fill does not cover it.
 					g.SetClip(pathMask, CombineMode.Exclude);
+					pathMask.Dispose();
 				}
 
-        g.FillRegion(new SolidBrush(customShape.GetBackColor()), fillRegion);
+				Brush fillBrush = new SolidBrush(customShape.GetBackColor());
+				g.FillRegion(fillBrush, fillRegion);
+				fillBrush.Dispose();
+				fillRegion.Dispose();
 
 				g.ResetClip();
 			}

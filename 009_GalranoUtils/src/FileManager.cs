@@ -135,12 +135,12 @@ namespace Galrano.Utils
 				// im root schauen			
 				ar = this.SearchDirectory(path, fileExtension);
 				
-				// im jedem unterverzeichnis
+				// im jedem unterverzeichnis, mit dessen unterverzeichnissen
 				string[] dirList = Directory.GetDirectories(path);
 				foreach (string subdirName in dirList)
 				{
 					// hinzufügen
-					ar.AddRange(this.SearchDirectory(subdirName, fileExtension));
+					ar.AddRange(this.SearchFiles(subdirName, fileExtension, true));
 				}
 			}
 			return ar;
@@ -308,7 +308,7 @@ namespace Galrano.Utils
 			FileInfo fi = new FileInfo(file);
 			try
 			{
-				if(false == overWrite) return false;
+				if(false == overWrite && File.Exists(targetFile)) return false;
 				fi.CopyTo(targetFile, true);
 				return true;
 			}

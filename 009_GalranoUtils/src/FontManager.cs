@@ -204,12 +204,10 @@ namespace Galrano.Utils
 		/// </summary>
 		public void SetValues(IFontManager fontMgr, FontCategory category)
 		{
-			// The family is always copied, whatever the category, while the other values follow
-			// the category.
-			FontFamily = fontMgr.FontFamily;
-			
+			// The family goes with the name; each value follows its category.
 			if (category == FontCategory.ALL || category == FontCategory.NAME)
 			{
+				FontFamily = fontMgr.FontFamily;
 				FontName = fontMgr.FontName;
 			}
 			
@@ -324,9 +322,8 @@ namespace Galrano.Utils
 			}
 			catch
 			{
-				// A missing colour falls back to Color.Empty, not to the Black used by the default
-				// constructor.
-				fontColor = Color.Empty;
+				// A missing colour falls back to the Black of the default constructor.
+				fontColor = Color.Black;
 				Logger.Instance().Log(Logger.Severity.Warning, string.Format("FontManager: fontColor not found, initialising with default color"));
 			}
 			

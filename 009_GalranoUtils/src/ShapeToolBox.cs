@@ -166,7 +166,11 @@ namespace Galrano.Utils
 			{
 				path.AddEllipse(rect);
 			}
-			else return null;
+			else
+			{
+				path.Dispose();
+				return null;
+			}
 
 			return path;
 		}

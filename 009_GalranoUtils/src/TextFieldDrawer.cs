@@ -64,6 +64,7 @@ namespace Galrano.Utils
                         bgBrush = new SolidBrush(Color.LightSteelBlue);
                     }
                     g.FillRectangle(bgBrush, drawRect);
+                    bgBrush.Dispose();
                 }
             }
 
@@ -110,9 +111,11 @@ namespace Galrano.Utils
                     SizeF strSize = g.MeasureString(Convert.ToString(pos), fontPos);
                     // The number is right-aligned to the box's top-right corner by subtracting its
                     // measured width.
+                    Brush posBrush = new SolidBrush(Color.Red);
                     g.DrawString(Convert.ToString(pos), fontPos,
-                                 new SolidBrush(Color.Red),
+                                 posBrush,
                                  drawRect.X + drawRect.Width - strSize.Width, drawRect.Top);
+                    posBrush.Dispose();
                 }
             }
         }

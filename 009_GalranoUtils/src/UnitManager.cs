@@ -135,7 +135,7 @@ namespace Galrano.Utils
 
 		private double Round(double val)
 		{
-			int intVal = (int)((val / precision) + 0.5);
+			int intVal = (int)Math.Floor((val / precision) + 0.5);
 			return intVal * precision;
 		}
 	}

@@ -53,9 +53,10 @@ namespace Galrano.Utils
 			
 			try
 			{
-				fileStream = File.Create(fileName);
-				// write object				
+				// write object to memory first, so that a failure leaves an existing file as it was
+				fileStream = new MemoryStream();
 				sf.Serialize(fileStream, theObject); 
+				File.WriteAllBytes(fileName, ((MemoryStream)fileStream).ToArray());
 				return true;
 			}
 			catch(Exception e)
