@@ -94,11 +94,14 @@ namespace Galrano.Tests
 		}
 
 		[Fact]
-		public void AClonedTextFieldHasAFontOfItsOwn()
+		public void AClonedTextFieldOrConstTextHasAFontOfItsOwn()
 		{
 			TextField field = (TextField)ShapeToolBox.Instance().CreateTextField(null, 400, 80, new Point(100, 100));
 			((TextField)field.Clone()).FontMgr.FontBold = true;
 			Assert.False(field.FontMgr.FontBold);
+			ConstText text = (ConstText)ShapeToolBox.Instance().CreateConstText(null, 100, 50, new Point(3, 4), "Achtung");
+			((ConstText)text.Clone()).FontMgr.FontColor = Color.Red;
+			Assert.Equal(Color.Black, text.FontMgr.FontColor);
 		}
 	}
 }

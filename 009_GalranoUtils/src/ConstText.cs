@@ -116,6 +116,14 @@ namespace Galrano.Utils
             text.FontMgr = (FontManager)FontMgr.GetCopy();
             return text;
         }
+
+        public override object Clone()
+        {
+            // The shallow copy would share the font manager, so the copy gets its own.
+            ConstText newConstText = (ConstText)this.MemberwiseClone();
+            newConstText.fontMgr = (FontManager)this.fontMgr.GetCopy();
+            return newConstText;
+        }
 		
         /// <summary>
         /// コレクションを返す
