@@ -37,8 +37,9 @@ namespace Galrano.Utils
 					}
 				}
 			}
-			catch
+			catch(Exception e)
 			{
+				Logger.Instance().Log(Logger.Severity.Error, string.Format("CompressionManager::GetIncludedCfxFiles(): Cannot read \"{0}\": \"{1}\"!", file, e.Message));
 			}
 			finally
 			{
@@ -68,8 +69,8 @@ namespace Galrano.Utils
 					// extract cfx file
 					if(file == theEntry.Name)
 					{
-						//target path
-						filename = string.Format("{0}\\{1}", Environment.GetEnvironmentVariable("Temp"), file);
+						//target path, in the temp folder whatever folders the entry's name holds
+						filename = string.Format("{0}\\{1}", Environment.GetEnvironmentVariable("Temp"), Path.GetFileName(file.Replace('\\', '/')));
 
 						// unzip
 						int size = 2048;

@@ -64,14 +64,17 @@ namespace Galrano.Utils
                         bgBrush = new SolidBrush(Color.LightSteelBlue);
                     }
                     g.FillRectangle(bgBrush, drawRect);
+                    bgBrush.Dispose();
                 }
             }
 
             Font font = textField.GetFont();
-            // Without a font the method returns before EndContainer, so the rotation stays applied
-            // to g.
+            // Without a font nothing is written, and the container ends, so the rotation is undone.
             if (null == font)
+            {
+                g.EndContainer(container);
                 return;
+            }
 
             StringFormat stringFormat = new StringFormat();
             // The font manager's alignment values are cast straight to StringAlignment, so they
@@ -108,9 +111,11 @@ namespace Galrano.Utils
                     SizeF strSize = g.MeasureString(Convert.ToString(pos), fontPos);
                     // The number is right-aligned to the box's top-right corner by subtracting its
                     // measured width.
+                    Brush posBrush = new SolidBrush(Color.Red);
                     g.DrawString(Convert.ToString(pos), fontPos,
-                                 new SolidBrush(Color.Red),
+                                 posBrush,
                                  drawRect.X + drawRect.Width - strSize.Width, drawRect.Top);
+                    posBrush.Dispose();
                 }
             }
         }
