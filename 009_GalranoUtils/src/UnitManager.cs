@@ -115,12 +115,19 @@ namespace Galrano.Utils
 
 		public int GetDataValueY(string val)
 		{
-			if (val != null && 0 < val.Length)
+			try
 			{
-				Double d = Convert.ToSingle(val);
-				return GetDataValueY(d);
+				if (val != null && 0 < val.Length)
+				{
+					Double d = Convert.ToSingle(val);
+					return GetDataValueY(d);
+				}
+				return 0;
 			}
-			return 0;
+			catch
+			{
+				return 0;
+			}
 		}
 
 		public double GetScaleFactorX()
