@@ -55,5 +55,33 @@ namespace Galrano.Tests
 			Assert.Equal("layer_1", read.GetLayerManager().GetLayer(shapes[0]).Id);
 			Assert.Equal("layer_3", read.GetLayerManager().GetLayer(shapes[1]).Id);
 		}
+
+		[Fact]
+		public void AModelSetTwiceAndClearedLeavesItsObjectsFreeToChange()
+		{
+			// a catalogue tab chosen again sets its model again (MyTabControl.SelectedTabChanged)
+			IModelManager modelMgr = ModelManager.Instance();
+			modelMgr.CreateModel();
+			IModel model = modelMgr.GetModel();
+			modelMgr.SetModel(model);
+			modelMgr.ClearModel();
+			model.GetBusinessUnit().SetAttributes("", "", null);
+			modelMgr.SetModel(model);
+		}
+
+		[Fact]
+		public void ObjectsAddedTogetherKnowTheirParent()
+		{
+			IBusinessUnit unit = new BusinessUnit("", "", null);
+			IProductLine line = new ProductLine("", "", null);
+			IProduct product = new Product("", "", null);
+			ILabel label = ModelToolBox.Instance().CreateLabel();
+			unit.AddProductLines(new ArrayList { line });
+			line.AddProducts(new ArrayList { product });
+			product.AddLabels(new ArrayList { label });
+			Assert.Same(unit, line.BusinessUnit);
+			Assert.Same(line, product.ProductLine);
+			Assert.Same(product, label.Product);
+		}
 	}
 }

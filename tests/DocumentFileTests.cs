@@ -88,6 +88,10 @@ namespace Galrano.Tests
 			Assert.Equal("layer_2", layerMgr.GetLayer(second2.GetShapes(false, false)[0]).Id);
 			page.AddLabel(ModelToolBox.Instance().CreateLabel());
 			Assert.Equal(2, page.GetLabels().Count);
+
+			// a file that gives no document leaves the open one
+			Assert.False(docMgr.LoadDocument(ShapeFileTests.TempFile("missing.lfx")));
+			Assert.Same(loaded, docMgr.GetDocument());
 		}
 	}
 }

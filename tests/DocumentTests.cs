@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Galrano.Document;
 using Galrano.Interfaces;
@@ -334,6 +335,16 @@ namespace Galrano.Tests
 				main.OnDeletePage(null, EventArgs.Empty);
 				Assert.Equal(2, Doc.GetPageCount());
 				Assert.Equal(0, Doc.GetCurrentPagePos());
+				// a page removes itself, not the current page
+				IPage second = Doc.GetPage(1);
+				second.Remove();
+				Assert.Equal(1, Doc.GetPageCount());
+				Assert.False(Doc.GetPages().Contains(second));
+				// a page of no document empties its lists
+				IPage loose = new Page(second.GetPageFormat());
+				loose.GetShapes().Add(ShapeToolBox.Instance().CreateRect(null, 10, 10, Point.Empty));
+				Assert.True(Task.Run(() => loose.ClearAll()).Wait(5000));
+				Assert.Empty(loose.GetShapes());
 			});
 		}
 

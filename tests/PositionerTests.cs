@@ -109,5 +109,44 @@ namespace Galrano.Tests
 			Assert.Equal(new Point(x2, y2), ((ILabel)labels[2]).Position);
 			Assert.Equal(new Point(x2, y2), ((IShape)((ILabel)labels[2]).GetShapes(false, false)[0]).GetBoundingRect().Location);
 		}
+
+		[Fact]
+		public void ADeletedLabelLeavesTheOtherRowsOutOfItsRow()
+		{
+			// as UI_Main.AddLabel inserts them: three labels in the first row, the fourth in the second
+			IPage page = doc.GetCurrentPage();
+			ILabel first = null;
+			for (int i = 0; i < 4; i++)
+			{
+				ILabel label = NewLabel(600, 900);
+				positioner.InitLines(doc, border);
+				positioner.AppendLabel(label, page.GetLastLabel(), page, border, false);
+				page.AddLabel(label);
+				first = first ?? label;
+			}
+			// as UI_Main.DeleteSelection
+			page.RemoveLabel(first, true);
+			page.LineMgr.RemoveLabel(first, positioner.GetSpacing());
+			Assert.Equal(1000, ((Line)page.LineMgr.GetLines()[0]).Bottom);
+			Assert.Equal(1900, ((Line)page.LineMgr.GetLines()[1]).Bottom);
+		}
+
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void AShapeDroppedOnALabelJoinsItUnlessReadOnly(bool readOnly)
+		{
+			// as UI_Main.EndMoveSelection drops a free rectangle onto a label
+			IPage page = doc.GetCurrentPage();
+			ILabel label = NewLabel(600, 900);
+			page.AddLabel(label);
+			IShape rect = ShapeToolBox.Instance().CreateRect(null, 50, 50, new Point(10, 10));
+			rect.Index = doc.CreateKey();
+			rect.IsReadOnly = readOnly;
+			page.AddShape(rect);
+			Assert.Equal(!readOnly, positioner.MoveShapesIntoLabel(new ArrayList { rect }, label, new Point(20, 20)));
+			Assert.Equal(!readOnly, label.GetShapes(false, false).Contains(rect));
+			Assert.Equal(readOnly, page.GetShapes().Contains(rect));
+		}
 	}
 }

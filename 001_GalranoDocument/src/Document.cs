@@ -640,9 +640,8 @@ namespace Galrano.Document
             // either document shows up on both.
             theClone.docSettings = this.docSettings;
             theClone.layerMgr = this.layerMgr.Clone();
-            // Post-increment hands the clone the current key and advances this document's counter
-            // as well, so the two documents then produce different keys.
-            theClone.keyIndex = this.keyIndex++;
+            // The clone goes on from this document's next key, leaving this document unchanged.
+            theClone.keyIndex = this.keyIndex;
             theClone.IsDirty = this.IsDirty;
             theClone.lineColor = this.lineColor;
             theClone.lineStyle = this.lineStyle;

@@ -108,12 +108,13 @@ namespace Galrano.Document
 
         public bool LoadDocument(string file)
         {
-            ClearDocument();
             object obj = this.fileMgr.LoadFile(file);
             if(null != obj)
             {
-                // The direct cast throws if the file holds some other serialized type.
+                // The direct cast throws if the file holds some other serialized type; the open
+                // document is only cleared once the file has given a document.
                 IDocument doc = (Document)obj;
+                ClearDocument();
                 doc.Init();
                 // Loaded files get ten more layers on top of any layers they already stored.
                 doc.InitLayers();
@@ -131,8 +132,7 @@ namespace Galrano.Document
                 doc.RemovePages();
                 doc = null;
                 // Unregistering works because a new delegate on the same instance and method
-                // compares equal to the one registered; every SetDocument call adds one more
-                // registration, so handlers add up if it is called again before clearing.
+                // compares equal to the one registered; SetDocument keeps a single registration.
                 Document.onDocumentChanged.UnRegisterEventHandler(
                     new DocumentChange(OnDocumentChanged));
             }
@@ -143,6 +143,8 @@ namespace Galrano.Document
             if(null != doc)
             {
                 this.doc = doc;
+                Document.onDocumentChanged.UnRegisterEventHandler(
+                    new DocumentChange(OnDocumentChanged));
                 Document.onDocumentChanged.RegisterEventHandler(
                     new DocumentChange(OnDocumentChanged));
                 this.FireDocumentChangedEvent();

@@ -96,11 +96,12 @@ namespace Galrano.Document
 				labelToLine.Remove( label);
 
 				// Collapses the line to zero height, then grows it again from the labels that
-				// remain mapped, so the removed label no longer counts toward its bottom.
+				// remain on it, so the removed label no longer counts toward its bottom.
 				line.Bottom = line.Top;
 				foreach( ILabel l in labelToLine.Keys)
 				{
-					line.Insert( l.Position.Y, l.Position.Y + l.Height + spacing);
+					if( labelToLine[l] == line)
+						line.Insert( l.Position.Y, l.Position.Y + l.Height + spacing);
 				}
 			}
 		}

@@ -212,6 +212,12 @@ namespace Galrano.Document
 		/// </summary>
 		public void ClearAll()
 		{
+			// A page without a document has no layers to update, so its lists are just emptied.
+			if( doc == null)
+			{
+				labels.Clear();
+				shapes.Clear();
+			}
 			// It is necessary to remove the labels first because
 			// removing a shape from a label changes the horizontal
 			// and vertical layout of the label.
@@ -254,8 +260,7 @@ namespace Galrano.Document
 		{
 			if( doc != null)
 			{
-				// Removes the document's current page, which is not necessarily this page.
-				doc.RemoveCurrentPage(); 
+				((Document)doc).RemovePage( this);
 			}
 			// The lists are emptied even when the page has no document.
 			labels.Clear();

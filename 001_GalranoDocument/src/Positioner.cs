@@ -360,12 +360,11 @@ namespace Galrano.Document
 							// Only shapes whose bounds contain curPoint are moved. The rest are
 							// left where they are.
 							if (!shape.GetBoundingRect().Contains(curPoint)) { continue; } // skip this shape, because the new point if outer the shape
-							// The shape is removed from the page even when it is read-only, and
-							// read-only shapes are never added anywhere else.
-							doc.GetCurrentPage().RemoveShape(shape);
 							ILabel formerLabel2 = shape.GetLabel();
+							// A read-only shape stays where it is.
 							if (!shape.IsReadOnly)
 							{
+								doc.GetCurrentPage().RemoveShape(shape);
 								// remove shape from the label, because the shape will be appended to the new label
 								if (null != formerLabel2)
 								{
@@ -404,6 +403,7 @@ namespace Galrano.Document
 
 									label.AddShape(shape);
 									shape.IsInTextField = false;
+									bStatus = true;
 								}
 							}
 						}

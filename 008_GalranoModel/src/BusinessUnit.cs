@@ -134,10 +134,10 @@ namespace Galrano.Model
 				return;
 			}
 
-			// Unlike AddProductLine, this does not set the BusinessUnit back-reference of the
-			// added lines.
+			// As in AddProductLine, each added line gets this unit as its back-reference.
 			foreach(IProductLine productLine in productLines) {
 				if(productLine != null) {
+					productLine.BusinessUnit = this;
 					this.productLines.Add(productLine);
 				}
 			}

@@ -68,7 +68,8 @@ namespace Galrano.Model
 			if( null != model )
 			{
 				this.model = model;
-				// register event handlers
+				// register event handlers, once however often a model is set
+				ModelObject.onModelObjectChanged.UnregisterEventHandlers( new ModelObjectChange( OnModelObjectChanged ) );
 				ModelObject.onModelObjectChanged.RegisterEventHandler( new ModelObjectChange( OnModelObjectChanged ) );
 				
 				FireModelChangedEvent( null );

@@ -464,12 +464,11 @@ namespace Galrano.Model
                     {
                         IShape sha = shape;
                         Rectangle r = sha.GetBoundingRectNotRotated();
-                        // The rectangle is 2 pixels wider and higher and starts 2 pixels up and
-                        // left, so it is not the same size as the text field. A 100x20 field at
-                        // (10,10) gives a 102x22 rect at (8,8).
+                        // The rectangle frames the text field 2 pixels off each edge. A 100x20
+                        // field at (10,10) gives a 104x24 rect at (8,8).
                         Rect newRect = new Rect(shape.GetLabel(),
-                                                      r.Width + 2,
-                                                      r.Height + 2,
+                                                      r.Width + 4,
+                                                      r.Height + 4,
                                                       new Point(r.X - 2, r.Y - 2));
                         newRect.Angle = shape.GetAngle();
                         AddShapeToLabel(shape.GetLabel(), newRect, layer);

@@ -137,9 +137,10 @@ namespace Galrano.Model
 				return;
 			}
 
-			// Unlike AddLabel, the Product back-reference of the added labels is not set.
+			// As in AddLabel, each added label gets this product as its back-reference.
 			foreach(ILabel l in label) {
 				if(l != null) {
+					l.Product = this;
 					this.labels.Add(l);
 				}
 			}

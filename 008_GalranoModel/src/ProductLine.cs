@@ -135,9 +135,10 @@ namespace Galrano.Model
 				return;
 			}
 
-			// Unlike AddProduct, the ProductLine back-reference of the added products is not set.
+			// As in AddProduct, each added product gets this line as its back-reference.
 			foreach(IProduct product in products) {
 				if(product != null) {
+					product.ProductLine = this;
 					this.products.Add(product);
 				}
 			}
