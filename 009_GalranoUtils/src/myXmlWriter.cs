@@ -47,7 +47,7 @@ namespace Galrano.Utils
 			if(null == theObject || null == fileName || "" == fileName) return false;
 
 			//stream
-			Stream fileStream = null;
+			MemoryStream fileStream = null;
 			// write formatter
 			SoapFormatter sf = new SoapFormatter(); 
 			
@@ -56,7 +56,7 @@ namespace Galrano.Utils
 				// write object to memory first, so that a failure leaves an existing file as it was
 				fileStream = new MemoryStream();
 				sf.Serialize(fileStream, theObject); 
-				File.WriteAllBytes(fileName, ((MemoryStream)fileStream).ToArray());
+				File.WriteAllBytes(fileName, fileStream.ToArray());
 				return true;
 			}
 			catch(Exception e)
