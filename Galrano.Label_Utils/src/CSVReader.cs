@@ -70,14 +70,14 @@ namespace Galrano.Label_Utils
 			foreach(string oneRecord in lines)
 			{
 				//remove \n left over from the line break
-				string tempString = oneRecord.Replace("\n", "");
+				string entry = oneRecord.Replace("\n", "");
 				// replace every list separator with a new line
-				tempString = tempString.Replace(separator, "\n");
+				entry = entry.Replace(separator, "\n");
 				// Blank lines, including the empty piece after a trailing line break, are dropped
 				// rather than added as empty records.
-				if("" != tempString)
+				if("" != entry)
 				{
-					entries.Add(tempString);
+					entries.Add(entry);
 				}
 			}
 			return entries;
