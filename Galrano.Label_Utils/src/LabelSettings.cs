@@ -258,13 +258,13 @@ namespace Galrano.Label_Utils
 		public void AddCatalogFile(string file, bool visible, bool fireEvent)
 		{
 			// Re-adding a file replaces its entry, which is how visibility is changed.
-			CatalogFileSett old = new CatalogFileSett(file, visible);
+			CatalogFileSett entry = new CatalogFileSett(file, visible);
 			
 			if(catalogFiles.ContainsKey(file))
 			{
 				catalogFiles.Remove(file);
 			}
-			catalogFiles.Add(file, old);
+			catalogFiles.Add(file, entry);
 			
 			// With fireEvent false nothing is saved, so callers batching several adds must save
 			// themselves.
@@ -343,11 +343,11 @@ namespace Galrano.Label_Utils
 		public ArrayList GetVisibleFiles()
 		{
 			ArrayList visibleFiles = new ArrayList();
-			foreach(CatalogFileSett old in catalogFiles.Values)
+			foreach(CatalogFileSett entry in catalogFiles.Values)
 			{
-				if(old.IsVisible())
+				if(entry.IsVisible())
 				{
-					visibleFiles.Add(old.GetFileName());
+					visibleFiles.Add(entry.GetFileName());
 				}
 			}
 
@@ -361,11 +361,11 @@ namespace Galrano.Label_Utils
 		public ArrayList GetHiddenFiles()
 		{
 			ArrayList hiddenFiles = new ArrayList();
-			foreach(CatalogFileSett old in catalogFiles.Values)
+			foreach(CatalogFileSett entry in catalogFiles.Values)
 			{
-				if(!(old.IsVisible()))
+				if(!(entry.IsVisible()))
 				{
-					hiddenFiles.Add(old.GetFileName());
+					hiddenFiles.Add(entry.GetFileName());
 				}
 			}
 
