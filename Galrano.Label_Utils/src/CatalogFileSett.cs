@@ -70,7 +70,7 @@ namespace Galrano.Label_Utils
 			{
 				fileName = "";
 				Logger.Instance().Log(Logger.Severity.WARNING, 
-									string.Format("ConfigFileSett: fileName not found, initialising with empty string"));
+									string.Format("CatalogFileSett: fileName not found, initialising with empty string"));
 			}			
 
 			try
@@ -83,7 +83,7 @@ namespace Galrano.Label_Utils
 				// box.
 				visible = true;
 				Logger.Instance().Log(Logger.Severity.WARNING, 
-									string.Format("ConfigFileSett: visible not found, initialising with true"));
+									string.Format("CatalogFileSett: visible not found, initialising with true"));
 			}
 
 		}

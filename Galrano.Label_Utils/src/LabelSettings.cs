@@ -99,7 +99,7 @@ namespace Galrano.Label_Utils
 			set
 			{
 				Logger.Instance().Log(Logger.Severity.INFO, 
-										String.Format(@"ConfigSettings::SetLanguage()"));
+										String.Format(@"LabelSettings::SetLanguage()"));
 				// The event fires only on a real change; null or "" is stored as "deutsch" but
 				// still fires, since the check runs before the fallback.
 				if(language != value)
@@ -299,7 +299,7 @@ namespace Galrano.Label_Utils
 		}
 
 		/// <summary>
-		/// remove a file from the list of files, that can be obtained later from ConfigSettings object 
+		/// remove a file from the list of files, that can be obtained later from LabelSettings object 
 		/// </summary>
 		/// <param name="file"></param>
 		public void RemoveCatalogFile(string file)
@@ -327,7 +327,7 @@ namespace Galrano.Label_Utils
 		}
 
 		/// <summary>
-		/// returns the list of files, that can be obtained later from ConfigSettings object 
+		/// returns the list of files, that can be obtained later from LabelSettings object 
 		/// </summary>
 		/// <returns></returns>
 		public ArrayList GetFiles()
@@ -337,7 +337,7 @@ namespace Galrano.Label_Utils
 		}
 
 		/// <summary>
-		/// returns the list of visible catalog.files, that can be obtained later from ConfigSettings object 
+		/// returns the list of visible catalog.files, that can be obtained later from LabelSettings object 
 		/// </summary>
 		/// <returns></returns>
 		public ArrayList GetVisibleFiles()
@@ -355,7 +355,7 @@ namespace Galrano.Label_Utils
 		}
 
 		/// <summary>
-		/// returns the list of hidden catalog.files, that can be obtained later from ConfigSettings object 
+		/// returns the list of hidden catalog.files, that can be obtained later from LabelSettings object 
 		/// </summary>
 		/// <returns></returns>
 		public ArrayList GetHiddenFiles()
@@ -391,7 +391,7 @@ namespace Galrano.Label_Utils
 		}
 
 		/// <summary>
-		/// Set Values from toClone-settings to the internal ConfigSettings object
+		/// Set Values from toClone-settings to the internal LabelSettings object
 		/// </summary>
 		/// <param name="toClone"></param>
 		private void SetValues(LabelSettings toClone)
