@@ -99,7 +99,7 @@ namespace Galrano.Label_Utils
 			set
 			{
 				Logger.Instance().Log(Logger.Severity.INFO, 
-										String.Format(@"ConfigSettings::SetLanguage()"));
+										String.Format(@"LabelSettings::SetLanguage()"));
 				// The event fires only on a real change; null or "" is stored as "deutsch" but
 				// still fires, since the check runs before the fallback.
 				if(language != value)
@@ -258,13 +258,13 @@ namespace Galrano.Label_Utils
 		public void AddCatalogFile(string file, bool visible, bool fireEvent)
 		{
 			// Re-adding a file replaces its entry, which is how visibility is changed.
-			CatalogFileSett old = new CatalogFileSett(file, visible);
+			CatalogFileSett entry = new CatalogFileSett(file, visible);
 			
 			if(catalogFiles.ContainsKey(file))
 			{
 				catalogFiles.Remove(file);
 			}
-			catalogFiles.Add(file, old);
+			catalogFiles.Add(file, entry);
 			
 			// With fireEvent false nothing is saved, so callers batching several adds must save
 			// themselves.
@@ -299,7 +299,7 @@ namespace Galrano.Label_Utils
 		}
 
 		/// <summary>
-		/// remove a file from the list of files, that can be obtained later from ConfigSettings object 
+		/// remove a file from the list of files, that can be obtained later from LabelSettings object 
 		/// </summary>
 		/// <param name="file"></param>
 		public void RemoveCatalogFile(string file)
@@ -327,7 +327,7 @@ namespace Galrano.Label_Utils
 		}
 
 		/// <summary>
-		/// returns the list of files, that can be obtained later from ConfigSettings object 
+		/// returns the list of files, that can be obtained later from LabelSettings object 
 		/// </summary>
 		/// <returns></returns>
 		public ArrayList GetFiles()
@@ -337,17 +337,17 @@ namespace Galrano.Label_Utils
 		}
 
 		/// <summary>
-		/// returns the list of visible catalog.files, that can be obtained later from ConfigSettings object 
+		/// returns the list of visible catalog.files, that can be obtained later from LabelSettings object 
 		/// </summary>
 		/// <returns></returns>
 		public ArrayList GetVisibleFiles()
 		{
 			ArrayList visibleFiles = new ArrayList();
-			foreach(CatalogFileSett old in catalogFiles.Values)
+			foreach(CatalogFileSett entry in catalogFiles.Values)
 			{
-				if(old.IsVisible())
+				if(entry.IsVisible())
 				{
-					visibleFiles.Add(old.GetFileName());
+					visibleFiles.Add(entry.GetFileName());
 				}
 			}
 
@@ -355,17 +355,17 @@ namespace Galrano.Label_Utils
 		}
 
 		/// <summary>
-		/// returns the list of hidden catalog.files, that can be obtained later from ConfigSettings object 
+		/// returns the list of hidden catalog.files, that can be obtained later from LabelSettings object 
 		/// </summary>
 		/// <returns></returns>
 		public ArrayList GetHiddenFiles()
 		{
 			ArrayList hiddenFiles = new ArrayList();
-			foreach(CatalogFileSett old in catalogFiles.Values)
+			foreach(CatalogFileSett entry in catalogFiles.Values)
 			{
-				if(!(old.IsVisible()))
+				if(!(entry.IsVisible()))
 				{
-					hiddenFiles.Add(old.GetFileName());
+					hiddenFiles.Add(entry.GetFileName());
 				}
 			}
 
@@ -391,7 +391,7 @@ namespace Galrano.Label_Utils
 		}
 
 		/// <summary>
-		/// Set Values from toClone-settings to the internal ConfigSettings object
+		/// Set Values from toClone-settings to the internal LabelSettings object
 		/// </summary>
 		/// <param name="toClone"></param>
 		private void SetValues(LabelSettings toClone)
