@@ -300,12 +300,12 @@ namespace Galrano.Document
                     }
                 }
                 // move the selceted shapes between the passed pages
-                foreach(IShape shp2 in shapes)
+                foreach(IShape shp in shapes)
                 {
                     // This works only if GetShapes returns the page's live list rather than a
                     // copy.
-                    srcPage.GetShapes().Remove(shp2);
-                    destPage.GetShapes().Add(shp2);
+                    srcPage.GetShapes().Remove(shp);
+                    destPage.GetShapes().Add(shp);
                 }
                 this.FireDocumentChangedEvent();
             }
