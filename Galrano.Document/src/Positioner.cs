@@ -155,11 +155,11 @@ namespace Galrano.Document
 		    return true;
 		}
 
-		bool CanAddVertical(ILabel label, Point pos, IPage page, IPageBorder pageBorder)
+		bool CanAddVertical(ILabel label, Point offset, IPage page, IPageBorder pageBorder)
 		{
-			// pos is an offset relative to the label's current Y, so the target top is
-			// label.Position.Y + pos.Y.
-			if (label.Position.Y + pos.Y + label.Height > page.GetPageFormat().PageHeight - pageBorder.Bottom) { return false; }
+			// offset is relative to the label's current Y, so the target top is
+			// label.Position.Y + offset.Y.
+			if (label.Position.Y + offset.Y + label.Height > page.GetPageFormat().PageHeight - pageBorder.Bottom) { return false; }
 			return true;
 		}
 
@@ -360,15 +360,15 @@ namespace Galrano.Document
 							// Only shapes whose bounds contain curPoint are moved. The rest are
 							// left where they are.
 							if (!shape.GetBoundingRect().Contains(curPoint)) { continue; } // skip this shape, because the new point if outer the shape
-							ILabel formerLabel2 = shape.GetLabel();
+							ILabel oldLabel = shape.GetLabel();
 							// A read-only shape stays where it is.
 							if (!shape.IsReadOnly)
 							{
 								doc.GetCurrentPage().RemoveShape(shape);
 								// remove shape from the label, because the shape will be appended to the new label
-								if (null != formerLabel2)
+								if (null != oldLabel)
 								{
-									formerLabel2.RemoveShape(shape);
+									oldLabel.RemoveShape(shape);
 								}
 
 								// If curPoint lies in a text field, the shape is shrunk to fit it,
