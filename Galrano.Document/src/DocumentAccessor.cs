@@ -103,17 +103,17 @@ namespace Galrano.Document
             MethodInfo methodInfo = this.GetMethod(key, false);
             if(null != methodInfo)
             {
-                object[] obj = new Object[1]; 
+                object[] args = new Object[1]; 
                 if (null != theValue)
                 {
-                    obj[0] = theValue;
+                    args[0] = theValue;
                     ParameterInfo[] parmInfo = methodInfo.GetParameters();
                     // The value's type must equal the parameter type exactly: subclasses,
                     // interface implementations and boxed values of other numeric types are
                     // silently ignored.
                     if(theValue.GetType() == parmInfo[0].ParameterType)
                     {
-                        methodInfo.Invoke(targetObj, obj);
+                        methodInfo.Invoke(targetObj, args);
                         // Setting the font manager is the one change that does not mark the
                         // document as changed.
                         if(keyFontMgr != key)
