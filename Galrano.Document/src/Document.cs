@@ -614,7 +614,7 @@ namespace Galrano.Document
             this.layerMgr.Dump();
             foreach(IPage page in this.pages)
             {
-                ((IUndoElement)page).Dump();
+                page.Dump();
             }
             Logger.Instance().Log(Logger.Severity.debug, "------------------");
             Logger.Instance().Log(Logger.Severity.debug, "");
@@ -651,7 +651,7 @@ namespace Galrano.Document
             {
                 // Each AddPage call makes the added page current and fires the shared change
                 // event, so cloning fires once per page.
-                theClone.AddPage((IPage)((ICloneable)page).Clone());
+                theClone.AddPage((IPage)page.Clone());
             }
             return theClone;
         }
