@@ -120,8 +120,7 @@ namespace Galrano.Document
 				ILayerManager layerMgr = doc.GetLayerManager();
 				// The label's shapes are collected before anything is removed, so the loop walks a
 				// list that this method does not change.
-				ArrayList list = label.GetShapes(true, false);
-				foreach( IShape shape in list)
+				foreach( IShape shape in label.GetShapes(true, false))
 				{
 					if( bRemoveLayerInfo == true)
 					{
