@@ -386,7 +386,7 @@ namespace Galrano.Document
 			{
 				// Without a stored format the page gets a fresh one from the document manager.
 				pageFormat = DocumentManager.Instance().CreatePageFormat();
-				Logger.Instance().Log( Logger.Severity.Debug, string.Format("Document: pageFormat not found, initialising with new PageFormat"));
+				Logger.Instance().Log( Logger.Severity.Debug, string.Format("Page: pageFormat not found, initialising with new PageFormat"));
 			}
 			
 			try
