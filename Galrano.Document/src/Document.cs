@@ -300,12 +300,12 @@ namespace Galrano.Document
                     }
                 }
                 // move the selceted shapes between the passed pages
-                foreach(IShape shp2 in shapes)
+                foreach(IShape shp in shapes)
                 {
                     // This works only if GetShapes returns the page's live list rather than a
                     // copy.
-                    srcPage.GetShapes().Remove(shp2);
-                    destPage.GetShapes().Add(shp2);
+                    srcPage.GetShapes().Remove(shp);
+                    destPage.GetShapes().Add(shp);
                 }
                 this.FireDocumentChangedEvent();
             }
@@ -614,7 +614,7 @@ namespace Galrano.Document
             this.layerMgr.Dump();
             foreach(IPage page in this.pages)
             {
-                ((IUndoElement)page).Dump();
+                page.Dump();
             }
             Logger.Instance().Log(Logger.Severity.debug, "------------------");
             Logger.Instance().Log(Logger.Severity.debug, "");
@@ -651,7 +651,7 @@ namespace Galrano.Document
             {
                 // Each AddPage call makes the added page current and fires the shared change
                 // event, so cloning fires once per page.
-                theClone.AddPage((IPage)((ICloneable)page).Clone());
+                theClone.AddPage((IPage)page.Clone());
             }
             return theClone;
         }
