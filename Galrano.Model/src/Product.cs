@@ -131,14 +131,14 @@ namespace Galrano.Model
 
 
 		/// method <c>AddLabels</c>.
-		public void AddLabels(ArrayList label)
+		public void AddLabels(ArrayList labels)
 		{
-			if(label == null || label.Count == 0) {
+			if(labels == null || labels.Count == 0) {
 				return;
 			}
 
 			// As in AddLabel, each added label gets this product as its back-reference.
-			foreach(ILabel l in label) {
+			foreach(ILabel l in labels) {
 				if(l != null) {
 					l.Product = this;
 					this.labels.Add(l);
