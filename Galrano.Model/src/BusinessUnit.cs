@@ -161,7 +161,7 @@ namespace Galrano.Model
 			foreach(IProductLine productLine in productLines){
 				// Only descendants are gathered; the business unit and the product lines
 				// themselves are not in the result.
-				modelObjs.AddRange(((IModelObject)productLine).GetAllObjects());
+				modelObjs.AddRange(productLine.GetAllObjects());
 			}
 			return modelObjs;
 		}

@@ -373,7 +373,7 @@ namespace Galrano.Model
 			/// get all the shape of the label
 			foreach(IShape shape in GetShapes(false, false)){
 				// clone the child
-				clonedShape = (IShape)((ICloneable)shape).Clone();
+				clonedShape = (IShape)shape.Clone();
 				// link it to the new parent
 				clonedShape.SetLabel(clonedLabel);
 				// connect it to the label

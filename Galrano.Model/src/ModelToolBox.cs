@@ -38,17 +38,17 @@ namespace Galrano.Model
 		public IBusinessUnit CreateBusinessUnit()
 		{
 			// "-1" marks an object not yet stored.
-			return new BusinessUnit("-1", "", (Image)null);
+			return new BusinessUnit("-1", "", null);
 		}
 
 		public IProductLine CreateProductLine()
 		{
-			return new ProductLine("-1", "", (Image)null);
+			return new ProductLine("-1", "", null);
 		}
 
 		public IProduct CreateProduct()
 		{
-			return new Product("-1", "", (Image)null);
+			return new Product("-1", "", null);
 		}
 
 		public ILabel CreateLabel()

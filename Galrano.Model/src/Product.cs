@@ -164,7 +164,7 @@ namespace Galrano.Model
 			ArrayList modelObjs = new ArrayList();
 			foreach(ILabel label in labels){
 				// Only the shapes below each label are gathered, not the labels themselves.
-				modelObjs.AddRange(((IModelObject)label).GetAllObjects());
+				modelObjs.AddRange(label.GetAllObjects());
 			}
 			return modelObjs;
 		}

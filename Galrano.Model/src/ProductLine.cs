@@ -162,7 +162,7 @@ namespace Galrano.Model
 			ArrayList modelObjs = new ArrayList();
 			foreach(IProduct product in products){
 				// Only descendants are gathered; the products themselves are not in the result.
-				modelObjs.AddRange(((IModelObject)product).GetAllObjects());
+				modelObjs.AddRange(product.GetAllObjects());
 			}
 			return modelObjs;
 		}
