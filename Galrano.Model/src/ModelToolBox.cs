@@ -53,8 +53,7 @@ namespace Galrano.Model
 
 		public ILabel CreateLabel()
 		{
-            Label newLabel = new Label("-1", "", Color.White);
-		    return newLabel;
+            return new Label("-1", "", Color.White);
 		}
 
 		public ICopyPasteCtrlTree CreateCopyPasteCtrlTree()
@@ -73,8 +72,7 @@ namespace Galrano.Model
 		}
         public object Clone(IModelObject objToClone)
         {
-            IModelObject objTo = (IModelObject)((ICloneable)objToClone).Clone();
-            return objTo;
+            return (IModelObject)objToClone.Clone();
         }
         public bool IsBusinessUnit(object theObject)
         {
@@ -462,8 +460,7 @@ namespace Galrano.Model
                 {
                     if (shapeTools.IsTextField(shape))
                     {
-                        IShape sha = shape;
-                        Rectangle r = sha.GetBoundingRectNotRotated();
+                        Rectangle r = shape.GetBoundingRectNotRotated();
                         // The rectangle frames the text field 2 pixels off each edge. A 100x20
                         // field at (10,10) gives a 104x24 rect at (8,8).
                         Rect newRect = new Rect(shape.GetLabel(),
