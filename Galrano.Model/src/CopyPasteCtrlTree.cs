@@ -6,7 +6,7 @@ using Galrano.Utils;
 namespace Galrano.Model
 {
 	/// <summary>
-	/// TreeCopyCtrl Komponente realisiert das Kopieren zwischen Objekten.
+	/// CopyPasteCtrlTree Komponente realisiert das Kopieren zwischen Objekten.
 	/// </summary>
 	public sealed class CopyPasteCtrlTree : ICopyPasteCtrlTree
 	{

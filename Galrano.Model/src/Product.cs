@@ -258,7 +258,7 @@ namespace Galrano.Model
 			}catch{
 				this.productLine = new ProductLine("", "", null);
 				Logger.Instance().Log(Logger.Severity.WARNING,
-					string.Format("Product: productLine not found, initialising with new empty PoductLine"));
+					string.Format("Product: productLine not found, initialising with new empty ProductLine"));
 			}
 
 		}
