@@ -131,14 +131,14 @@ namespace Galrano.Model
 
 
 		/// method <c>AddLabels</c>.
-		public void AddLabels(ArrayList label)
+		public void AddLabels(ArrayList labels)
 		{
-			if(label == null || label.Count == 0) {
+			if(labels == null || labels.Count == 0) {
 				return;
 			}
 
 			// As in AddLabel, each added label gets this product as its back-reference.
-			foreach(ILabel l in label) {
+			foreach(ILabel l in labels) {
 				if(l != null) {
 					l.Product = this;
 					this.labels.Add(l);
@@ -164,7 +164,7 @@ namespace Galrano.Model
 			ArrayList modelObjs = new ArrayList();
 			foreach(ILabel label in labels){
 				// Only the shapes below each label are gathered, not the labels themselves.
-				modelObjs.AddRange(((IModelObject)label).GetAllObjects());
+				modelObjs.AddRange(label.GetAllObjects());
 			}
 			return modelObjs;
 		}
@@ -258,7 +258,7 @@ namespace Galrano.Model
 			}catch{
 				this.productLine = new ProductLine("", "", null);
 				Logger.Instance().Log(Logger.Severity.WARNING,
-					string.Format("Product: productLine not found, initialising with new empty PoductLine"));
+					string.Format("Product: productLine not found, initialising with new empty ProductLine"));
 			}
 
 		}
