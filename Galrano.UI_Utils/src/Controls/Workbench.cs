@@ -120,7 +120,7 @@ namespace Galrano.UI_Utils.Controls
 		/// </summary>
 		protected override void WndProc(ref Message m) 
 		{
-			if ((m.Msg == 0x114/* WM_HSCROLL */) || (m.Msg == 0x115/* WM_VSCROLL */)) 
+			if ((m.Msg == UI_Defines.WM_HScroll) || (m.Msg == UI_Defines.WM_VScroll)) 
 			{
 				this.Invalidate();
 			}
