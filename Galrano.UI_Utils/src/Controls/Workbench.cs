@@ -765,9 +765,9 @@ namespace Galrano.UI_Utils.Controls
 			{
 				// A negative delta (wheel toward the user) lowers the zoom. Each step changes it
 				// by 25 percent, and the result is clamped to 25 through 400 percent.
-				bool zoomIn = (e.Delta < 0);
+				bool zoomOut = (e.Delta < 0);
 				int zoomValue = (int)(this.zoom * 100.0f + 0.5f);
-				if (zoomIn)
+				if (zoomOut)
 				{
 					zoomValue -= 25;
 				}
