@@ -253,7 +253,7 @@ namespace Galrano.UI_Utils.Controls
 					// After printing, the range and copy count are reset so the next print dialog
 					// opens with all pages and a single copy.
 					printDocument.PrinterSettings.PrintRange =  System.Drawing.Printing.PrintRange.AllPages;  
-					printDocument.PrinterSettings.Copies =  (short)1;  
+					printDocument.PrinterSettings.Copies =  1;  
 				}
 			}
 			catch (Exception ex)
@@ -336,7 +336,7 @@ namespace Galrano.UI_Utils.Controls
 		{
 			if (zoomPercentage > 0)
 			{
-				zoom = (float)(zoomPercentage/100.0f);
+				zoom = zoomPercentage/100.0f;
 				SetScrollMinSize();
 				onViewChanged.FireZoomEvent();
 				this.Invalidate();
@@ -610,8 +610,8 @@ namespace Galrano.UI_Utils.Controls
 			sf.Alignment		= StringAlignment.Center;
 			
 			int u = (int)RoundPrec(drawTools.GetMillimeterX((int)(40.0f/zoom)), 100.0);		
-			int v = (int)RoundPrec(unitMgr.GetUnitValueX((int)u), 1.0);	
-			u	  = unitMgr.GetDataValueX((int)v);
+			int v = (int)RoundPrec(unitMgr.GetUnitValueX(u), 1.0);	
+			u	  = unitMgr.GetDataValueX(v);
 		
 			int w		= drawTools.GetPixelX(pageFormat.PageWidth);
 
@@ -637,7 +637,7 @@ namespace Galrano.UI_Utils.Controls
 			int t			= px/4;
 			System.Drawing.Rectangle rect	= new System.Drawing.Rectangle(0, 5, 4*t, 10);
 
-			for(int i = 0; i <= (int)pageFormat.PageWidth; i += u)
+			for(int i = 0; i <= pageFormat.PageWidth; i += u)
 			{
 				int x		= (int)((drawTools.GetPixelX(i) * zoom + 0.5f));
 				x			= x + d.X + this.AutoScrollPosition.X;
@@ -678,8 +678,8 @@ namespace Galrano.UI_Utils.Controls
 			sf.Alignment		= StringAlignment.Center;
 			
 			int u = (int)RoundPrec(drawTools.GetMillimeterY((int)(40.0f/zoom)), 100.0);
-			int v = (int)RoundPrec(unitMgr.GetUnitValueY((int)u), 1.0);	
-			u     = unitMgr.GetDataValueY((int)v);
+			int v = (int)RoundPrec(unitMgr.GetUnitValueY(u), 1.0);	
+			u     = unitMgr.GetDataValueY(v);
 		
 			int w		= drawTools.GetPixelY(pageFormat.PageHeight);
 
@@ -702,7 +702,7 @@ namespace Galrano.UI_Utils.Controls
 			int t			= px/4;
 			System.Drawing.Rectangle rect	= new System.Drawing.Rectangle(0, 5, 4*t, 10);
 			System.Drawing.Drawing2D.GraphicsContainer graphicsContainer = DrawingTools.SaveGraphicsContainer(g);
-			for(int i = 0; i <= (int)pageFormat.PageHeight; i += u)
+			for(int i = 0; i <= pageFormat.PageHeight; i += u)
 			{
 				int x		= (int)((drawTools.GetPixelY(i) * zoom + 0.5f));
 				x			= x + d.Y + this.AutoScrollPosition.Y;
