@@ -286,7 +286,7 @@ namespace Galrano.UI_Utils
 		/// <param name="e">Draw parameters.</param>
 		private void DrawCheckMark( DrawItemEventArgs e )
 		{ 
-			Rectangle rc = new Rectangle(e.Bounds.X,e.Bounds.Y,15,e.Bounds.Height);
+			Rectangle rc = new Rectangle(e.Bounds.X,e.Bounds.Y,imageWidth,e.Bounds.Height);
 			// The check glyph is drawn in the same 15-pixel left column that DrawImage uses.
 			ControlPaint.DrawMenuGlyph(e.Graphics, rc, MenuGlyph.Checkmark);
 		} 
@@ -333,7 +333,7 @@ namespace Galrano.UI_Utils
 		{ 
 			Rectangle rc = e.Bounds;
 			// The text starts 15 pixels in, past the image column.
-			rc.X += offsetX + 15;
+			rc.X += offsetX + imageWidth;
 			rc.Y += offsetY;
 			e.Graphics.DrawString(text, UI_Defines.FontH2 , brush, rc, format );
 		} 
