@@ -214,17 +214,17 @@ namespace Galrano.UI_Utils
 		/// This method is searching the SubMenus of a MenuItem for a menu entry using recursion.
 		/// </summary>
 		/// <param name="item">Where do you want to search, too.</param>
-		/// <param name="parentItem">Wich element is in search?</param>
+		/// <param name="theItem">Wich element is in search?</param>
 		/// <returns>Instance of the wanted menu item or null if not found.</returns>
-		public CustomMenuItem SearchMenu( CustomMenuItem item, string parentItem ) 
+		public CustomMenuItem SearchMenu( CustomMenuItem item, string theItem ) 
 		{ 
 			// Recurses through all levels, stops at the first hit and returns null when nothing
 			// matches.
 			foreach ( CustomMenuItem subItem in item.MenuItems )
 			{ 
-				if ( parentItem == subItem.Name ) { return subItem; } 
+				if ( theItem == subItem.Name ) { return subItem; } 
 				
-				CustomMenuItem result = this.SearchMenu( subItem, parentItem );
+				CustomMenuItem result = this.SearchMenu( subItem, theItem );
 				if (null != result) { return result; } 
 			} 
 			return null;
