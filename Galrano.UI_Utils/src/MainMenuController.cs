@@ -133,7 +133,7 @@ namespace Galrano.UI_Utils
 					// MenuItem anywhere in the tree throws on the cast.
 					if ( theItem == menuItem.Name ) { return menuItem; } 
 
-					CustomMenuItem result = this.SearchMenu( (CustomMenuItem)menuItem, theItem );
+					CustomMenuItem result = this.SearchMenu( menuItem, theItem );
 					if (null != result) { return result; } 
 				} 
 			} 
@@ -160,7 +160,7 @@ namespace Galrano.UI_Utils
 					// group, not every nested duplicate.
 					if ( theItem == menuItem.Name ) { listResult.Add(menuItem); } 
 
-					CustomMenuItem result = this.SearchMenu( (CustomMenuItem)menuItem, theItem );
+					CustomMenuItem result = this.SearchMenu( menuItem, theItem );
 					if (null != result) { listResult.Add(result); } 
 				} 
 			} 
@@ -184,7 +184,7 @@ namespace Galrano.UI_Utils
 				{ 
 					if ( theItem == menuItem.Name ) { return menuItem; } 
 
-					CustomMenuItem result = this.SearchMenu( (CustomMenuItem)menuItem, theItem );
+					CustomMenuItem result = this.SearchMenu( menuItem, theItem );
 					if (null != result) { return result; } 
 				} 
 			} 
