@@ -251,7 +251,7 @@ namespace Galrano.UI_Utils
 					{ 
 						// The panel is laid out by adding the boxes one at a time. Each box's
 						// position depends on how many boxes were added before it.
-						this.checkBoxPanel.Controls.Add( CreateCheckBox( (ILayer)layer ) );
+						this.checkBoxPanel.Controls.Add( CreateCheckBox( layer ) );
 					}
 				} 
 				// Texts are assigned only after all boxes exist. Until then FindCheckBox cannot
@@ -292,7 +292,7 @@ namespace Galrano.UI_Utils
 				cb.Location =  this.GetNextCheckBoxLocation() ;
     					
 				// OnLayerChanged and EnableLayers both read the layer back from Tag.
-				cb.Tag = (ILayer)layer;
+				cb.Tag = layer;
 				cb.Name = layer.Id;
 				cb.Checked = layer.IsActive;
 				// An inactive layer starts out disabled as well as unchecked. It becomes
