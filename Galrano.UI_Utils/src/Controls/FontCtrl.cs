@@ -394,7 +394,7 @@ namespace Galrano.UI_Utils.Controls
         // The handler is called with the category of the last change only; a host needing the full
         // state calls GetFontManager.
         if (fontChangeHandler!=null && !bInitializing)
-            fontChangeHandler((FontCtrl)this, fontCategory);
+            fontChangeHandler(this, fontCategory);
     }
 		
 		/// <summary>
