@@ -87,7 +87,7 @@ namespace Galrano.UI_Utils
 			this.btClose.Size = new System.Drawing.Size(32, 23);
 			this.btClose.TabIndex = 1;
 			this.btClose.Text = "close";
-			this.btClose.Click += new System.EventHandler(this.button1_Click);
+			this.btClose.Click += new System.EventHandler(this.btClose_Click);
 			// 
 			// LayerProperties
 			// 
@@ -108,7 +108,7 @@ namespace Galrano.UI_Utils
 
 		#endregion
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btClose_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
 		}
