@@ -133,7 +133,7 @@ namespace Galrano.UI_Utils
 					// MenuItem anywhere in the tree throws on the cast.
 					if ( theItem == menuItem.Name ) { return menuItem; } 
 
-					CustomMenuItem result = this.SearchMenu( (CustomMenuItem)menuItem, theItem );
+					CustomMenuItem result = this.SearchMenu( menuItem, theItem );
 					if (null != result) { return result; } 
 				} 
 			} 
@@ -160,7 +160,7 @@ namespace Galrano.UI_Utils
 					// group, not every nested duplicate.
 					if ( theItem == menuItem.Name ) { listResult.Add(menuItem); } 
 
-					CustomMenuItem result = this.SearchMenu( (CustomMenuItem)menuItem, theItem );
+					CustomMenuItem result = this.SearchMenu( menuItem, theItem );
 					if (null != result) { listResult.Add(result); } 
 				} 
 			} 
@@ -184,7 +184,7 @@ namespace Galrano.UI_Utils
 				{ 
 					if ( theItem == menuItem.Name ) { return menuItem; } 
 
-					CustomMenuItem result = this.SearchMenu( (CustomMenuItem)menuItem, theItem );
+					CustomMenuItem result = this.SearchMenu( menuItem, theItem );
 					if (null != result) { return result; } 
 				} 
 			} 
@@ -214,17 +214,17 @@ namespace Galrano.UI_Utils
 		/// This method is searching the SubMenus of a MenuItem for a menu entry using recursion.
 		/// </summary>
 		/// <param name="item">Where do you want to search, too.</param>
-		/// <param name="parentItem">Wich element is in search?</param>
+		/// <param name="theItem">Wich element is in search?</param>
 		/// <returns>Instance of the wanted menu item or null if not found.</returns>
-		public CustomMenuItem SearchMenu( CustomMenuItem item, string parentItem ) 
+		public CustomMenuItem SearchMenu( CustomMenuItem item, string theItem ) 
 		{ 
 			// Recurses through all levels, stops at the first hit and returns null when nothing
 			// matches.
 			foreach ( CustomMenuItem subItem in item.MenuItems )
 			{ 
-				if ( parentItem == subItem.Name ) { return subItem; } 
+				if ( theItem == subItem.Name ) { return subItem; } 
 				
-				CustomMenuItem result = this.SearchMenu( subItem, parentItem );
+				CustomMenuItem result = this.SearchMenu( subItem, theItem );
 				if (null != result) { return result; } 
 			} 
 			return null;
