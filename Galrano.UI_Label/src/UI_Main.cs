@@ -2837,7 +2837,7 @@ namespace Galrano.UI_Label
             TextField nearestField = null;
             try
             {
-                double duration = 99999;
+                double nearestDistance = 99999;
                 foreach(TextField textField in textFields)
                 {
                     int x1 = srcTextField.SrcPoint.X;
@@ -2846,10 +2846,10 @@ namespace Galrano.UI_Label
                     int y2 = textField.SrcPoint.Y;
                     // This is Euclidean distance in document units. The catch below turns any
                     // failure, such as a non-TextField element in the list, into a null result.
-                    double dur2 = Math.Sqrt((x1-x2)*(x1-x2)+(y1-y2)*(y1-y2));
-                    if(dur2 < duration)
+                    double distance = Math.Sqrt((x1-x2)*(x1-x2)+(y1-y2)*(y1-y2));
+                    if(distance < nearestDistance)
                     {
-                        duration = dur2;
+                        nearestDistance = distance;
                         nearestField = textField;
                     }
                 }   
