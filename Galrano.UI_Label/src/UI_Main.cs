@@ -1939,9 +1939,9 @@ namespace Galrano.UI_Label
                     }
 				    // Hidden files show as unchecked; the settings entry is written again with the
 				    // same visibility.
-				    bool bIsVisible = LabelSettings.Instance().GetHiddenFiles().Contains(menuItem.Name);
-				    menuCtrl.CheckMenuItem("mi_View", menuItem.Name, !bIsVisible, false);                    
-				    settings.AddCatalogFile(menuItem.Name, !bIsVisible, false);
+				    bool bIsHidden = LabelSettings.Instance().GetHiddenFiles().Contains(menuItem.Name);
+				    menuCtrl.CheckMenuItem("mi_View", menuItem.Name, !bIsHidden, false);                    
+				    settings.AddCatalogFile(menuItem.Name, !bIsHidden, false);
                 }
                 else
                 {
