@@ -2153,11 +2153,11 @@ namespace Galrano.UI_Label
         {            
             g.PageUnit = System.Drawing.GraphicsUnit.Pixel;            
             // Each page bound is multiplied by 2.54; a width of 850 becomes 2159.
-            RectangleF pageInInch = new RectangleF(pageBounds.X * 2.54f, 
+            RectangleF pageInTenthMm = new RectangleF(pageBounds.X * 2.54f, 
                 pageBounds.Y * 2.54f,
                 pageBounds.Width * 2.54f,
                 pageBounds.Height * 2.54f);
-            Rectangle printBounds = System.Drawing.Rectangle.Ceiling(pageInInch);
+            Rectangle printBounds = System.Drawing.Rectangle.Ceiling(pageInTenthMm);
             drawTools.Init(g.DpiX, g.DpiY);
 
             IPageBorder border = workbench.GetPageFormat().PageBorder;
