@@ -2770,10 +2770,10 @@ namespace Galrano.UI_Label
                         shapes.Add(field);
                     }
                 }
-                TextField lastTextField = GetNearestTextField(shapes, textField);
-                if(null != lastTextField)
+                TextField previousTextField = GetNearestTextField(shapes, textField);
+                if(null != previousTextField)
                 {
-                    SelectTextField(lastTextField);
+                    SelectTextField(previousTextField);
                 }
             }
         }
