@@ -3194,13 +3194,13 @@ namespace Galrano.UI_Label
 				LabelSettings.Instance().LastOpenedDir = dir;
 				foreach(String curImageFilePath in imageFiles)
 				{
-					System.IO.FileInfo label = new System.IO.FileInfo(curImageFilePath);
-					if(label != null)
+					System.IO.FileInfo fileInfo = new System.IO.FileInfo(curImageFilePath);
+					if(fileInfo != null)
 					{   
-						String target = path + "\\" + label.Name;    
+						String target = path + "\\" + fileInfo.Name;    
 						try
 						{
-							label.CopyTo(target, false);
+							fileInfo.CopyTo(target, false);
 							this.ClearSymbols(key);		
 							FindAllSymbols(path);
 							// After each copy, the custom symbols are rescanned from disk and the
