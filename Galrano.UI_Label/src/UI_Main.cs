@@ -4273,8 +4273,8 @@ namespace Galrano.UI_Label
 
 		private void workbench_OnDragOver(object sender, System.Windows.Forms.DragEventArgs e)
 		{			
-			Point scrollPos = workbench.PointToClient(new Point(e.X, e.Y));
-			Point theMousePos = workbench.GetPoint_mm(scrollPos);
+			Point clientPos = workbench.PointToClient(new Point(e.X, e.Y));
+			Point theMousePos = workbench.GetPoint_mm(clientPos);
 			// A drag moves the selection live, the same way a mouse move does.
 			MoveSelection(theMousePos);
 		}
