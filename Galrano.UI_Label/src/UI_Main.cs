@@ -4521,14 +4521,14 @@ namespace Galrano.UI_Label
                 fontMgr.SetFont(font);
                 fontSize = 10;
             }
-            System.Drawing.SizeF fontSize2 = g.MeasureString(text, font);            
+            System.Drawing.SizeF textSize = g.MeasureString(text, font);            
             // The loop stops at size 4 even if the text still overflows the box.
-            while((fontSize2.Height > rect.Height || fontSize2.Width > rect.Width) && fontSize > 4)
+            while((textSize.Height > rect.Height || textSize.Width > rect.Width) && fontSize > 4)
             {
                 fontSize--;
                 System.Drawing.Font sizedFont = new System.Drawing.Font(font.FontFamily, fontSize);
                 fontMgr.SetFont(sizedFont);
-                fontSize2 = g.MeasureString(text, sizedFont);
+                textSize = g.MeasureString(text, sizedFont);
             }
             g.Dispose();
             docAccessor.SetFontManager(fontMgr);
