@@ -1857,7 +1857,7 @@ namespace Galrano.UI_Label
             string title;
             foreach (String catalogFile in files)
             {
-                page = (MyTabPage)tabPageCtrl.FindTabPage(catalogFile); 
+                page = tabPageCtrl.FindTabPage(catalogFile); 
                 model = uiTools.GetFileManager().GetModel(catalogFile);
                 title = model != null ? model.GetAppTextRessources().GetValue(model.GetBusinessUnit().Name) : null;
                 // A catalogue gets a new tab only if it has no tab yet and is not hidden. A tab
@@ -3279,7 +3279,7 @@ namespace Galrano.UI_Label
             IDocument doc = docManager.GetDocument();
             if(doc != null)
             {
-                this.undoTable.Save((IUndoElement)doc);
+                this.undoTable.Save(doc);
             }
         }
 
