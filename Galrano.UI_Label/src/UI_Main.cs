@@ -3379,10 +3379,9 @@ namespace Galrano.UI_Label
 			{                
 				return true;
 			}           
-            MessageBoxButtons YesNoCan = MessageBoxButtons.YesNoCancel;
             DialogResult answer = System.Windows.Forms.MessageBox.Show(uiTextRes.GetValue("msg_Saving"), 
                 uiTextRes.GetValue("s_TitleLabel"), 
-                YesNoCan, MessageBoxIcon.Question);
+                MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
             // Yes saves, and SaveAs runs if the document has no name. Cancel returns false so the
             // caller stops, and so does a save that left the document dirty (SaveAs cancelled or
             // failed). No discards the changes.
