@@ -1906,7 +1906,6 @@ namespace Galrano.UI_Label
 
         private void SortCatalogViewMenu()
         {
-            MyTabControl theTC = tabPageCtrl.GetTabControl();
             this.sorter.SetCriteria(new MenuSortCriteria()); 
             sorter.Sort(menuCtrl.GetChildMenuItems("mi_View"));
         }
