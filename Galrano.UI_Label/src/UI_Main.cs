@@ -1821,8 +1821,7 @@ namespace Galrano.UI_Label
 
         private ArrayList GetData()
         {            
-            ArrayList files = uiTools.GetFileManager().GetCatalogFilePathes();
-            return files;
+            return uiTools.GetFileManager().GetCatalogFilePathes();
         }
 
         private ArrayList GetVisibleData()
@@ -4054,9 +4053,8 @@ namespace Galrano.UI_Label
         private IShape FindTargetShape(IShape shape, IShapeToolBox shapeTools)
         {            
             Point customShapeCenter = shapeTools.GetCenterPoint(shape);
-            IShape targetShape = shapeTools.FindTextField(this.docManager.GetDocument().GetCurrentPage(),
+            return shapeTools.FindTextField(this.docManager.GetDocument().GetCurrentPage(),
                 customShapeCenter);
-            return targetShape;
         }
 
         public void OnAutoLayoutPage(object sender, System.EventArgs e)
