@@ -1821,8 +1821,7 @@ namespace Galrano.UI_Label
 
         private ArrayList GetData()
         {            
-            ArrayList files = uiTools.GetFileManager().GetCatalogFilePathes();
-            return files;
+            return uiTools.GetFileManager().GetCatalogFilePathes();
         }
 
         private ArrayList GetVisibleData()
@@ -1857,7 +1856,7 @@ namespace Galrano.UI_Label
             string title;
             foreach (String catalogFile in files)
             {
-                page = (MyTabPage)tabPageCtrl.FindTabPage(catalogFile); 
+                page = tabPageCtrl.FindTabPage(catalogFile); 
                 model = uiTools.GetFileManager().GetModel(catalogFile);
                 title = model != null ? model.GetAppTextRessources().GetValue(model.GetBusinessUnit().Name) : null;
                 // A catalogue gets a new tab only if it has no tab yet and is not hidden. A tab
@@ -1906,7 +1905,6 @@ namespace Galrano.UI_Label
 
         private void SortCatalogViewMenu()
         {
-            MyTabControl theTC = tabPageCtrl.GetTabControl();
             this.sorter.SetCriteria(new MenuSortCriteria()); 
             sorter.Sort(menuCtrl.GetChildMenuItems("mi_View"));
         }
@@ -1939,9 +1937,9 @@ namespace Galrano.UI_Label
                     }
 				    // Hidden files show as unchecked; the settings entry is written again with the
 				    // same visibility.
-				    bool bIsVisible = LabelSettings.Instance().GetHiddenFiles().Contains(menuItem.Name);
-				    menuCtrl.CheckMenuItem("mi_View", menuItem.Name, !bIsVisible, false);                    
-				    settings.AddCatalogFile(menuItem.Name, !bIsVisible, false);
+				    bool bIsHidden = LabelSettings.Instance().GetHiddenFiles().Contains(menuItem.Name);
+				    menuCtrl.CheckMenuItem("mi_View", menuItem.Name, !bIsHidden, false);                    
+				    settings.AddCatalogFile(menuItem.Name, !bIsHidden, false);
                 }
                 else
                 {
@@ -2153,11 +2151,11 @@ namespace Galrano.UI_Label
         {            
             g.PageUnit = System.Drawing.GraphicsUnit.Pixel;            
             // Each page bound is multiplied by 2.54; a width of 850 becomes 2159.
-            RectangleF pageInInch = new RectangleF(pageBounds.X * 2.54f, 
+            RectangleF pageInTenthMm = new RectangleF(pageBounds.X * 2.54f, 
                 pageBounds.Y * 2.54f,
                 pageBounds.Width * 2.54f,
                 pageBounds.Height * 2.54f);
-            Rectangle printBounds = System.Drawing.Rectangle.Ceiling(pageInInch);
+            Rectangle printBounds = System.Drawing.Rectangle.Ceiling(pageInTenthMm);
             drawTools.Init(g.DpiX, g.DpiY);
 
             IPageBorder border = workbench.GetPageFormat().PageBorder;
@@ -2770,10 +2768,10 @@ namespace Galrano.UI_Label
                         shapes.Add(field);
                     }
                 }
-                TextField lastTextField = GetNearestTextField(shapes, textField);
-                if(null != lastTextField)
+                TextField previousTextField = GetNearestTextField(shapes, textField);
+                if(null != previousTextField)
                 {
-                    SelectTextField(lastTextField);
+                    SelectTextField(previousTextField);
                 }
             }
         }
@@ -2837,7 +2835,7 @@ namespace Galrano.UI_Label
             TextField nearestField = null;
             try
             {
-                double duration = 99999;
+                double nearestDistance = 99999;
                 foreach(TextField textField in textFields)
                 {
                     int x1 = srcTextField.SrcPoint.X;
@@ -2846,10 +2844,10 @@ namespace Galrano.UI_Label
                     int y2 = textField.SrcPoint.Y;
                     // This is Euclidean distance in document units. The catch below turns any
                     // failure, such as a non-TextField element in the list, into a null result.
-                    double dur2 = Math.Sqrt((x1-x2)*(x1-x2)+(y1-y2)*(y1-y2));
-                    if(dur2 < duration)
+                    double distance = Math.Sqrt((x1-x2)*(x1-x2)+(y1-y2)*(y1-y2));
+                    if(distance < nearestDistance)
                     {
-                        duration = dur2;
+                        nearestDistance = distance;
                         nearestField = textField;
                     }
                 }   
@@ -3194,13 +3192,13 @@ namespace Galrano.UI_Label
 				LabelSettings.Instance().LastOpenedDir = dir;
 				foreach(String curImageFilePath in imageFiles)
 				{
-					System.IO.FileInfo label = new System.IO.FileInfo(curImageFilePath);
-					if(label != null)
+					System.IO.FileInfo fileInfo = new System.IO.FileInfo(curImageFilePath);
+					if(fileInfo != null)
 					{   
-						String target = path + "\\" + label.Name;    
+						String target = path + "\\" + fileInfo.Name;    
 						try
 						{
-							label.CopyTo(target, false);
+							fileInfo.CopyTo(target, false);
 							this.ClearSymbols(key);		
 							FindAllSymbols(path);
 							// After each copy, the custom symbols are rescanned from disk and the
@@ -3279,7 +3277,7 @@ namespace Galrano.UI_Label
             IDocument doc = docManager.GetDocument();
             if(doc != null)
             {
-                this.undoTable.Save((IUndoElement)doc);
+                this.undoTable.Save(doc);
             }
         }
 
@@ -3379,10 +3377,9 @@ namespace Galrano.UI_Label
 			{                
 				return true;
 			}           
-            MessageBoxButtons YesNoCan = MessageBoxButtons.YesNoCancel;
             DialogResult answer = System.Windows.Forms.MessageBox.Show(uiTextRes.GetValue("msg_Saving"), 
                 uiTextRes.GetValue("s_TitleLabel"), 
-                YesNoCan, MessageBoxIcon.Question);
+                MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
             // Yes saves, and SaveAs runs if the document has no name. Cancel returns false so the
             // caller stops, and so does a save that left the document dirty (SaveAs cancelled or
             // failed). No discards the changes.
@@ -4056,9 +4053,8 @@ namespace Galrano.UI_Label
         private IShape FindTargetShape(IShape shape, IShapeToolBox shapeTools)
         {            
             Point customShapeCenter = shapeTools.GetCenterPoint(shape);
-            IShape targetShape = shapeTools.FindTextField(this.docManager.GetDocument().GetCurrentPage(),
+            return shapeTools.FindTextField(this.docManager.GetDocument().GetCurrentPage(),
                 customShapeCenter);
-            return targetShape;
         }
 
         public void OnAutoLayoutPage(object sender, System.EventArgs e)
@@ -4273,8 +4269,8 @@ namespace Galrano.UI_Label
 
 		private void workbench_OnDragOver(object sender, System.Windows.Forms.DragEventArgs e)
 		{			
-			Point scrollPos = workbench.PointToClient(new Point(e.X, e.Y));
-			Point theMousePos = workbench.GetPoint_mm(scrollPos);
+			Point clientPos = workbench.PointToClient(new Point(e.X, e.Y));
+			Point theMousePos = workbench.GetPoint_mm(clientPos);
 			// A drag moves the selection live, the same way a mouse move does.
 			MoveSelection(theMousePos);
 		}
@@ -4521,14 +4517,14 @@ namespace Galrano.UI_Label
                 fontMgr.SetFont(font);
                 fontSize = 10;
             }
-            System.Drawing.SizeF fontSize2 = g.MeasureString(text, font);            
+            System.Drawing.SizeF textSize = g.MeasureString(text, font);            
             // The loop stops at size 4 even if the text still overflows the box.
-            while((fontSize2.Height > rect.Height || fontSize2.Width > rect.Width) && fontSize > 4)
+            while((textSize.Height > rect.Height || textSize.Width > rect.Width) && fontSize > 4)
             {
                 fontSize--;
                 System.Drawing.Font sizedFont = new System.Drawing.Font(font.FontFamily, fontSize);
                 fontMgr.SetFont(sizedFont);
-                fontSize2 = g.MeasureString(text, sizedFont);
+                textSize = g.MeasureString(text, sizedFont);
             }
             g.Dispose();
             docAccessor.SetFontManager(fontMgr);
