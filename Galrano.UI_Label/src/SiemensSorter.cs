@@ -17,7 +17,7 @@ namespace Galrano.UI_Label
 			// The type check is exact, so subclasses return null and stay unmatched.
 			if(obj.GetType() ==typeof(CustomMenuItem) )
 			{
-				return ((System.Windows.Forms.MenuItem)(CustomMenuItem)obj).Text;
+				return ((CustomMenuItem)obj).Text;
 			}
 			return null;
 		}
