@@ -23,8 +23,7 @@ namespace Galrano.UI_Label.Controls {
 			if(model != null){
 				// The tab caption is the business-unit name looked up in the model's text
 				// resources.
-				string s = model.GetAppTextRessources().GetValue(model.GetBusinessUnit().Name);
-				base.Text = s;
+				base.Text = model.GetAppTextRessources().GetValue(model.GetBusinessUnit().Name);
 				// Name holds the file path, which is also handed to the Data view.
 				base.Name = file;
 
