@@ -88,13 +88,13 @@ namespace Galrano.UI_Label.Controls {
 
 			for (int i = 0; i < this.TabCount; i++) {
 				// Every page must be a MyTabPage; any other TabPage makes this cast throw.
-				MyTabPage tabs = (MyTabPage)this.TabPages[i];
+				MyTabPage page = (MyTabPage)this.TabPages[i];
 				Rectangle r = GetTabRect(i);
 
 				// The tab rectangle is grown by 2 pixels so the frame reaches down to the page.
 				r.Height += 2;
 
-				IModel model = (IModel)tabs.Tag;
+				IModel model = (IModel)page.Tag;
 
 				// Tabs without a model in Tag get neither a frame nor text.
 				if (model != null)
@@ -123,7 +123,7 @@ namespace Galrano.UI_Label.Controls {
 
 					// Text zentriert ausgeben
 					grfx.DrawString(
-						tabs.Text, 
+						page.Text, 
 						UI_Utils.UI_Defines.FontH2, 
 						UI_Utils.UI_Defines.TextBrush, 
 						r,
