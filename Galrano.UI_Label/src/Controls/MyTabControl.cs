@@ -135,7 +135,7 @@ namespace Galrano.UI_Label.Controls {
 
 		#region public Funktionen
 		//-----------------------------------
-		public void AddTagPage(MyTabPage tabPage) {
+		public void AddTabPage(MyTabPage tabPage) {
 			if(tabPage != null){
 				this.TabPages.Add(tabPage);
 				// Selecting the new tab can already raise SelectedIndexChanged and its event, so

@@ -42,7 +42,7 @@ namespace Galrano.UI_Label.Utils
 		{
 			MyTabPage page = new MyTabPage();
 			page.SetModel(model, file);
-			tabControl.AddTagPage(page);
+			tabControl.AddTabPage(page);
 		}
 
 		public MyTabPage FindTabPage(string file)
