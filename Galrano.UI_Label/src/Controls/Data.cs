@@ -189,8 +189,8 @@ namespace Galrano.UI_Label.Controls {
         // labels of the product, so a value of 3 with two labels adds six labels.
         for (int i = 0; i < this.ignore_tbInsert.Value; ++i) {
           IProduct product = (IProduct)lvProducts.SelectedItems[0].Tag;
-          foreach (ILabel lableset in product.GetLabels()) {
-            mainForm.AddLabel(lableset, false);
+          foreach (ILabel label in product.GetLabels()) {
+            mainForm.AddLabel(label, false);
           }
         }
       }
