@@ -126,8 +126,7 @@ namespace Galrano.UI_Label.Controls {
       cb_ProdLines.Items.Clear();
       foreach (IProductLine pl in this.model.GetBusinessUnit().GetProductLines()) {
         string text = model.GetAppTextRessources().GetValue(pl.Name);
-        PLtoObj obj = new PLtoObj(text, pl);
-        cb_ProdLines.Items.Add(obj);
+        cb_ProdLines.Items.Add(new PLtoObj(text, pl));
       }
       // Setting the index raises SelectedIndexChanged, which fills the product list. An empty line
       // set leaves the previous products in the list.
