@@ -125,7 +125,7 @@ namespace Galrano.UI_Label.Controls
 			}
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void ignore_btSearch_Click(object sender, System.EventArgs e)
 		{
 			string lastDir = Label_Utils.LabelSettings.Instance().LastOpenedDir;
 			Galrano.Utils.SelectFile s = new Galrano.Utils.SelectFile(lastDir, false);
@@ -220,7 +220,7 @@ namespace Galrano.UI_Label.Controls
 			this.ignore_btSearch.Size = new System.Drawing.Size(24, 20);
 			this.ignore_btSearch.TabIndex = 26;
 			this.ignore_btSearch.Text = "...";
-			this.ignore_btSearch.Click += new System.EventHandler(this.button1_Click);
+			this.ignore_btSearch.Click += new System.EventHandler(this.ignore_btSearch_Click);
 			// 
 			// tb_File
 			// 
