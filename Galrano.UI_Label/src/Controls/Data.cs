@@ -126,8 +126,7 @@ namespace Galrano.UI_Label.Controls {
       cb_ProdLines.Items.Clear();
       foreach (IProductLine pl in this.model.GetBusinessUnit().GetProductLines()) {
         string text = model.GetAppTextRessources().GetValue(pl.Name);
-        PLtoObj obj = new PLtoObj(text, pl);
-        cb_ProdLines.Items.Add(obj);
+        cb_ProdLines.Items.Add(new PLtoObj(text, pl));
       }
       // Setting the index raises SelectedIndexChanged, which fills the product list. An empty line
       // set leaves the previous products in the list.
@@ -189,8 +188,8 @@ namespace Galrano.UI_Label.Controls {
         // labels of the product, so a value of 3 with two labels adds six labels.
         for (int i = 0; i < this.ignore_tbInsert.Value; ++i) {
           IProduct product = (IProduct)lvProducts.SelectedItems[0].Tag;
-          foreach (ILabel lableset in product.GetLabels()) {
-            mainForm.AddLabel(lableset, false);
+          foreach (ILabel label in product.GetLabels()) {
+            mainForm.AddLabel(label, false);
           }
         }
       }
