@@ -65,7 +65,7 @@ namespace Galrano.UI_Utils
 			}
 		}
 		/// <summary>
-		/// Same as InitMenu for a single item: the passed item's own caption is left alone and only
+		/// Same as InitMenuText for a single item: the passed item's own caption is left alone and only
 		/// its children and their descendants are translated.
 		/// </summary>
 		public static void InitMenuItemText(MenuItem menuItem)

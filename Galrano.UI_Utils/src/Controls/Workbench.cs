@@ -241,7 +241,7 @@ namespace Galrano.UI_Utils.Controls
 
 		public void ShowPrintDialog()
 		{
-			Logger.Instance().Log(Logger.Severity.Info, "UI_Main::ShowPrintDialog()");
+			Logger.Instance().Log(Logger.Severity.Info, "Workbench::ShowPrintDialog()");
 			try
 			{
 				printDocument.PrintController = new StandardPrintController();
