@@ -1785,7 +1785,7 @@ namespace Galrano.UI_Label
 
         private void InitFileManager()
         {
-            Logger.Instance().Log(Logger.Severity.Debug, "AppManagerLabel::InitFileManager()");
+            Logger.Instance().Log(Logger.Severity.Debug, "UI_Main::InitFileManager()");
 
             System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
             //Catalogs
@@ -3647,7 +3647,7 @@ namespace Galrano.UI_Label
 
         private void Save(String file)
 		{
-            Logger.Instance().Log(Logger.Severity.Debug, String.Format("ConfigUI::Save({0})", file));
+            Logger.Instance().Log(Logger.Severity.Debug, String.Format("UI_Main::Save({0})", file));
 
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             if(file == null || "" == file)
