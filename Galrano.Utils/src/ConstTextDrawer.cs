@@ -15,27 +15,27 @@ namespace Galrano.Utils
 		/// </summary>
 		public override void Draw(IShape shape, Graphics g, Color color, bool bFill)
 		{
-			ConstText textField = (ConstText)shape;
+			ConstText constText = (ConstText)shape;
 
-			Rectangle boundRect = textField.GetBoundingRectNotRotated();
+			Rectangle boundRect = constText.GetBoundingRectNotRotated();
 			boundRect = drawTools.ConvertToPixelRect(boundRect);
 
-			GraphicsContainer graCon = RotateShape(g, textField.Angle, DrawingTools.GetSrcPoint(boundRect));
+			GraphicsContainer graCon = RotateShape(g, constText.Angle, DrawingTools.GetSrcPoint(boundRect));
 			
 			RectangleF r = boundRect;
 
-			Font ft = textField.GetFont();
+			Font ft = constText.GetFont();
 			// Without a font nothing is drawn; the container opened above is left open in this
 			// case.
 			if (null == ft) return;
 
 			StringFormat strFormat = new StringFormat();
-			strFormat.Alignment = textField.FontMgr.FontAlignHor;
-			strFormat.LineAlignment = textField.FontMgr.FontAlignVer;
+			strFormat.Alignment = constText.FontMgr.FontAlignHor;
+			strFormat.LineAlignment = constText.FontMgr.FontAlignVer;
 
-			Brush brush = new SolidBrush(textField.FontMgr.FontColor);
+			Brush brush = new SolidBrush(constText.FontMgr.FontColor);
 
-			g.DrawString(textField.Text, ft, brush, r, strFormat);
+			g.DrawString(constText.Text, ft, brush, r, strFormat);
       g.EndContainer(graCon);
 			
 			brush.Dispose();

@@ -12,10 +12,10 @@ namespace Galrano.Utils
 		/// </summary>
 		public void Move(IShape shape, int dx, int dy)
 		{
-			ConstText textField = (ConstText)shape;
-			Point p = textField.SrcPoint;
+			ConstText constText = (ConstText)shape;
+			Point p = constText.SrcPoint;
 			p.Offset(dx, dy);
-			textField.SrcPoint = p;
+			constText.SrcPoint = p;
 		}
 	}
 }

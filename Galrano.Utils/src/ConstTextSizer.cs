@@ -51,13 +51,13 @@ namespace Galrano.Utils
     /// </summary>
     public void Resize( IShape shape, int dx, int dy)
     {
-      ConstText textField = (ConstText)shape;
-      if (textField != null)
+      ConstText constText = (ConstText)shape;
+      if (constText != null)
       {
-        textField.Width  += dx;
-        textField.Height += dy ;
+        constText.Width  += dx;
+        constText.Height += dy ;
 
-        CheckDimensions(textField);
+        CheckDimensions(constText);
       }
     }
   }

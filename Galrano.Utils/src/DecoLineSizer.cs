@@ -49,12 +49,12 @@ namespace Galrano.Utils
     /// </summary>
     public void Resize( IShape shape, int dx, int dy)
     {
-      DecoLine textField = (DecoLine)shape;
-      if (textField != null)
+      DecoLine decoLine = (DecoLine)shape;
+      if (decoLine != null)
       {
-        textField.Length += dx;
+        decoLine.Length += dx;
 
-        CheckDimensions(textField);
+        CheckDimensions(decoLine);
       }
     }
   }
