@@ -126,18 +126,18 @@ namespace Galrano.Utils
 			{
 				// Starts from an empty region so the union below covers exactly the "+" children.
 				fillRegion = new Region(new Rectangle(0, 0, 0, 0));
-				foreach(IShape shape2 in orderedList)
+				foreach(IShape orderedShape in orderedList)
 				{
-					pathMask = shapeTools.GetGraphicsPath(shape2);
-					pathMask.Transform(drawTools.GetTransformMatrix(shape2));
+					pathMask = shapeTools.GetGraphicsPath(orderedShape);
+					pathMask.Transform(drawTools.GetTransformMatrix(orderedShape));
 					fillRegion.Union(pathMask);
 					pathMask.Dispose();
 				}
 
-				foreach(IShape shape2 in excludeList)
+				foreach(IShape excludedShape in excludeList)
 				{
-					pathMask = shapeTools.GetGraphicsPath(shape2);
-					pathMask.Transform(drawTools.GetTransformMatrix(shape2));
+					pathMask = shapeTools.GetGraphicsPath(excludedShape);
+					pathMask.Transform(drawTools.GetTransformMatrix(excludedShape));
 					// Each "-" child is cut out of the clip so the fill does not cover it.
 					g.SetClip(pathMask, CombineMode.Exclude);
 					pathMask.Dispose();
@@ -157,21 +157,21 @@ namespace Galrano.Utils
 			{
 				g.ResetClip();
 				//exclude other ordered shapes
-				foreach(IShape shape2 in orderedList)
+				foreach(IShape otherShape in orderedList)
 				{
-					if (shape2 != currentShape)
+					if (otherShape != currentShape)
 					{
-						pathMask = shapeTools.GetGraphicsPath(shape2);
-						pathMask.Transform(drawTools.GetTransformMatrix(shape2));
+						pathMask = shapeTools.GetGraphicsPath(otherShape);
+						pathMask.Transform(drawTools.GetTransformMatrix(otherShape));
 						g.SetClip(pathMask, CombineMode.Exclude);
 					}
 				}
 
 				//exclude excluded shapes
-				foreach(IShape shape2 in excludeList)
+				foreach(IShape excludedShape in excludeList)
 				{
-					pathMask = shapeTools.GetGraphicsPath(shape2);
-					pathMask.Transform(drawTools.GetTransformMatrix(shape2));
+					pathMask = shapeTools.GetGraphicsPath(excludedShape);
+					pathMask.Transform(drawTools.GetTransformMatrix(excludedShape));
 					g.SetClip(pathMask, CombineMode.Exclude);
 				}
 
@@ -191,12 +191,12 @@ namespace Galrano.Utils
 					g.SetClip(pathMask, CombineMode.Intersect);
 
 					//then, exclude other excluded shapes
-					foreach(IShape shape2 in excludeList)
+					foreach(IShape otherShape in excludeList)
 					{
-						if (shape2 != excludeShape)
+						if (otherShape != excludeShape)
 						{
-							pathMask = shapeTools.GetGraphicsPath(shape2);
-							pathMask.Transform(drawTools.GetTransformMatrix(shape2));
+							pathMask = shapeTools.GetGraphicsPath(otherShape);
+							pathMask.Transform(drawTools.GetTransformMatrix(otherShape));
 							g.SetClip(pathMask, CombineMode.Exclude);
 						}
 					}
