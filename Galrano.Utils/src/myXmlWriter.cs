@@ -47,16 +47,16 @@ namespace Galrano.Utils
 			if(null == theObject || null == fileName || "" == fileName) return false;
 
 			//stream
-			MemoryStream fileStream = null;
+			MemoryStream memoryStream = null;
 			// write formatter
 			SoapFormatter sf = new SoapFormatter(); 
 			
 			try
 			{
 				// write object to memory first, so that a failure leaves an existing file as it was
-				fileStream = new MemoryStream();
-				sf.Serialize(fileStream, theObject); 
-				File.WriteAllBytes(fileName, fileStream.ToArray());
+				memoryStream = new MemoryStream();
+				sf.Serialize(memoryStream, theObject); 
+				File.WriteAllBytes(fileName, memoryStream.ToArray());
 				return true;
 			}
 			catch(Exception e)
@@ -67,7 +67,7 @@ namespace Galrano.Utils
 			finally
 			{
 				// close stream
-				if(null != fileStream) fileStream.Close();	
+				if(null != memoryStream) memoryStream.Close();	
 			}
 		}
 	}
