@@ -106,8 +106,8 @@ namespace Galrano.Utils
         {
             // srcPoint is the centre. For example, centre (10,20) and radius 5 give a 10x10 box at
             // (5,15).
-            Point locationInBitmap = new Point( this.srcPoint.X - this.radius, this.srcPoint.Y - this.radius );
-            Rectangle boundRect = new Rectangle( locationInBitmap, new Size( this.radius * 2, this.radius * 2 ) );
+            Point topLeft = new Point( this.srcPoint.X - this.radius, this.srcPoint.Y - this.radius );
+            Rectangle boundRect = new Rectangle( topLeft, new Size( this.radius * 2, this.radius * 2 ) );
             return boundRect;
         }
 
