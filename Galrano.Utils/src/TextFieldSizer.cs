@@ -16,11 +16,11 @@ namespace Galrano.Utils
         {
             // Keeps the field at least 2 by 2, so a drag or negative delta never leaves a zero or
             // negative size.
-            if (shape.Width < 2)
-                shape.Width = 2;
+            if (shape.Width < minSize)
+                shape.Width = minSize;
 
-            if (shape.Height < 2)
-                shape.Height = 2;
+            if (shape.Height < minSize)
+                shape.Height = minSize;
         }
 
 		/// <summary>
