@@ -69,7 +69,7 @@ namespace Galrano.Utils
 		{
 			try
 			{
-				theObject = info.GetValue("theObject", typeof(object)) as object;
+				theObject = info.GetValue("theObject", typeof(object));
 			}
 			catch
 			{

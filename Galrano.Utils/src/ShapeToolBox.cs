@@ -644,7 +644,7 @@ namespace Galrano.Utils
 					if (obj is CustomShape)
 					{
 						// Only custom shapes are rebuilt for a model.
-						CreateImages((IShape)(obj as CustomShape));
+						CreateImages(obj as CustomShape);
 					}
 				}
 			}

@@ -81,7 +81,7 @@ namespace Galrano.Utils
                 // Infinity or NaN.
                 float whRatio = this.img.PhysicalDimension.Width / this.img.PhysicalDimension.Height;
                 // 横幅(mm単位)
-			    this.width = DrawingTools.Instance().GetMillimeter( (double)this.img.HorizontalResolution, this.img.Width );
+			    this.width = DrawingTools.Instance().GetMillimeter( this.img.HorizontalResolution, this.img.Width );
                 // Rounds the height to the nearest unit. For example, width 40 with ratio 1.5
                 // gives 26.67 + 0.5, stored as 27.
                 this.height = (int)( this.width / whRatio + 0.5 );
@@ -121,7 +121,7 @@ namespace Galrano.Utils
             float whRatio = this.img.PhysicalDimension.Width / this.img.PhysicalDimension.Height;
             // The passed width and height are replaced by the image's size in millimetres, worked
             // out from its resolution.
-            this.width = DrawingTools.Instance().GetMillimeter((double)this.img.HorizontalResolution, this.img.Width);
+            this.width = DrawingTools.Instance().GetMillimeter(this.img.HorizontalResolution, this.img.Width);
             this.height = (int)( this.width / whRatio + 0.5 );
 
 			this.srcPoint = srcPoint;

@@ -77,10 +77,8 @@ namespace Galrano.Utils
             }
 
             StringFormat stringFormat = new StringFormat();
-            // The font manager's alignment values are cast straight to StringAlignment, so they
-            // must use its Near, Center and Far numbering.
-            stringFormat.Alignment = (StringAlignment)textField.FontMgr.FontAlignHor;
-            stringFormat.LineAlignment = (StringAlignment)textField.FontMgr.FontAlignVer;
+            stringFormat.Alignment = textField.FontMgr.FontAlignHor;
+            stringFormat.LineAlignment = textField.FontMgr.FontAlignVer;
 
             // set tabsize
             float[] tabs = { 50.0F };
