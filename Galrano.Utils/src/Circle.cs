@@ -82,8 +82,7 @@ namespace Galrano.Utils
 		public object GetCopy()
 		{
             // The copy shares this circle's label.
-            Circle circle = new Circle( this.label, this );
-			return circle;
+			return new Circle( this.label, this );
 		}
 		
         /// <summary>

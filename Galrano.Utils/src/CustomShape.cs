@@ -70,8 +70,7 @@ namespace Galrano.Utils
         public override object Clone()
         {
             // The copy gets copies of the parts.
-            CustomShape newCustomShape = new CustomShape( this.label, this );
-            return newCustomShape;
+            return new CustomShape( this.label, this );
         }
 
         // ------------------------------------------------------------	

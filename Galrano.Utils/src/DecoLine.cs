@@ -87,8 +87,7 @@ namespace Galrano.Utils
 		/// <returns>オブジェクトのコピー</returns>
         public object GetCopy()
 		{	
-			DecoLine DecoLine = new DecoLine( label, this );
-			return DecoLine;
+			return new DecoLine( label, this );
 		}
 
         /// <summary>

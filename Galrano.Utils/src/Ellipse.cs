@@ -97,8 +97,7 @@ namespace Galrano.Utils
         /// <returns>オブジェクトのコピー</returns>
         public object GetCopy()
         {	
-            Ellipse ellipse = new Ellipse( label, this );
-            return ellipse;
+            return new Ellipse( label, this );
         }
 
         /// <summary>

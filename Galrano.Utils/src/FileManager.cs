@@ -178,8 +178,7 @@ namespace Galrano.Utils
 			}
 			// read actual file
 			MyXmlReader reader = new MyXmlReader(path);
-			object obj = reader.ReadDataRoot(); 
-			return obj;						 
+			return reader.ReadDataRoot();						 
 		}
 
 		#region save & restore

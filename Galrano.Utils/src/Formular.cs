@@ -97,8 +97,7 @@ namespace Galrano.Utils
 		/// <returns>オブジェクトのコピー</returns>
         public object GetCopy()
 		{	
-			Formular Formular = new Formular( label, this );
-			return Formular;
+			return new Formular( label, this );
 		}
 		
         /// <summary>

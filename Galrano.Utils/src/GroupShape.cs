@@ -81,8 +81,7 @@ namespace Galrano.Utils
         public object GetCopy()
         {
             // The copy constructor duplicates the members.
-            GroupShape groupShape = new GroupShape( this.label, this );
-            return groupShape;
+            return new GroupShape( this.label, this );
         }
 
         /// <summary>

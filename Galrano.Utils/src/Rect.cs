@@ -93,8 +93,7 @@ namespace Galrano.Utils
 		
         public object GetCopy()
 		{	
-            Rect rect = new Rect( this.label, this );
-            return rect;
+            return new Rect( this.label, this );
 		}
 		
         /// <summary>

@@ -263,8 +263,7 @@ namespace Galrano.Utils
 		{
 			// MemberwiseClone is shallow, so the copy shares the label and any reference fields
 			// with the original.
-			IShape shape = (IShape)this.MemberwiseClone();
-			return shape;
+			return this.MemberwiseClone();
 		}
 
         public virtual void Remove()

@@ -153,8 +153,7 @@ namespace Galrano.Utils
 
         public object GetCopy()
         {
-            Symbol symbol = new Symbol( this.label, this );
-            return symbol;
+            return new Symbol( this.label, this );
         }
 		
         /// <summary>
