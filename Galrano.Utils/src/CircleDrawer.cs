@@ -19,8 +19,6 @@ namespace Galrano.Utils
 		/// </summary>
 		public override void Draw(IShape shape, Graphics g, Color color, bool bFill)
 		{
-			// This value is not used in drawing; the pen width comes from GetPen.
-			int pixelRadius = drawTools.GetPixelX(penWidthMM);
 			// Throws an InvalidCastException if the shape is not a Circle.
 			Circle circle = (Circle) shape;
 

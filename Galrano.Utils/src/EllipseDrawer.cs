@@ -16,8 +16,6 @@ namespace Galrano.Utils
 		{
 			Ellipse ellipse = (Ellipse)shape;
 		
-			float halfPenWidth = drawTools.GetPixelX(penWidthMM);
-
 			Rectangle boundRect = ellipse.GetBoundingRectNotRotated();
 
 			boundRect = drawTools.ConvertToPixelRect(boundRect);
