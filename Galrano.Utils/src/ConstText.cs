@@ -111,10 +111,10 @@ namespace Galrano.Utils
              
         public object GetCopy()
         {
-            ConstText text = new ConstText( this.label, this );
+            ConstText copy = new ConstText( this.label, this );
             // Gives the copy its own font manager, so font edits on it do not reach the source.
-            text.FontMgr = (FontManager)FontMgr.GetCopy();
-            return text;
+            copy.FontMgr = (FontManager)FontMgr.GetCopy();
+            return copy;
         }
 
         public override object Clone()
