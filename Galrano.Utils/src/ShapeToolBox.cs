@@ -566,18 +566,18 @@ namespace Galrano.Utils
 
 		public ArrayList GetTextFields(ArrayList shapes)
 		{
-			ArrayList getList = new ArrayList();
+			ArrayList textFields = new ArrayList();
 			if (shapes != null)
 			{
 				foreach (IShape shape in shapes)
 				{
 					if (IsTextField(shape))
 					{
-						getList.Add(shape);
+						textFields.Add(shape);
 					}
 				}
 			}
-			return getList;
+			return textFields;
 		}
 
 		//////////////////////////////////////////////////////////////////////
