@@ -566,18 +566,18 @@ namespace Galrano.Utils
 
 		public ArrayList GetTextFields(ArrayList shapes)
 		{
-			ArrayList getList = new ArrayList();
+			ArrayList textFields = new ArrayList();
 			if (shapes != null)
 			{
 				foreach (IShape shape in shapes)
 				{
 					if (IsTextField(shape))
 					{
-						getList.Add(shape);
+						textFields.Add(shape);
 					}
 				}
 			}
-			return getList;
+			return textFields;
 		}
 
 		//////////////////////////////////////////////////////////////////////
@@ -644,7 +644,7 @@ namespace Galrano.Utils
 					if (obj is CustomShape)
 					{
 						// Only custom shapes are rebuilt for a model.
-						CreateImages((IShape)(obj as CustomShape));
+						CreateImages(obj as CustomShape);
 					}
 				}
 			}
