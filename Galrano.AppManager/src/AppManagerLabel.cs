@@ -167,12 +167,12 @@ namespace Galrano.AppManager
 		/// </summary>
 		private int GetTimerDuration()
 		{
-			int seconds = settings.SplashDuration;
-			if(seconds<0)
+			int milliseconds = settings.SplashDuration;
+			if(milliseconds<0)
 			{
-				seconds = 0;
+				milliseconds = 0;
 			}
-			return seconds;
+			return milliseconds;
 		}
 		#region event handling
 		private void InitEvents()
