@@ -593,16 +593,16 @@ namespace Galrano.AppManager
 			bool enable = false;
 			if(shapes!=null)
 			{
-				ArrayList defaultShapes = new ArrayList();
+				ArrayList textFieldShapes = new ArrayList();
 				foreach(IShape shape in shapes)
 				{
 					if(shape.IsInTextField)
 					{
-						defaultShapes.Add(shape);
+						textFieldShapes.Add(shape);
 					}
 				}
 				enable = false;
-				if(defaultShapes.Count>0)
+				if(textFieldShapes.Count>0)
 				{
 					enable = true;
 				}
