@@ -219,7 +219,7 @@ namespace Galrano.AppManager
 				// they would point to the old menu.
 				InitMenu();
 				InitPageMenu();
-				ui_Main.InitViewMenu((MenuItem)menuCtrl.FindMenuItem("mi_View"));
+				ui_Main.InitViewMenu(menuCtrl.FindMenuItem("mi_View"));
 				tabPageCtrl.InitTabPageNames();
 				curLanguage = settings.Language;
 				// Clearing curSelection forces the next Load*Menu call to swap menus and reapply
@@ -803,7 +803,7 @@ namespace Galrano.AppManager
 					CustomMenuItem item = (CustomMenuItem)menuItem.MenuItems[idx];
 					// Clones are added, not the template items, so one template can fill the Edit
 					// menu any number of times.
-					menu_Edit.MenuItems.Add((MenuItem)item.Clone());
+					menu_Edit.MenuItems.Add(item.Clone());
 				}
 				LanguageSwitcher.InitMenuText(menu_Edit);
 			}
