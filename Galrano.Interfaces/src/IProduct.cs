@@ -17,9 +17,9 @@ namespace Galrano.Interfaces
 		void AddLabel(ILabel label);
 		void RemoveLabel(ILabel label);
 		/// <summary>
-		/// Takes a list of labels despite the singular parameter name.
+		/// Bulk form of AddLabel for a plain list.
 		/// </summary>
-		void AddLabels(ArrayList label);
+		void AddLabels(ArrayList labels);
 		ArrayList GetLabels();
 		void SetAttributes(string name, string comment, Image image);
 	}
