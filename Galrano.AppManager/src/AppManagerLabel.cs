@@ -167,12 +167,12 @@ namespace Galrano.AppManager
 		/// </summary>
 		private int GetTimerDuration()
 		{
-			int seconds = settings.SplashDuration;
-			if(seconds<0)
+			int milliseconds = settings.SplashDuration;
+			if(milliseconds<0)
 			{
-				seconds = 0;
+				milliseconds = 0;
 			}
-			return seconds;
+			return milliseconds;
 		}
 		#region event handling
 		private void InitEvents()
@@ -219,7 +219,7 @@ namespace Galrano.AppManager
 				// they would point to the old menu.
 				InitMenu();
 				InitPageMenu();
-				ui_Main.InitViewMenu((MenuItem)menuCtrl.FindMenuItem("mi_View"));
+				ui_Main.InitViewMenu(menuCtrl.FindMenuItem("mi_View"));
 				tabPageCtrl.InitTabPageNames();
 				curLanguage = settings.Language;
 				// Clearing curSelection forces the next Load*Menu call to swap menus and reapply
@@ -593,16 +593,16 @@ namespace Galrano.AppManager
 			bool enable = false;
 			if(shapes!=null)
 			{
-				ArrayList defaultShapes = new ArrayList();
+				ArrayList textFieldShapes = new ArrayList();
 				foreach(IShape shape in shapes)
 				{
 					if(shape.IsInTextField)
 					{
-						defaultShapes.Add(shape);
+						textFieldShapes.Add(shape);
 					}
 				}
 				enable = false;
-				if(defaultShapes.Count>0)
+				if(textFieldShapes.Count>0)
 				{
 					enable = true;
 				}
@@ -803,7 +803,7 @@ namespace Galrano.AppManager
 					CustomMenuItem item = (CustomMenuItem)menuItem.MenuItems[idx];
 					// Clones are added, not the template items, so one template can fill the Edit
 					// menu any number of times.
-					menu_Edit.MenuItems.Add((MenuItem)item.Clone());
+					menu_Edit.MenuItems.Add(item.Clone());
 				}
 				LanguageSwitcher.InitMenuText(menu_Edit);
 			}
