@@ -608,16 +608,16 @@ namespace Galrano.Document
 
         public void Dump()
         {
-            Logger.Instance().Log(Logger.Severity.debug, "");
-            Logger.Instance().Log(Logger.Severity.debug, "------Document----");
-            Logger.Instance().Log(Logger.Severity.debug, string.Format("document: {0}, hashCode: {1}", this, this.GetHashCode()));
+            Logger.Instance().Log(Logger.Severity.Debug, "");
+            Logger.Instance().Log(Logger.Severity.Debug, "------Document----");
+            Logger.Instance().Log(Logger.Severity.Debug, string.Format("document: {0}, hashCode: {1}", this, this.GetHashCode()));
             this.layerMgr.Dump();
             foreach(IPage page in this.pages)
             {
                 page.Dump();
             }
-            Logger.Instance().Log(Logger.Severity.debug, "------------------");
-            Logger.Instance().Log(Logger.Severity.debug, "");
+            Logger.Instance().Log(Logger.Severity.Debug, "------------------");
+            Logger.Instance().Log(Logger.Severity.Debug, "");
         }
 
         public void Insert()
@@ -681,7 +681,7 @@ namespace Galrano.Document
             }
             catch {
                 this.docSettings = new Hashtable();
-                Logger.Instance().Log(Logger.Severity.warning, string.Format("Document: docSettings not found, initialising with empty Hashtable()"));
+                Logger.Instance().Log(Logger.Severity.Warning, string.Format("Document: docSettings not found, initialising with empty Hashtable()"));
             }
 
             // If the stored value is present but not an ILayerManager, the as cast leaves the
@@ -691,7 +691,7 @@ namespace Galrano.Document
             }
             catch { 
                 this.layerMgr = new LayerManager();
-                Logger.Instance().Log(Logger.Severity.warning, string.Format("Document: layerMgr not found, initialising with new LayerManager"));
+                Logger.Instance().Log(Logger.Severity.Warning, string.Format("Document: layerMgr not found, initialising with new LayerManager"));
             }
 
             try { 
@@ -699,7 +699,7 @@ namespace Galrano.Document
             }
             catch { 
                 this.pages = new ArrayList();
-                Logger.Instance().Log(Logger.Severity.warning, string.Format("Document: pages not found, initialising with empty ArrayList"));
+                Logger.Instance().Log(Logger.Severity.Warning, string.Format("Document: pages not found, initialising with empty ArrayList"));
             }
 
             try { 
@@ -707,7 +707,7 @@ namespace Galrano.Document
             }
             catch { 
                 this.keyIndex = 0;
-                Logger.Instance().Log(Logger.Severity.warning, string.Format("Document: keyIndex not found, initialising with 0"));
+                Logger.Instance().Log(Logger.Severity.Warning, string.Format("Document: keyIndex not found, initialising with 0"));
             }
 
             try { 
@@ -715,7 +715,7 @@ namespace Galrano.Document
             }
             catch { 
                 this.isDirty = false; 
-                Logger.Instance().Log(Logger.Severity.warning, string.Format("Document: isDirty not found, initialising with false"));
+                Logger.Instance().Log(Logger.Severity.Warning, string.Format("Document: isDirty not found, initialising with false"));
             }
 
             try { 
@@ -723,7 +723,7 @@ namespace Galrano.Document
             }
             catch { 
                 this.lineColor = Color.Black; 
-                Logger.Instance().Log(Logger.Severity.warning, string.Format("Document: lineColor not found, initialising with Color.Black"));
+                Logger.Instance().Log(Logger.Severity.Warning, string.Format("Document: lineColor not found, initialising with Color.Black"));
             }
 
             try { 
@@ -731,7 +731,7 @@ namespace Galrano.Document
             }
             catch { 
                 this.lineStyle = DashStyle.Solid; 
-                Logger.Instance().Log(Logger.Severity.warning, string.Format("Document: lineStyle not found, initialising with DashStyle.Solid"));
+                Logger.Instance().Log(Logger.Severity.Warning, string.Format("Document: lineStyle not found, initialising with DashStyle.Solid"));
             }
 
             try { 
@@ -740,7 +740,7 @@ namespace Galrano.Document
             catch { 
                 // The fallback width here is 1, while a new field and CreateDocument both use 2.
                 this.lineWidth = 1; 
-                Logger.Instance().Log(Logger.Severity.warning, string.Format("Document: lineWidth not found, initialising with 1"));
+                Logger.Instance().Log(Logger.Severity.Warning, string.Format("Document: lineWidth not found, initialising with 1"));
             }
         }
         #endregion

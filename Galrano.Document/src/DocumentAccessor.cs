@@ -155,7 +155,7 @@ namespace Galrano.Document
                 }
                 else
                 {
-                    Logger.Instance().Log(Logger.Severity.warning, 
+                    Logger.Instance().Log(Logger.Severity.Warning, 
                         string.Format("Property '{0}' not found in '{1}'!", key, Convert.ToString(this.targetObj)));
                 }
             }

@@ -59,13 +59,13 @@ namespace Galrano.Document
             try { this.top = info.GetInt32("top"); }
             catch { 
                 this.top = 0;
-                Logger.Instance().Log(Logger.Severity.warning, string.Format("Line: top not found, initialising with 0"));
+                Logger.Instance().Log(Logger.Severity.Warning, string.Format("Line: top not found, initialising with 0"));
             }
 
             try { this.bottom = info.GetInt32("bottom"); }
             catch { 
                 this.bottom = 0;
-                Logger.Instance().Log(Logger.Severity.warning, string.Format("Line: bottom not found, initialising with 0"));
+                Logger.Instance().Log(Logger.Severity.Warning, string.Format("Line: bottom not found, initialising with 0"));
             }
         }
         #endregion

@@ -657,7 +657,7 @@ namespace Galrano.Document
 					}
 					else
 					{
-						Logger.Instance().Log(Logger.Severity.DEBUG, String.Format("::RecalculateVisibleDimension() Layer undefined: {0} ID: {1}", shape.ToString(), shape.GetHashCode().ToString()));
+						Logger.Instance().Log(Logger.Severity.Debug, String.Format("::RecalculateVisibleDimension() Layer undefined: {0} ID: {1}", shape.ToString(), shape.GetHashCode().ToString()));
 					}
 				}
 
