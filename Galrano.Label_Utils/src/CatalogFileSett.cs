@@ -69,7 +69,7 @@ namespace Galrano.Label_Utils
 			catch
 			{
 				fileName = "";
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("CatalogFileSett: fileName not found, initialising with empty string"));
 			}			
 
@@ -82,7 +82,7 @@ namespace Galrano.Label_Utils
 				// A missing flag defaults to shown, so older entries stay visible in the catalog
 				// box.
 				visible = true;
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("CatalogFileSett: visible not found, initialising with true"));
 			}
 

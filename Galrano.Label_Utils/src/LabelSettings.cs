@@ -98,7 +98,7 @@ namespace Galrano.Label_Utils
 			}
 			set
 			{
-				Logger.Instance().Log(Logger.Severity.INFO, 
+				Logger.Instance().Log(Logger.Severity.Info, 
 										String.Format(@"LabelSettings::SetLanguage()"));
 				// The event fires only on a real change; null or "" is stored as "deutsch" but
 				// still fires, since the check runs before the fallback.
@@ -238,7 +238,7 @@ namespace Galrano.Label_Utils
 			// A null result only logs a warning and keeps the current in-memory defaults.
 			if(o == null)
 			{
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 					String.Format(@"'{0}' not found in '{1}'", configFile,
 					Directory.GetCurrentDirectory()));
 			}
@@ -444,7 +444,7 @@ namespace Galrano.Label_Utils
 			catch
 			{
 				catalogFiles = new Hashtable();
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("LabelSettings: catalogFiles not found, initialising with new Hashtable"));
 			}
 
@@ -455,7 +455,7 @@ namespace Galrano.Label_Utils
 			catch
 			{
 				lastOpenedFiles = new ArrayList();
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("LabelSettings: lastOpenedFiles not found, initialising with new ArrayList"));
 			}
 
@@ -466,7 +466,7 @@ namespace Galrano.Label_Utils
 			catch
 			{
 				printerDiv = new PrinterDivergence();
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("LabelSettings: printerDiv not found, initialising with new PrinterDivergence"));
 			}
 
@@ -477,7 +477,7 @@ namespace Galrano.Label_Utils
 			catch
 			{
 				splashDuration = 4000;
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("LabelSettings: splashDuration not found, initialising with 4000"));
 			}
 
@@ -488,7 +488,7 @@ namespace Galrano.Label_Utils
 			catch
 			{
 				language = "deutsch";
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("LabelSettings: language not found, initialising with deutsch"));
 			}
 
@@ -499,7 +499,7 @@ namespace Galrano.Label_Utils
 			catch
 			{
 				lastOpenedDir = "";
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("LabelSettings: lastOpenedDir not found, initialising with empty string"));
 			}
 
@@ -510,7 +510,7 @@ namespace Galrano.Label_Utils
 			catch
 			{
 				salesRegions = "www.dealer-search.example/partner/guigeosearch.asp?cntryid=&regid=DEF&refcityid=&lang=de&show=prod&akttab=&reduce=prodid8960532&comptcid=v";
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("LabelSettings: salesRegions not found, initialising with www.dealer-search.example/partner/guigeosearch.asp?cntryid=&regid=DEF&refcityid=&lang=de&show=prod&akttab=&reduce=prodid8960532&comptcid=v"));
 			}
 
@@ -521,7 +521,7 @@ namespace Galrano.Label_Utils
 			catch
 			{
 				tabWidth = 250;
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("LabelSettings: tabWidth not found, initialising with 250"));
 			}
 
@@ -534,7 +534,7 @@ namespace Galrano.Label_Utils
 				// This fallback is 180 while the field initializer is 280, so a file missing
 				// propWidth gives a narrower panel than a fresh start.
 				propWidth = 180;
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("LabelSettings: propWidth not found, initialising with 180"));
 			}
 		}

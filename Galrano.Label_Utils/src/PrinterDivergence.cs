@@ -82,7 +82,7 @@ namespace Galrano.Label_Utils
 			catch
 			{
 				divLeft = 0.0f;
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("PrinterDivergence: divLeft not found, initialising with 0"));
 			}
 
@@ -93,7 +93,7 @@ namespace Galrano.Label_Utils
 			catch
 			{
 				divTop = 0.0f;
-				Logger.Instance().Log(Logger.Severity.WARNING, 
+				Logger.Instance().Log(Logger.Severity.Warning, 
 									string.Format("PrinterDivergence: divTop not found, initialising with 0"));
 			}
 		}
