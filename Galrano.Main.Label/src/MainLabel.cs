@@ -30,7 +30,7 @@ namespace Galrano.Main.Label
             {
                 MessageBox.Show(UITextRes.Instance().GetValue("msg_ErrorTextBT"), UITextRes.Instance().GetValue("msg_Error"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-                Logger.Instance().Log(Logger.Severity.Fatal, string.Format("{0}: Exception: \"{1}\"", "MainLabel::Main()", exception.ToString()));
+                Logger.Instance().Log(Logger.Severity.Error, string.Format("{0}: Exception: \"{1}\"", "MainLabel::Main()", exception.ToString()));
             }
         }
     }
