@@ -222,21 +222,21 @@ namespace Galrano.Model
 				this.name = info.GetString("name");}
 			catch{
 				this.name = "";
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("BusinessUnit: name not found, initialising with empty name"));
 			}
 
 			try{this.comment = info.GetString("comment");
 			}catch{
 				this.comment = "";
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("BusinessUnit: comment not found, initialising with empty comment"));
 			}
 			
 			try{this.moSettings = info.GetValue("moSettings", typeof(Hashtable)) as Hashtable;
 			}catch{
 				this.moSettings = new Hashtable();
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("BusinessUnit: moSettings not found, initialising with empty table"));
 			}
 			
@@ -245,14 +245,14 @@ namespace Galrano.Model
 			try{this.productLines = info.GetValue("productLines", typeof(ArrayList)) as ArrayList;
 			}catch{
 				this.productLines = new ArrayList();
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("BusinessUnit: productLines not found, initialising with empty list"));
 			}
 
 			try{this.img = info.GetValue("img", typeof(Image)) as Image;
 			}catch{
 				this.img = null;
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("BusinessUnit: img not found, initialising with empty image"));
 			}
 

@@ -404,17 +404,17 @@ namespace Galrano.Model
 
 		public void Dump()
 		{
-			Logger.Instance().Log(Logger.Severity.DEVELOP_INFO,"------Label----");
-			Logger.Instance().Log(Logger.Severity.DEVELOP_INFO,string.Format("label: {0}, hashCode: {1}", this,GetHashCode().ToString()));
-			Logger.Instance().Log(Logger.Severity.DEVELOP_INFO,
+			Logger.Instance().Log(Logger.Severity.Debug,"------Label----");
+			Logger.Instance().Log(Logger.Severity.Debug,string.Format("label: {0}, hashCode: {1}", this,GetHashCode().ToString()));
+			Logger.Instance().Log(Logger.Severity.Debug,
 				string.Format("label: Position: ({0}/{1})",
 				Position.X.ToString(), Position.Y.ToString()));
 
-			Logger.Instance().Log(Logger.Severity.DEVELOP_INFO,
+			Logger.Instance().Log(Logger.Severity.Debug,
 				string.Format("label: Size: w {0} h {1}",
 				Width.ToString(), Height.ToString()));
 
-			Logger.Instance().Log(Logger.Severity.DEVELOP_INFO,"shapes:");
+			Logger.Instance().Log(Logger.Severity.Debug,"shapes:");
 
 			foreach(IShape shape in shapes){
 				((IUndoElement)shape).Dump();

@@ -218,28 +218,28 @@ namespace Galrano.Model
 				this.name = info.GetString("name");}
 			catch{
 				this.name = "";
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("Product: name not found, initialising with empty name"));
 			}
 
 			try{this.comment = info.GetString("comment");
 			}catch{
 				this.comment = "";
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("Product: comment not found, initialising with empty comment"));
 			}
 			
 			try{this.moSettings = info.GetValue("moSettings", typeof(Hashtable)) as Hashtable;
 			}catch{
 				this.moSettings = new Hashtable();
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("Product: moSettings not found, initialising with empty table"));
 			}
 			
 			try{this.labels = info.GetValue("labels", typeof(ArrayList)) as ArrayList;
 			}catch{
 				this.labels = new ArrayList();
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("Product: labels not found, initialising with empty list"));
 			}
 
@@ -248,7 +248,7 @@ namespace Galrano.Model
 			try{this.img = info.GetValue("img", typeof(object)) as Image;
 			}catch{
 				this.img = null;
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("Product: img not found, initialising with empty image"));
 			}
 
@@ -257,7 +257,7 @@ namespace Galrano.Model
 			try{this.productLine = info.GetValue("productLine", typeof(object)) as IProductLine;
 			}catch{
 				this.productLine = new ProductLine("", "", null);
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("Product: productLine not found, initialising with new empty ProductLine"));
 			}
 

@@ -226,21 +226,21 @@ namespace Galrano.Model
 				this.name = info.GetString("name");}
 			catch{
 				this.name = "";
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("ProductLine: name not found, initialising with empty name"));
 			}
 
 			try{this.comment = info.GetString("comment");
 			}catch{
 				this.comment = "";
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("ProductLine: comment not found, initialising with empty comment"));
 			}
 			
 			try{this.moSettings = info.GetValue("moSettings", typeof(Hashtable)) as Hashtable;
 			}catch{
 				this.moSettings = new Hashtable();
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("ProductLine: moSettings not found, initialising with empty table"));
 			}
 			
@@ -249,14 +249,14 @@ namespace Galrano.Model
 			try{this.products = info.GetValue("products", typeof(ArrayList)) as ArrayList;
 			}catch{
 				this.products = new ArrayList();
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("ProductLine: products not found, initialising with empty list"));
 			}
 
 			try{this.img = info.GetValue("img", typeof(Image)) as Image;
 			}catch{
 				this.img = null;
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("ProductLine: img not found, initialising with empty image"));
 			}
 
@@ -265,7 +265,7 @@ namespace Galrano.Model
 			try{this.businessUnit = info.GetValue("businessUnit", typeof(object)) as IBusinessUnit;
 			}catch{
 				this.businessUnit = new BusinessUnit("", "", null);
-				Logger.Instance().Log(Logger.Severity.WARNING,
+				Logger.Instance().Log(Logger.Severity.Warning,
 					string.Format("ProductLine: businessUnit not found, initialising with new empty BusinessUnit"));
 			}
 
