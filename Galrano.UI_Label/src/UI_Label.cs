@@ -275,7 +275,7 @@ namespace Galrano.UI_Label
 			}
 			else
 			{
-				Logger.Instance().Log(  Logger.Severity.ERROR, "::IsShapeCatchable() Layer undefined: " + shape.ToString() + " ID: " + shape.GetHashCode().ToString());
+				Logger.Instance().Log(  Logger.Severity.Error, "::IsShapeCatchable() Layer undefined: " + shape.ToString() + " ID: " + shape.GetHashCode().ToString());
 			}
 			return false;
 		}
