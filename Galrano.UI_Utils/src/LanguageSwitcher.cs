@@ -135,8 +135,8 @@ namespace Galrano.UI_Utils
 			}
 			catch (Exception ex) 
 			{
-				Logger.Instance().Log(Logger.Severity.ERROR, "LanguageSwitcher::InitControlsText()");
-				Logger.Instance().Log(Logger.Severity.ERROR, Convert.ToString(ex.Message));
+				Logger.Instance().Log(Logger.Severity.Error, "LanguageSwitcher::InitControlsText()");
+				Logger.Instance().Log(Logger.Severity.Error, Convert.ToString(ex.Message));
 			}
 		}
 		private static bool CheckIgnoreControl(Control theControl) 

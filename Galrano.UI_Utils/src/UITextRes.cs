@@ -20,7 +20,7 @@ namespace Galrano.UI_Utils
 
 		private UITextRes()
 		{ 
-			Logger.Instance().Log( Logger.Severity.DEBUG, 
+			Logger.Instance().Log( Logger.Severity.Debug, 
 				string.Format( "UITextRes::Language()" ) ); 
 			this.uiTextDataTable = this.LoadLanguages();
 		}
@@ -94,15 +94,15 @@ namespace Galrano.UI_Utils
 				} 
 				catch (System.Exception ex)
 				{ 
-					Logger.Instance().Log( Logger.Severity.ERR, 
+					Logger.Instance().Log( Logger.Severity.Error, 
 						string.Format("UITextRes::GetValue( {0} )", key) );
-					Logger.Instance().Log( Logger.Severity.ERR,
+					Logger.Instance().Log( Logger.Severity.Error,
 						Convert.ToString(ex.Message) );
 				} 
 			} 
 			//of course print out that the value has not been
 			//found.
-			Logger.Instance().Log( Logger.Severity.WARN, 
+			Logger.Instance().Log( Logger.Severity.Warning, 
 				string.Format("Value not found in languages.xml: {0}", key) );
 			return Defines.unknown;
 		} 
@@ -143,7 +143,7 @@ namespace Galrano.UI_Utils
 		/// <returns></returns>
 		public DataTable GetUITextRessources() 
 		{ 
-			Logger.Instance().Log( Logger.Severity.DEBUG, 
+			Logger.Instance().Log( Logger.Severity.Debug, 
 				string.Format("UITextRes::GetUITextRessources()") ); 
 			return this.uiTextDataTable;
 		} 
@@ -152,7 +152,7 @@ namespace Galrano.UI_Utils
 		#region SetUITextRessources
 		public void SetUITextRessources( DataTable table )
 		{ 
-			Logger.Instance().Log( Logger.Severity.DEBUG, 
+			Logger.Instance().Log( Logger.Severity.Debug, 
 				string.Format("UITextRes::SetUITextRessources()") ); 
 			// The new table's primary key is not set here, so GetValue needs the caller to have
 			// set it.
@@ -187,7 +187,7 @@ namespace Galrano.UI_Utils
 		/// </summary>
 		public void SaveLanguages()
 		{ 
-			Logger.Instance().Log( Logger.Severity.DEBUG, 
+			Logger.Instance().Log( Logger.Severity.Debug, 
 				string.Format("UITextRes::SaveLanguages()") ); 
 			//we know that the right table is in the set.
 			this.myDataSet.Tables.Clear();
@@ -212,7 +212,7 @@ namespace Galrano.UI_Utils
 		/// <returns>Instance of a datatable or null.</returns>
 		private DataTable LoadLanguages()
 		{ 
-			Logger.Instance().Log( Logger.Severity.DEBUG, 
+			Logger.Instance().Log( Logger.Severity.Debug, 
 				string.Format("UITextRes::LoadLanguages({0})",Defines.langFile) ); 
 			//the lang file needs to be in the program directory
 			string path = string.Format( @"{0}\{1}", Application.StartupPath,
@@ -230,7 +230,7 @@ namespace Galrano.UI_Utils
 			} 
 			else
 			{ 
-				Logger.Instance().Log( Logger.Severity.ERR, 
+				Logger.Instance().Log( Logger.Severity.Error, 
 				string.Format("'{0}' not found in '{1}'", 
 				Defines.langFile, 
 				System.IO.Directory.GetCurrentDirectory()) );
@@ -251,7 +251,7 @@ namespace Galrano.UI_Utils
 		/// <returns></returns>
 		public DataTable ReloadLanguages()
 		{ 
-			Logger.Instance().Log( Logger.Severity.DEBUG, 
+			Logger.Instance().Log( Logger.Severity.Debug, 
 				string.Format("UITextRes::ReloadLanguages()") ); 
 			// If the file has disappeared, the table stays null, and every lookup returns
 			// Defines.unknown from then on.
@@ -267,7 +267,7 @@ namespace Galrano.UI_Utils
 			//the adding operation.
 			if ( null == name || "" == name ) { return; }
 
-			Logger.Instance().Log( Logger.Severity.DEBUG, 
+			Logger.Instance().Log( Logger.Severity.Debug, 
 				string.Format("UITextRes::AddColumn( {0} )", name) ); 
 			
 			if (null != this.uiTextDataTable)
@@ -289,7 +289,7 @@ namespace Galrano.UI_Utils
 			//the removal operation.
 			if ( null == name || "" == name ) { return; }
 
-			Logger.Instance().Log( Logger.Severity.DEBUG, 
+			Logger.Instance().Log( Logger.Severity.Debug, 
 				string.Format("UITextRes::RemoveColumn( {0} )", name) ); 
 			
 			if ( (null != this.uiTextDataTable) 
@@ -306,7 +306,7 @@ namespace Galrano.UI_Utils
 		/// </summary>
 		private void ClearAll()
 		{ 
-			Logger.Instance().Log( Logger.Severity.DEBUG, 
+			Logger.Instance().Log( Logger.Severity.Debug, 
 				string.Format("UITextRes::ClearAll()") ); 
 			this.myDataSet.Tables.Clear();
 			this.uiTextDataTable = null;
