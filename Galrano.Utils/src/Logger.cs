@@ -12,9 +12,7 @@ namespace Galrano.Utils
 	public sealed class Logger
 	{
 		// severity levels; this values correspond directly to teh values from BitFactory.Logging
-		public enum Severity { Debug = 1, Info = 2, Status = 3, Warning = 4, Error = 5,
-			// other spellings that the parts use
-			DEBUG = Debug, debug = Debug, DEVELOP_INFO = Debug, INFO = Info, WARNING = Warning, warning = Warning, WARN = Warning, ERROR = Error, ERR = Error, Fatal = Error };
+		public enum Severity { Debug = 1, Info = 2, Status = 3, Warning = 4, Error = 5 };
 
 		// interne datenstruktur
 		private static Logger theInstance = null;
