@@ -84,7 +84,7 @@ namespace Galrano.UI_Label
         private bool bSaveForUndo = false;
         private bool isPrintAdjustment = false;
         private MouseHandling mouseHandling = null;
-        private SizerType sizer = SizerType.SizerNone;
+        private SizerType sizer = SizerType.None;
         private Positioner positioner = new Positioner();
         private MainMenuController menuCtrl = null;
         private IDocumentManager docManager = null;
@@ -1663,7 +1663,7 @@ namespace Galrano.UI_Label
             // Only a single editable selected shape can be resized; the handle under the cursor is
             // stored in the sizer field.
             sizer = shapeTools.GetSizerType(curPoint, shape);
-            if (sizer != SizerType.SizerNone)
+            if (sizer != SizerType.None)
             {
                 return shape;
             }
@@ -1687,31 +1687,31 @@ namespace Galrano.UI_Label
             sizer = shapeTools.GetSizerType(curPoint, resizedShape);
             switch (sizer)
             {
-            case SizerType.SizerNone:
+            case SizerType.None:
                 this.Cursor = System.Windows.Forms.Cursors.Arrow;
                 break;
-            case SizerType.SizerTopLeft:
+            case SizerType.TopLeft:
                 this.Cursor = System.Windows.Forms.Cursors.SizeNWSE;
                 break; 
-            case SizerType.SizerBottomRight:
+            case SizerType.BottomRight:
                 this.Cursor = System.Windows.Forms.Cursors.SizeNWSE;
                 break;     
-            case SizerType.SizerTop:
+            case SizerType.Top:
                 this.Cursor = System.Windows.Forms.Cursors.SizeNS;
                 break;
-            case SizerType.SizerTopRight:
+            case SizerType.TopRight:
                 this.Cursor = System.Windows.Forms.Cursors.SizeNESW;
                 break;   
-            case SizerType.SizerBottomLeft:
+            case SizerType.BottomLeft:
                 this.Cursor = System.Windows.Forms.Cursors.SizeNESW;
                 break;
-            case SizerType.SizerLeft:
+            case SizerType.Left:
                 this.Cursor = System.Windows.Forms.Cursors.SizeWE;
                 break;
-            case SizerType.SizerRight:
+            case SizerType.Right:
                 this.Cursor = System.Windows.Forms.Cursors.SizeWE;
                 break;
-            case SizerType.SizerBottom:
+            case SizerType.Bottom:
                 this.Cursor = System.Windows.Forms.Cursors.SizeNS;
                 break;    
             default:
