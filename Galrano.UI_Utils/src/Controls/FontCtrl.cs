@@ -308,7 +308,7 @@ namespace Galrano.UI_Utils.Controls
     /// <summary>
     /// Holds the aspect of the latest change; each handler sets it just before raising FontChange.
     /// </summary>
-    private FontCategory fontCategory = FontCategory.ALL;
+    private FontCategory fontCategory = FontCategory.All;
     /// <summary>
     /// While true, OnFontChange raises nothing, so a host can set several controls without getting
     /// one event per control.
@@ -590,27 +590,27 @@ namespace Galrano.UI_Utils.Controls
 		
 		private void OnFontChanged(object sender, System.EventArgs e)
 		{
-			fontCategory = FontCategory.Font; OnFontChange();
+			fontCategory = FontCategory.FontName; OnFontChange();
 		}
 
 		private void OnStyleChanged(object sender, System.EventArgs e)
 		{
-			fontCategory = FontCategory.Style; OnFontChange();
+			fontCategory = FontCategory.FontStyle; OnFontChange();
 		}
 
 		private void OnHAlignmentChanged(object sender, System.EventArgs e)
 		{
-			fontCategory = FontCategory.AlignHor; OnFontChange();
+			fontCategory = FontCategory.FontAlignmentHor; OnFontChange();
 		}
 		
 		private void OnVAlignmentChanged(object sender, System.EventArgs e)
 		{
-			fontCategory = FontCategory.AlignVer; OnFontChange();
+			fontCategory = FontCategory.FontAlignmentVer; OnFontChange();
 		}
 		
 		private void OnFontSizeChanged(object sender, System.EventArgs e)
 		{
-		  fontCategory = FontCategory.Size; OnFontChange();		  
+		  fontCategory = FontCategory.FontSize; OnFontChange();		  
 		}
 
 		private void OnFontSizeKeyDown(object sender, KeyEventArgs e)
@@ -619,7 +619,7 @@ namespace Galrano.UI_Utils.Controls
 			// typed value.
 			if(e.KeyData == Keys.Enter && cbFontSize.Text != "")
 			{
-				fontCategory = FontCategory.Size; OnFontChange();
+				fontCategory = FontCategory.FontSize; OnFontChange();
 			}
 		}
 
@@ -651,7 +651,7 @@ namespace Galrano.UI_Utils.Controls
         // were.
         fontMgr.FontColor = colorDialog1.Color;
 				ignore_btColor.ForeColor = fontMgr.FontColor;
-				fontCategory = FontCategory.Color;
+				fontCategory = FontCategory.FontColor;
 				OnFontChange();
 			}			
 		}			
