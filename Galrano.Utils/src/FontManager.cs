@@ -205,35 +205,35 @@ namespace Galrano.Utils
 		public void SetValues(IFontManager fontMgr, FontCategory category)
 		{
 			// The family goes with the name; each value follows its category.
-			if (category == FontCategory.ALL || category == FontCategory.NAME)
+			if (category == FontCategory.All || category == FontCategory.FontName)
 			{
 				FontFamily = fontMgr.FontFamily;
 				FontName = fontMgr.FontName;
 			}
 			
-			if (category == FontCategory.ALL || category == FontCategory.SIZE)
+			if (category == FontCategory.All || category == FontCategory.FontSize)
 			{
 				FontSize = fontMgr.FontSize;
 			}
 			
-			if (category == FontCategory.ALL || category == FontCategory.STYLE)
+			if (category == FontCategory.All || category == FontCategory.FontStyle)
 			{
 				FontBold = fontMgr.FontBold;
 				FontItalic = fontMgr.FontItalic;
 				FontUnderline = fontMgr.FontUnderline;
 			}
 			
-			if (category == FontCategory.ALL || category == FontCategory.COLOR)
+			if (category == FontCategory.All || category == FontCategory.FontColor)
 			{
 				FontColor = fontMgr.FontColor;
 			}
 			
-			if (category == FontCategory.ALL || category == FontCategory.HALIGN)
+			if (category == FontCategory.All || category == FontCategory.FontAlignmentHor)
 			{
 				FontAlignHor = fontMgr.FontAlignHor;
 			}
 			
-			if (category == FontCategory.ALL || category == FontCategory.VALIGN)
+			if (category == FontCategory.All || category == FontCategory.FontAlignmentVer)
 			{
 				FontAlignVer = fontMgr.FontAlignVer;
 			}

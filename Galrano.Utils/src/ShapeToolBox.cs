@@ -266,7 +266,7 @@ namespace Galrano.Utils
 		public SizerType	GetSizerType(Point p, IShape shape)
 		{
 			// Custom shapes have no resize handles, so they never report a sizer hit.
-			if (shape == null || IsCustom(shape)) return SizerType.NONE;
+			if (shape == null || IsCustom(shape)) return SizerType.None;
 
 			Rectangle rect = shape.GetBoundingRect();
 			// The hit area is enlarged by the frame size so handles drawn on the frame outline are
@@ -296,7 +296,7 @@ namespace Galrano.Utils
 				}
 				i++;
 			}
-			return SizerType.NONE;
+			return SizerType.None;
 		}
 
 		// For Sizer of symbols scaling proportional
