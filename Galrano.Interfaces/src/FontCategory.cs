@@ -10,9 +10,6 @@ namespace Galrano.Interfaces
         /// copies one value.
         /// </summary>
         FontName, FontSize, FontStyle, FontColor,
-        FontAlignmentHor, FontAlignmentVer, All,
-        // other spellings that the parts use
-        ALL = All, NAME = FontName, SIZE = FontSize, STYLE = FontStyle, COLOR = FontColor, HALIGN = FontAlignmentHor, VALIGN = FontAlignmentVer,
-        Font = FontName, Size = FontSize, Style = FontStyle, Color = FontColor, AlignHor = FontAlignmentHor, AlignVer = FontAlignmentVer
+        FontAlignmentHor, FontAlignmentVer, All
     };
 }

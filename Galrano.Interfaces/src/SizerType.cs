@@ -7,8 +7,5 @@ namespace Galrano.Interfaces
         /// <summary>
         /// Handles around a shape. None means no handle was hit.
         /// </summary>
-        Right, BottomLeft, Bottom, BottomRight,
-        // other spellings that the parts use
-        NONE = None, SizerNone = None, SizerTopLeft = TopLeft, SizerTop = Top, SizerTopRight = TopRight, SizerLeft = Left,
-        SizerRight = Right, SizerBottomLeft = BottomLeft, SizerBottom = Bottom, SizerBottomRight = BottomRight};
+        Right, BottomLeft, Bottom, BottomRight};
 }
